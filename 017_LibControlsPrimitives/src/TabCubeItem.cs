@@ -1,0 +1,9 @@
+namespace Lib.Controls.Primitives
+{
+    //===== Lib.Controls.Primitives.TabCubeItem =====//
+    //////////////////////////////////////////////////
+    //////////////////////////////////////////////////
+    public class TabCubeItem
+    {
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+
+namespace Lib.Dictionary
+{
+    /// <summary>
+    /// 语言扩展类异常
+    /// </summary>
+    [Serializable]
+    public class LanguageException : Exception
+    {
+        /// <summary>
+        /// 实例化
+        /// </summary>
+        /// <param name="message">消息</param>
+        /// <param name="ex">异常</param>
+        public LanguageException(string message, Exception ex)
+        {
+            // The message and inner exception go only into these properties; the base Exception
+            // receives neither, so Message and InnerException hold the default values.
+            ExMessage = message;
+            Ex = ex;
+        }
+
+        /// <summary>
+        /// ex
+        /// </summary>
+        public Exception Ex { get; private set; }
+
+        /// <summary>
+        /// ex
+        /// </summary>
+        public string ExMessage { get; private set; }
+    }
+}

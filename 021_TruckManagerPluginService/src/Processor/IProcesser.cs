@@ -1,0 +1,7 @@
+namespace TruckManagerPluginService.Processor
+{
+    public interface IProcesser
+    {
+        void Run();
+    }
+}

@@ -1,0 +1,13 @@
+using TruckManagerPlugin.Common.SessionEntity;
+
+namespace TruckManagerPluginService.Service
+{
+    internal interface IProductParameters
+    {
+
+        bool Save(SessionRoot sessionRoot);
+
+
+        SessionRoot Get();
+    }
+}

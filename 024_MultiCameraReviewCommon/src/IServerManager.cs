@@ -1,0 +1,17 @@
+namespace MultiCameraReview.Common
+{
+    /// <summary>
+    /// Server manager (interface for Core-side business logic processing class)
+    /// </summary>
+    public interface IServerManager
+    {
+        /// <summary>
+        /// Ids are uint here, the same type GetAttachedServerIDM returns.
+        /// </summary>
+        MultiCameraReview.Server.Server GetServerM(uint serverId);
+
+        MultiCameraReview.Server.Server GetServerByIpM(string serverIp);
+
+        uint GetAttachedServerIDM();
+    }
+}

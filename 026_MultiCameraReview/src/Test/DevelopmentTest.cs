@@ -1,0 +1,23 @@
+using NUnit.Framework;
+
+using MultiCameraReview.Common;
+
+
+namespace MultiCameraReview.Test
+{
+    /// <summary>
+    /// 開発時の調査用
+    /// </summary>
+    public class DevelopmentTest
+    {
+        /// <summary>
+        /// 開発時の調査用
+        /// </summary>
+        [TestAttribute]
+        [Ignore]
+        [Category("DEV")]
+        public void TestDev()
+        {
+        }
+    }
+}
