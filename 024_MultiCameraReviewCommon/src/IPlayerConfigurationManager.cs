@@ -3,7 +3,6 @@ namespace MultiCameraReview.Common
     using MultiCameraReview.Core.MediaToolKit.LayerManager;
     using MultiCameraReview.Common.Message;
     using MultiCameraReview.Core;
-    using MultiCameraReview.Server;
     using System.Collections.Generic;
     using System.Windows.Input;
 

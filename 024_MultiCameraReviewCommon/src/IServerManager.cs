@@ -8,9 +8,9 @@ namespace MultiCameraReview.Common
         /// <summary>
         /// Ids are uint here, the same type GetAttachedServerIDM returns.
         /// </summary>
-        MultiCameraReview.Server.Server GetServerM(uint serverId);
+        Server GetServerM(uint serverId);
 
-        MultiCameraReview.Server.Server GetServerByIpM(string serverIp);
+        Server GetServerByIpM(string serverIp);
 
         uint GetAttachedServerIDM();
     }

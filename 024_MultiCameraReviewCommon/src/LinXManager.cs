@@ -43,7 +43,19 @@ namespace MultiCameraReview.Common
             }
         }
 
-        private readonly QUAVOVEX_LALComInterface _lalObject;
+        private QUAVOVEX_LALComInterface _lalObject;
+
+        /// <summary>
+        /// The program hands the LAL object over before Initialize; its three callbacks go to
+        /// LinXEventParser.
+        /// </summary>
+        public void SetLalObject(QUAVOVEX_LALComInterface lalObject)
+        {
+            _lalObject = lalObject;
+            _lalObject.LAL_ServerEventCB += LinXEventParser.GetInstance().LinX_ServerEventCB;
+            _lalObject.LAL_ChanneEventCB += LinXEventParser.GetInstance().LinX_ChanneEventCB;
+            _lalObject.LAL_CommandEventCB += LinXEventParser.GetInstance().LinX_CommandEventCB;
+        }
         /// <summary>
         /// Must succeed before any other Lal call. A nonzero result code means the library did not
         /// start, and the caller gets false.

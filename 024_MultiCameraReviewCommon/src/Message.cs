@@ -4,7 +4,6 @@ namespace MultiCameraReview.Common
     using MultiCameraReview.Core;
     using MultiCameraReview.Core.MediaToolKit;
     using MultiCameraReview.DataModel.DataBase;
-    using MultiCameraReview.Server;
     using System;
     using System.Runtime.InteropServices;
 

@@ -29,6 +29,17 @@ namespace MultiCameraReview.Common.ImportExport
     [XmlRoot("ExportConfigurationNode")]
     public class ExportConfigurationNode
     {
+        #region Constructors
+
+        public ExportConfigurationNode()
+        {
+            // Defaults for nodes that omit these values: the software player is hidden and the
+            // resolution is "LoRes".
+            this.SoftwarePlayerVisible = false;
+            this.DefaultResolution = "LoRes";
+        }
+        #endregion
+
         #region Settings Prperties
         /// <summary>
         /// On import, OnlineMode decides whether the server, destination, transition, keyword and
@@ -67,13 +78,13 @@ namespace MultiCameraReview.Common.ImportExport
         /// Clip destination
         /// </summary> 
         [XmlElement("ClipDestination")]
-        public string ClipDestination { get; set; }
+        public ConfigFileRootServerConnSettingClipDestination ClipDestination { get; set; }
 
         /// <summary>
         /// Playlist destination
         /// </summary> 
         [XmlElement("PlaylistDestination")]
-        public string PlaylistDestination { get; set; }
+        public ConfigFileRootServerConnSettingPlayListDestination PlaylistDestination { get; set; }
 
         /// <summary>
         /// Display server name
@@ -106,7 +117,7 @@ namespace MultiCameraReview.Common.ImportExport
         /// prior (in time) to the mark
         /// </summary> 
         [XmlElement("AutoClipNaming")]
-        public bool AutoClipNaming { get; set; }
+        public AutoClipTemplate AutoClipNaming { get; set; }
 
         /// <summary>
         /// 模式类型（最后一次修改模式类型）

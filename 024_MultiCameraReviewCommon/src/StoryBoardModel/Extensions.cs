@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Threading;
 using Lib.Base;
 using Lib.Common.Time;
-using MultisCameraReview.DataModel;
+using MultiCameraReview.DataModel;
 using MultiCameraReview.Common.Extensions;
 using MultiCameraReview.Common.Notify;
 using MultiCameraReview.Core;

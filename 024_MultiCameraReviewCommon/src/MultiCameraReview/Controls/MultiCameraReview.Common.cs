@@ -9,7 +9,6 @@ namespace MultiCameraReview.Controls
     using MultiCameraReview.Core.MediaToolKit;
     using MultiCameraReview.DataModel;
     using MultiCameraReview.DataModel.Core;
-    using MultiCameraReview.Server;
     using ObroRen;
     using System;
     using System.Diagnostics.CodeAnalysis;

@@ -1,0 +1,10 @@
+namespace MultiCameraReview.Common
+{
+    /// <summary>
+    /// A parser of library callbacks.
+    /// </summary>
+    public interface IParser
+    {
+        void UnLoad();
+    }
+}
