@@ -37,6 +37,14 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         /// unknown image size
         /// </summary>
         [EnumMember]
-        UNKNOWN = 17
+        UNKNOWN = 17,
+        // Names the callers use, with the values of the members above.
+        [EnumMember] Def525 = 0,
+        [EnumMember] Def625 = 1,
+        [EnumMember] VD_SD = 1,
+        [EnumMember] Def720 = 2,
+        [EnumMember] Def1080 = 3,
+        [EnumMember] DefProxy = 4,
+        [EnumMember] DefUnknown = 17
     }
 }

@@ -23,6 +23,10 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         /// Unknown scan type
         /// </summary>
         [EnumMember]
-        UNKNOWN = 2
+        UNKNOWN = 2,
+        // Names the callers use, with the values of the members above.
+        [EnumMember] Progressive = 0,
+        [EnumMember] Interlaced = 1,
+        [EnumMember] Unknown = 2
     }
 }

@@ -52,6 +52,20 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         [EnumMember]
         SYS_5994 = 7,
         [EnumMember]
-        SYS_60 = 8
+        SYS_60 = 8,
+        // Names the callers use, with the values of the members above.
+        [EnumMember] SystemUnknown = 0,
+        [EnumMember] Pal2398 = 1,
+        [EnumMember] Pal24 = 2,
+        [EnumMember] Pal25 = 3,
+        [EnumMember] SYSTEM_576I_50_25 = 3,
+        [EnumMember] SYSTEM_1080I_50_25 = 3,
+        [EnumMember] Ntsc2997 = 4,
+        [EnumMember] SYSTEM_480I_59_9400 = 4,
+        [EnumMember] SYSTEM_1080I_59_9400 = 4,
+        [EnumMember] Ntsc30 = 5,
+        [EnumMember] PalP50 = 6,
+        [EnumMember] NtscP5994 = 7,
+        [EnumMember] NtscP60 = 8
     }
 }

@@ -18,6 +18,16 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         [EnumMember]
         Legacy = 2,
         [EnumMember]
-        Offset = 3
+        Offset = 3,
+        // Names the callers use, with the values of the members above.
+        [EnumMember] User = 0,
+        [EnumMember] VITC = 0,
+        [EnumMember] VTK_USER = 0,
+        [EnumMember] Rails = 1,
+        [EnumMember] LTC = 1,
+        [EnumMember] NonDrop = 2,
+        [EnumMember] VTC_KIND_SRC = 2,
+        [EnumMember] Relative = 3,
+        [EnumMember] Primary = 3
     }
 }

@@ -27,6 +27,8 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         /// Unknown video type
         /// </summary>
         [EnumMember]
-        Unknown = 3
+        Unknown = 3,
+        // Names the callers use, with the values of the members above.
+        [EnumMember] _1080P = 1
     }
 }
