@@ -212,6 +212,8 @@ namespace Log
 			TestPlayerFunc,		//129
 			TestPlayerPerf,		//130
 			TimeCode,
+			XVIEWER,
+			TESTPLAYERDLL,
 
         }
 

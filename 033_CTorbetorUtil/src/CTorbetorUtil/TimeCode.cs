@@ -38,6 +38,13 @@ public class CIPRemoteConstants
         Std_HD_720 = 16,
         Std_HD_1080 = 32
     }
+
+    public enum TORBETOR_VIDEO_SYS
+    {
+        TORBETOR_VIDEO_PAL = 3,
+        TORBETOR_VIDEO_NTSC_DROP = 4,
+        TORBETOR_VIDEO_NTSC = 5
+    }
 }
 namespace CTorbetorUtil
 {
@@ -462,6 +469,11 @@ namespace CTorbetorUtil
 
 public class TcConverters
 {
+    public static ulong ConvertFromStringToUInt64(string tcString, CIPRemoteConstants.LSM_Video videoStd, Xviewer.TimeCode.tctype tcType)
+    {
+        return ConvertFromStringToUInt64(tcString, videoStd, (CIPRemoteConstants.TC_TYPE)tcType);
+    }
+
     public static ulong ConvertFromStringToUInt64(string tcString, CIPRemoteConstants.LSM_Video videoStd, CIPRemoteConstants.TC_TYPE tcType)
     {
         if (String.IsNullOrEmpty(tcString) == true)

@@ -1,5 +1,3 @@
-using Logger;
-
 namespace Xviewer.TimeCode
 {
     /// <summary>
@@ -17,11 +15,17 @@ namespace Xviewer.TimeCode
     {
         UNKNOWN = 0,
         PAL = 1,
+        VS_625 = 1,
+        PAL_NonDrop = 1,
         NTSCNONDROPFRAME = 2,
+        VS_525 = 2,
+        NTSC_NonDrop = 2,
         /// <summary>
         /// Value 4 skips 3, so standards are not numbered consecutively.
         /// </summary>
-        NTSCDROPFRAME = 4
+        NTSCDROPFRAME = 4,
+        VS_525_DF = 4,
+        NTSC_Drop = 4
     }
 
 }
