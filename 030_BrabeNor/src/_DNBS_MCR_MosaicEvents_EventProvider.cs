@@ -627,7 +627,7 @@ namespace BrabeNor
         
         public void Dispose()
         {
-            this.Finalize();
+            this.ReleaseConnectionPoint();
             System.GC.SuppressFinalize(this);
         }
     }
