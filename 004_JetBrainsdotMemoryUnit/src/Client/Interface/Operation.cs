@@ -1,0 +1,9 @@
+namespace JetBrains.dotMemoryUnit.Client.Interface
+{
+  public enum Operation
+  {
+    None,
+    Equal,
+    NotEqual
+  }
+}
