@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
-using CConvert;
+using static LorviVel.CConvert;
+using CipRemoteConstants = CIPRemoteConstants;
 
 namespace LorviVel
 {
