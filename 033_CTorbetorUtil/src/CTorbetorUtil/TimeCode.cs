@@ -19,7 +19,9 @@ public class CIPRemoteConstants
     {
         TC_TYPE_ANAL_LTC = 2,
         TC_TYPE_HANC_LTC = 1,
-        TC_TYPE_HANC_VITC = 0
+        TC_TYPE_HANC_VITC = 0,
+        // Name 038's go-to-timecode uses for the user timecode.
+        TC_USER = 0
     }
 
     public enum LSM_Video : byte
