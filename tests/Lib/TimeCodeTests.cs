@@ -1,0 +1,68 @@
+using Lib.Common.Enum;
+using Lib.Common.Helper;
+using Lib.Common.Time;
+using NUnit.Framework;
+
+namespace Tests.Lib
+{
+    [TestFixture]
+    public class TimeCodeTests
+    {
+        [TestCase(FrameRate.PAL, 10, 0, 0, 24, true, 1, "2020-12-31 10:00:01:00")]
+        [TestCase(FrameRate.PAL, 23, 59, 59, 24, true, 1, "2021-01-01 00:00:00:00")]
+        [TestCase(FrameRate.NTSC, 10, 0, 0, 29, false, 2, "2020-12-31 10:00:01:00")]
+        [TestCase(FrameRate.NTSC, 23, 59, 59, 29, true, 1, "2021-01-01 00:00:00:00")]
+        [TestCase(FrameRate.PAL, 0, 0, 0, 0, false, -1, "2020-12-30 23:59:59:24.")]
+        public void AddingFields_CarriesIntoSecondAndDay(FrameRate rate, int h, int m, int s, int f, bool parity, int fields, string expected)
+        {
+            var timeCode = new TimeCode(rate, 2020, 12, 31, h, m, s, f, parity);
+
+            var result = TimeCode.FromTotalFields(timeCode.ToTotalFields() + fields, rate);
+
+            Assert.AreEqual(expected, result.ToString());
+        }
+
+        [Test]
+        public void FormatTimeCode_CarriesFramesPastTheSecond()
+        {
+            var pal = new TimeCode(FrameRate.PAL, 2020, 12, 31, 23, 59, 59, 25, false).FormatTimeCode();
+            var ntsc = new TimeCode(FrameRate.NTSC, 2020, 12, 31, 23, 59, 58, 31, false).FormatTimeCode();
+
+            Assert.AreEqual("2021-01-01 00:00:00:00", pal.ToString());
+            Assert.AreEqual("2020-12-31 23:59:59:01", ntsc.ToString());
+        }
+
+        [Test]
+        public void ToString_IsReadBackByParseWithoutException()
+        {
+            var timeCode = new TimeCode(FrameRate.NTSCDrop, 2015, 1, 2, 3, 4, 5, 6, true);
+
+            var text = timeCode.ToString();
+
+            Assert.AreEqual("2015-01-02 03:04:05;06.", text);
+            Assert.AreEqual(timeCode, TimeCode.ParseWithoutException(text, FrameRate.NTSCDrop));
+            Assert.AreEqual(new TimeCode(), TimeCode.ParseWithoutException("no time code", FrameRate.PAL));
+            Assert.AreEqual("03:04:05;06", timeCode.ToStringWithoutDateMax24Hour());
+        }
+
+        [Test]
+        public void Comparisons_FollowTheFieldOrder()
+        {
+            var early = new TimeCode(FrameRate.PAL, 2020, 12, 31, 23, 59, 59, 24, true);
+            var late = new TimeCode(FrameRate.PAL, 2021, 1, 1, 0, 0, 0, 0, false);
+
+            Assert.IsTrue(early < late && late > early && early <= late && late >= early && early != late);
+            Assert.AreEqual(0, new TimeCode().ToTotalFields());
+        }
+
+        [TestCase(VideoStandard.PAL, "2020-12-31 23:59:59:24", "2021-01-01 00:00:00:00")]
+        [TestCase(VideoStandard.NTSC, "2020-12-31 23:59:59:29", "2021-01-01 00:00:00:00")]
+        [TestCase(VideoStandard.PAL, "2020-12-31 10:00:00:24", "2020-12-31 10:00:01:00")]
+        public void TimeCodeHelper_OneFrameOnCrossesSecondAndDay(VideoStandard standard, string fullTimeCode, string expected)
+        {
+            var ms = TimeCodeHelper.FullTimeCodeToMs(fullTimeCode, standard) + TimeCodeHelper.FrameToMs(1, standard);
+
+            Assert.AreEqual(expected, TimeCodeHelper.MsToFullTimeCode(ms, standard));
+        }
+    }
+}
