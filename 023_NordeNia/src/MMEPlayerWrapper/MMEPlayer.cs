@@ -249,7 +249,7 @@ namespace MMEPlayerWrapper
 		{
 			base.OnResize (e);		
 
-			MMEPlayerWrapper.OnResize(m_Ptr, m_IPDraw_view);
+			MMEPlayerWrapper.OnResize(m_Ptr, m_IPDraw_view, -1, -1);
 
 		}
 
@@ -2726,7 +2726,7 @@ public bool SetConfig(string name, string value)
 
 		public void DoSizeChanged() 
 		{
-				MMEPlayerWrapper.OnResize(m_Ptr, m_IPDraw_view); 
+				MMEPlayerWrapper.OnResize(m_Ptr, m_IPDraw_view, -1, -1); 
 		}
 		void AddLog(String logMsg)
 		{
