@@ -8,7 +8,6 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
 using Lib.Base;
 using Lib.Common;
-using Lib.Common.UiLog;
 using Lib.Dictionary;
 
 namespace Lib.Controls.Primitives

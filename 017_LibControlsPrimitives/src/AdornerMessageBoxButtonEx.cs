@@ -1,0 +1,11 @@
+namespace Lib.Controls.Primitives
+{
+    /// <summary>
+    /// The buttons an adorner message box shows.
+    /// </summary>
+    public enum AdornerMessageBoxButtonEx
+    {
+        Ok,
+        OkCancel,
+    }
+}
