@@ -9,7 +9,8 @@
  * units (599400 per second) in bits 0..51, the TC type in bits 60..61, the standard in bits 62..63.
  * A legacy timecode is the field number since midnight. Playing moves the position on a thread, one
  * frame per 40 ms times the speed, calling the timecode callback each frame.
- * Configuration starts from the key=value lines of MMEPlayerDll.ini beside this library.
+ * Configuration starts from the key=value lines of MMEPlayerDll.ini beside this library; a call with
+ * no player (a null handle) reads those values.
  * Transcode hands the bytes of the file for the requested fields to the "ByteWriterCallback1://0x..."
  * target given at InitTranscodeW, one frame (1 KiB) per call. */
 #define _GNU_SOURCE
@@ -137,8 +138,13 @@ static void set_config(Player *p, const char *name, const char *value)
     snprintf(p->config[i].value, sizeof p->config[i].value, "%s", value);
 }
 
-static void read_ini(Player *p)
+static Player iniConfig; /* only its config is used, read anew at each use */
+static pthread_mutex_t iniLock = PTHREAD_MUTEX_INITIALIZER;
+
+static void read_ini(void)
 {
+    Player *p = &iniConfig;
+    p->nbConfig = 0;
     Dl_info info;
     char path[4096], line[1200];
     if (!dladdr((void *)read_ini, &info) || !info.dli_fname) return;
@@ -228,7 +234,11 @@ static Player *new_player(void)
     pthread_mutex_init(&p->lock, NULL);
     p->clipIn = p->clipOut = NO_TC;
     p->currentElement = -1;
-    read_ini(p);
+    pthread_mutex_lock(&iniLock);
+    read_ini();
+    memcpy(p->config, iniConfig.config, sizeof p->config);
+    p->nbConfig = iniConfig.nbConfig;
+    pthread_mutex_unlock(&iniLock);
     p->running = 1;
     pthread_create(&p->thread, NULL, play_loop, p);
     return p;
@@ -626,12 +636,16 @@ int SetConfig(Player *p, const char *name, const char *value)
 int GetConfig(Player *p, const char *name, char *value, int size)
 {
     if (size > 0) value[0] = 0;
-    for (int i = 0; p && name && i < p->nbConfig; i++)
-        if (strcmp(p->config[i].key, name) == 0) {
-            snprintf(value, (size_t)size, "%s", p->config[i].value);
-            return 1;
+    int found = 0;
+    Player *from = p;
+    if (!p) { pthread_mutex_lock(&iniLock); read_ini(); from = &iniConfig; }
+    for (int i = 0; name && i < from->nbConfig && !found; i++)
+        if (strcmp(from->config[i].key, name) == 0) {
+            snprintf(value, (size_t)size, "%s", from->config[i].value);
+            found = 1;
         }
-    return 0;
+    if (!p) pthread_mutex_unlock(&iniLock);
+    return found;
 }
 
 void GetPlayerVersion(Player *p, char *version, int size) { (void)p; snprintf(version, (size_t)size, "0.0.0.0 (stand-in)"); }

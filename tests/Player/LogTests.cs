@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using MMEPlayerWrapper;
+using NUnit.Framework;
+
+namespace Tests.Player
+{
+    /// <summary>
+    /// The one logger (031 Log.CLog, reached as Xviewer.Log.CLog.Log) writes into the folder that the player's
+    /// LogsPath setting gives (MMEPlayerDll.ini beside the player, as SetPlayerLogsPath writes it), as
+    /// TestPlayerDll does. Needs a display: run under xvfb-run. Backslash paths need MONO_IOMAP=all.
+    /// </summary>
+    [TestFixture]
+    public class LogTests
+    {
+        [Test]
+        public void MessagesGoToTheFolderOfTheLogsPathSetting()
+        {
+            string logsPath = Path.Combine(Path.GetTempPath(), "logs-" + Guid.NewGuid());
+            string ini = Path.Combine(TestContext.CurrentContext.TestDirectory, "MMEPlayerDll.ini");
+            File.WriteAllText(ini, "[Player]\nLogsPath=" + logsPath + "/\n");
+            try
+            {
+                string configured = "";
+                using (MMEPlayer player = new MMEPlayer("LogTests"))
+                {
+                    Assert.IsTrue(player.GetConfig("LogsPath", ref configured));
+                }
+                Xviewer.Log.CLog.Log.Initialize(configured);
+                Xviewer.Log.CLog.Log.AddLog("opened {0}", "clip 12A");
+                Xviewer.Log.CLog.Log.AddLog(Log.CLog.APPLICATIONS.TESTPLAYERDLL, "creating window");
+                Xviewer.Log.CLog.Log.AddException(new InvalidOperationException("no media"));
+                Xviewer.Log.CLog.Log.DoWriteLog();
+
+                StringAssert.EndsWith(" - opened clip 12A" + Environment.NewLine, File.ReadAllText(Path.Combine(logsPath, "Log", "XVIEWER.log")));
+                StringAssert.Contains("creating window", File.ReadAllText(Path.Combine(logsPath, "Log", "TESTPLAYERDLL.log")));
+                StringAssert.Contains("no media", File.ReadAllText(Path.Combine(logsPath, "Exception", "XVIEWER.log")));
+            }
+            finally
+            {
+                File.Delete(ini);
+                if (Directory.Exists(logsPath))
+                    Directory.Delete(logsPath, true);
+            }
+        }
+    }
+}
