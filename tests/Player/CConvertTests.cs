@@ -1,6 +1,7 @@
+extern alias CTorbetorUtil033;
 using System;
 using System.Text;
-using CTorbetorUtil;
+using CTorbetorUtil033::CTorbetorUtil;
 using NUnit.Framework;
 
 namespace Tests.Player

@@ -1,3 +1,4 @@
+extern alias CTorbetorUtil033;
 using System;
 using System.IO;
 using MMEPlayerWrapper;
@@ -26,11 +27,11 @@ namespace Tests.Player
                 {
                     Assert.IsTrue(player.GetConfig("LogsPath", ref configured));
                 }
-                Xviewer.Log.CLog.Log.Initialize(configured);
-                Xviewer.Log.CLog.Log.AddLog("opened {0}", "clip 12A");
-                Xviewer.Log.CLog.Log.AddLog(Log.CLog.APPLICATIONS.TESTPLAYERDLL, "creating window");
-                Xviewer.Log.CLog.Log.AddException(new InvalidOperationException("no media"));
-                Xviewer.Log.CLog.Log.DoWriteLog();
+                CTorbetorUtil033::Xviewer.Log.CLog.Log.Initialize(configured);
+                CTorbetorUtil033::Xviewer.Log.CLog.Log.AddLog("opened {0}", "clip 12A");
+                CTorbetorUtil033::Xviewer.Log.CLog.Log.AddLog(Log.CLog.APPLICATIONS.TESTPLAYERDLL, "creating window");
+                CTorbetorUtil033::Xviewer.Log.CLog.Log.AddException(new InvalidOperationException("no media"));
+                CTorbetorUtil033::Xviewer.Log.CLog.Log.DoWriteLog();
 
                 StringAssert.EndsWith(" - opened clip 12A" + Environment.NewLine, File.ReadAllText(Path.Combine(logsPath, "Log", "XVIEWER.log")));
                 StringAssert.Contains("creating window", File.ReadAllText(Path.Combine(logsPath, "Log", "TESTPLAYERDLL.log")));

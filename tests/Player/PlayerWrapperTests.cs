@@ -1,3 +1,6 @@
+extern alias CTorbetorUtil033;
+using CIPRemoteConstants = CTorbetorUtil033::CIPRemoteConstants;
+using TimeCode = CTorbetorUtil033::TimeCode;
 using System;
 using System.IO;
 using System.Threading;

@@ -1,3 +1,7 @@
+extern alias CTorbetorUtil033;
+using CIPRemoteConstants = CTorbetorUtil033::CIPRemoteConstants;
+using TcConverters = CTorbetorUtil033::TcConverters;
+using TimeCode = CTorbetorUtil033::TimeCode;
 using System;
 using NUnit.Framework;
 
@@ -23,7 +27,7 @@ namespace Tests.Player
         [Test]
         public void NtscDropStringKeepsItsStandardThroughTheXviewerEnums()
         {
-            ulong tc64 = TcConverters.ConvertFromStringToUInt64("01:00:00;02.", CIPRemoteConstants.LSM_Video.Std_Ntsc_Drop, Xviewer.TimeCode.tctype.TC_TYPE_HANC_LTC);
+            ulong tc64 = TcConverters.ConvertFromStringToUInt64("01:00:00;02.", CIPRemoteConstants.LSM_Video.Std_Ntsc_Drop, CTorbetorUtil033::Xviewer.TimeCode.tctype.TC_TYPE_HANC_LTC);
 
             TimeCode tc = TimeCode.CreateTimeCodeFromUInt64(tc64);
             Assert.AreEqual(CIPRemoteConstants.LSM_Video.Std_Ntsc_Drop, tc.VideoFormat);
