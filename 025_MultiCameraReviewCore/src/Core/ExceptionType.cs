@@ -18,5 +18,9 @@ namespace MultiCameraReview.Core.Core
         Normal,
         [ExpceptionHandlerResult("Caused from FisrtChange, can be ignored, but user case may be wrong.")]
         FirstChance,
+        [ExpceptionHandlerResult("Caused from Critical, the current operation failed.")]
+        Critical,
+        [ExpceptionHandlerResult("Caused from Handle, can be ignored, but user case may be wrong.")]
+        Handle,
     }
 }

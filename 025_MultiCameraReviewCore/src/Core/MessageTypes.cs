@@ -8,5 +8,10 @@ namespace MultiCameraReview.Core.Core
         RemoteStatus,
         GeneralInfo,
         ClipCreation,
+        Warning,
+        Error,
+        ErrorMessage = Error,
+        Information = GeneralInfo,
+        TYPE_INFORMATION = GeneralInfo,
     }
 }

@@ -16,6 +16,32 @@ namespace MultiCameraReview.Core.Core
 
         RePlay ,
         
-        SmartReplay
+        SmartReplay,
+
+        // Storyboard, clip and timeline modes named by MultiCameraReview.Common (024) and MCRTimeline (022).
+        All,
+        Review,
+        LiveRec,
+        Default,
+        File,
+        NewsLine,
+        STP,
+        AREA,
+        PLAYLIST,
+        Category,
+        Event,
+        Schedule,
+        FeedbackList,
+        Logging,
+        MultiCameraReview,
+        ReplayLive,
+
+        // The same modes under the names other callers use.
+        Standalone = StandAlone,
+        HighLight = HighLights,
+        Replay = RePlay,
+        InstantReplay = RePlay,
+        SyncReplay = SmartReplay,
+        Playlist = PLAYLIST
     }
 }

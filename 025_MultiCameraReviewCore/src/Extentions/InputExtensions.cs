@@ -1,4 +1,3 @@
-using MultiCameraReview.Core.Core.KeyboardHook;
 using System.Windows.Input;
 
 namespace MultiCameraReview.Core.Extentions

@@ -1,12 +1,15 @@
 namespace MultiCameraReview.Core.Helper
 {
     /// <summary>
-    /// Disabled is set to 3, so the value 2 names no member.
+    /// Disabled is set to 3 and Play to 2.
     /// </summary>
     public enum LoadToPGM
     {
         Automatic,
         Manual,
+        Play = 2,
         Disabled = 3,
+        PGM = Automatic,
+        DISABLED = Disabled,
     }
 }

@@ -1,4 +1,3 @@
-using MultiCameraReview.Core.Config;
 
 namespace MultiCameraReview.Core.IniConfigurationProvider
 {

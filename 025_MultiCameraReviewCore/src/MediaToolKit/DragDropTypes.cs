@@ -7,6 +7,8 @@ namespace MultiCameraReview.Core.MediaToolKit
     {
         Recorder,
 
-        Server
+        Server,
+
+        None = -1
     }
 }

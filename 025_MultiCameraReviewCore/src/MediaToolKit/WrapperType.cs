@@ -12,6 +12,8 @@ namespace MultiCameraReview.Core.MediaToolKit
 
         [MouseHandler(typeof (PlayerHandler))] Mosaic = 0,
 
-        [MouseHandler(typeof (LayOutHandler))] LayOut = 1
+        [MouseHandler(typeof (LayOutHandler))] LayOut = 1,
+
+        Current = 2
     }
 }

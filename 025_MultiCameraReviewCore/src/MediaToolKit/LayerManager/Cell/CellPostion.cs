@@ -56,5 +56,6 @@ namespace MultiCameraReview.Core.MediaToolKit.LayerManager.Cell
         [ReplaceCells(Self)]
         [Proxy(typeof(BottomRightSearcher))]
         BottomRight = Bottom | Right,
+        Fat = Top | Bottom | Left | Right,
     }
 }

@@ -1,0 +1,8 @@
+namespace MultiCameraReview.DataModel.Channels
+{
+    public enum RecorderStatus
+    {
+        Inactive,
+        Active
+    }
+}

@@ -1,0 +1,9 @@
+namespace MultiCameraReview.Core.MouseHandler
+{
+    /// <summary>
+    /// Mouse handler named by WrapperType.LayOut.
+    /// </summary>
+    public class LayOutHandler
+    {
+    }
+}
