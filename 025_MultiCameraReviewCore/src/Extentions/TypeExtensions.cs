@@ -44,7 +44,7 @@ namespace MultiCameraReview.Core.Extentions
         /// <param name="enumType">目标枚举</param>
         /// <param name="spliteChar">字符串分割符号</param>
         /// <returns></returns>
-        public static string EnumValuesToString(Type enumType, string spliteChar)
+        public static string EnumValuesToString(this Type enumType, string spliteChar)
         {
             if (enumType.IsEnum)
             {
