@@ -2,11 +2,9 @@ using Lib.Common.Extensions;
 using Lib.Common.Time;
 using Lib.LinXApi;
 using MultiCameraReview.Common.Extensions;
-using MultiCameraReview.Core.Data;
-using MultiCameraReview.Core.Metadata;
 using ObroRen;
 using System.Linq;
-using static MultiCameraReview.Core.Core;
+using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Helper;
 
 namespace MultiCameraReview.Common

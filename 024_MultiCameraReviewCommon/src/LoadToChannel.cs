@@ -1,5 +1,5 @@
 using ObroRen;
-using static MultiCameraReview.Core.Core;
+using MultiCameraReview.Core.Core;
 
 namespace MultiCameraReview.Common
 {

@@ -1,7 +1,7 @@
 namespace MultiCameraReview.Common
 {
     using MultiCameraReview.Core.MediaToolKit.LayerManager;
-    using MultiCameraReview.DataModel;
+    using MultiCameraReview.DataModel.Message;
 
     /// <summary>
     /// A recorder dropped (or cleared) on a player tile.

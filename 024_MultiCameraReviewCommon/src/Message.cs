@@ -3,7 +3,6 @@ namespace MultiCameraReview.Common
     using MultiCameraReview.Common.Message;
     using MultiCameraReview.Core;
     using MultiCameraReview.Core.MediaToolKit;
-    using MultiCameraReview.DataModel.DataBase;
     using System;
     using System.Runtime.InteropServices;
 

@@ -5,7 +5,6 @@ namespace MultiCameraReview.Common
     using System.Linq;
     using System.Xml.Serialization;
 
-    using MultiCameraReview.Common.Extentions;
     using MultiCameraReview.Common.Message;
     using MultiCameraReview.Core.Attributes;
     using MultiCameraReview.Core.Core;

@@ -10,7 +10,6 @@ namespace MultiCameraReview.Common
     using MultiCameraReview.Common.Message;
     using MultiCameraReview.Core;
     using MultiCameraReview.Core.Attributes;
-    using MultiCameraReview.Core.Config;
     using MultiCameraReview.Core.Core;
     using MultiCameraReview.Core.Core.Messenger;
     using MultiCameraReview.Core.Extentions;

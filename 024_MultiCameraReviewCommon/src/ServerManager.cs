@@ -11,7 +11,6 @@ using MultiCameraReview.Core.Core.Messenger;
 using MultiCameraReview.Core.Helper;
 using MultiCameraReview.DataModel.Channels;
 using MultiCameraReview.DataModel.Message.Channels;
-using MultiCameraReview.DataModel.Message.Configuration;
 using ObroRen;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ using Lib.Common.Time;
 using Lib.Common.Utils;
 using Lib.LinXApi;
 using MCRTimeline.Services;
-using MultiCameraReview.Common.Attributes;
 using MultiCameraReview.Common.Extensions;
 using MultiCameraReview.Common.Message;
 using MultiCameraReview.Core;
@@ -22,7 +21,6 @@ using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Core.Messenger;
 using MultiCameraReview.Core.Helper;
 using MultiCameraReview.DataModel.Message;
-using MultiCameraReview.DataModel.Serializable;
 using LoadToPGM = MultiCameraReview.Core.Helper.LoadToPGM;
 
 namespace MultiCameraReview.Common

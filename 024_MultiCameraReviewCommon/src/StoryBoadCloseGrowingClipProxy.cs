@@ -5,7 +5,6 @@ using System.Text;
 using Lib.Common.Time;
 using Lib.LinXApi;
 using MultiCameraReview.Common.Extensions;
-using MultiCameraReview.Common.Helper;
 using MultiCameraReview.Common.Message;
 using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Core.Messenger;

@@ -13,7 +13,6 @@ using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Extentions;
 using MultiCameraReview.Core.Helper;
 using MultiCameraReview.Core.MediaToolKit;
-using MultiCameraReview.Core.MessageDispatcher;
 
 namespace MultiCameraReview.Common.Extensions
 {

@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Helper;
 using ObroRen;
 

@@ -9,7 +9,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Lib.Base.Extensions;
 using MultiCameraReview.Common.Message;
-using MultiCameraReview.Common.SessionModel;
 using MultiCameraReview.Core.Helper;
 
 namespace MultiCameraReview.Common.ImportExport

@@ -1,5 +1,4 @@
 using MultiCameraReview.Core.MediaToolKit.LayerManager;
-using MultiCameraReview.Core.MediaToolKit.ViewModel;
 
 namespace MultiCameraReview.Common.Message
 {

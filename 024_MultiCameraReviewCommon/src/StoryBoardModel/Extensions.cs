@@ -8,7 +8,6 @@ using Lib.Base;
 using Lib.Common.Time;
 using MultiCameraReview.DataModel;
 using MultiCameraReview.Common.Extensions;
-using MultiCameraReview.Common.Notify;
 using MultiCameraReview.Core;
 using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Helper;

@@ -5,7 +5,6 @@ using MultiCameraReview.Common.Message;
 using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Core.Messenger;
 using MultiCameraReview.Core.Helper;
-using MultiCameraReview.DataModel.LangRes;
 using MultiCameraReview.DataModel.Message;
 using ObroRen;
 using System;

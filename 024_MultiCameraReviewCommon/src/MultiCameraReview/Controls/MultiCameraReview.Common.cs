@@ -4,11 +4,9 @@ namespace MultiCameraReview.Controls
     using MultiCameraReview.Common.Message;
     using MultiCameraReview.Core;
     using MultiCameraReview.Core.Core;
-    using MultiCameraReview.Core.DataStruct;
     using MultiCameraReview.Core.Helper;
     using MultiCameraReview.Core.MediaToolKit;
     using MultiCameraReview.DataModel;
-    using MultiCameraReview.DataModel.Core;
     using ObroRen;
     using System;
     using System.Diagnostics.CodeAnalysis;
