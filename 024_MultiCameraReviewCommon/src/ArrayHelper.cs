@@ -46,7 +46,7 @@ namespace MultiCameraReview.Common
         /// </summary>
         /// <param name="keywords"></param>
         /// <returns></returns>
-        public static string[] SetKeywords(LAL_KEYWORD_ARRAY keywords)
+        public static string[] SetKeywords(this LAL_KEYWORD_ARRAY keywords)
         {
             return new[]
                 {
@@ -88,7 +88,7 @@ namespace MultiCameraReview.Common
         /// </summary>
         /// <param name="keywords"></param>
         /// <returns></returns>
-        public static string GetString(LAL_KEYWORD_ARRAY keywords)
+        public static string GetString(this LAL_KEYWORD_ARRAY keywords)
         {
             var sb = new StringBuilder();
             sb.Append(keywords.KEYWORD0.ToDefaultCodingString()).Append(", ");

@@ -345,7 +345,7 @@ namespace MultiCameraReview.Common
                     camearinfo.ServerIP = string.Empty;
                     camearinfo.TrainID = string.Empty;
                     camearinfo.ServerName = string.Empty;
-                    camearinfo.SuperSlowMotion = SuperSlowMotions.Normal;
+                    camearinfo.SuperSlowMotion = SuperSlowMotions.None;
                     newValue.RecorderInfo.Reset(false);
                     // Checked after the tile is cleared, so the server is disconnected only when
                     // no tile on any page still points at it.
@@ -956,7 +956,7 @@ namespace MultiCameraReview.Common
             {
                 // ZoomedIndex values are list positions in CameraInfo, so they must be below the
                 // tile count, which is 16 for inserted pages.
-                parameter.ZoomedIndex.ForEach(o => pageConfig.CameraInfo[o].IsZoomed = true);
+                Array.ForEach(parameter.ZoomedIndex, o => pageConfig.CameraInfo[o].IsZoomed = true);
             }
         }
 

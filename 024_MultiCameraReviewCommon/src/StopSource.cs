@@ -13,6 +13,11 @@ namespace MultiCameraReview.Common
         /// <summary>
         /// Onyl Stop
         /// </summary>
-        OnlyStop
+        OnlyStop,
+
+        /// <summary>
+        /// The growing clip reached the longest time the LAL gives it
+        /// </summary>
+        LALGrowClipTime
     }
 }

@@ -44,6 +44,27 @@ namespace MultiCameraReview.Common
             Serverid = 0;
 
         }
+
+        /// <summary>
+        /// A new storyboard: its key frames go to a new folder of the mode.
+        /// </summary>
+        public StoryBoard(string timeCode, int index, ModeType mode)
+            : this(timeCode, index, mode, BitmapHelper.GetStoryBoardImageFolder(mode))
+        {
+        }
+
+        /// <summary>
+        /// A storyboard restored from the session keeps its key frame folder.
+        /// </summary>
+        public StoryBoard(string timeCode, int index, ModeType mode, string keyFrameFolder)
+            : this()
+        {
+            TimeCode = timeCode;
+            Index = index;
+            KeyFrameFolder = keyFrameFolder;
+            StoryBoardGuid = Guid.NewGuid().ToString();
+            this.SetStoryBoardMode(mode);
+        }
         private ClipInfo _dragClip;
 
         public ClipInfo DragClip
@@ -121,7 +142,7 @@ namespace MultiCameraReview.Common
         public volatile int CurtTryTime = 0;
         public volatile int MaxTryTimes = 0; // 最大重试次数
 
-        private LAL_ARCHIVE_STATUS _archiveStatus = LAL_ARCHIVE_STATUS.LAL_ARCHIVE_STOP;
+        private LAL_ARCHIVE_STATUS _archiveStatus = LAL_ARCHIVE_STATUS.Nothing;
         private System.Windows.Visibility _loadPlVisibility;
 
         public void SetCreatedSuccess(bool suc)

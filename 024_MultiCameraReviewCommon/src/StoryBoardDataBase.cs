@@ -812,7 +812,7 @@ namespace MultiCameraReview.Common
             {
                 _currentStoryBoard = null;
             }
-            Messenger.MessageSender.SendMessage(new TimeLineDeletePlayListerMessage(sb.StoryBoardGuid));
+            Core.Core.Messenger.MessageSender.SendMessage(new TimeLineDeletePlayListerMessage(sb.StoryBoardGuid));
         }
 
         /// <summary>

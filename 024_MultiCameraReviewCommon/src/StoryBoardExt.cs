@@ -352,7 +352,7 @@ namespace MultiCameraReview.Common
 
             if (isDeleteKeyFrame)//need to delete key frame files as this item failed to add to plst,may be the clip do not exist if remove train from trainList.
             {
-                IOHelper.DeleteEntityFrame(clip.KeyFramePath);
+                IOHelper.DeleteEntityFrame(clip.KeyFramePath, false);
             }
 
             // When the last clip goes, the timeline is told to delete the playlist and no marker
@@ -442,7 +442,7 @@ namespace MultiCameraReview.Common
                 sb.RemoveClip(clip);
                 if (isDeleteKeyFrame)//need to delete key frame files as this item failed to add to plst,may be the clip do not exist if remove train from trainList.
                 {
-                    IOHelper.DeleteEntityFrame(clip.KeyFramePath);
+                    IOHelper.DeleteEntityFrame(clip.KeyFramePath, false);
                 }
                 if (sb.ClipList.Count == 0)
                 {
@@ -623,7 +623,7 @@ namespace MultiCameraReview.Common
                         var channelName = EncodingHelper.DefaultEncoding.GetString(new byte[] { clip.ChannelId });
                         var channelrealPos = string.Format("{0:D}", clip.Pos) + channelName;
                         string strMsg = string.Format(LanguageResourceManager.Instance.LocalizationResource("Resource.StoryBoard.CreateClipSucc", "{0} has been created to {1}/ {2} and added to {3}.", ""), channelrealPos, server.BuildServerName(), server.MachineNetNumber, sb.PlstName);
-                        strMsg.SendToNotify();
+                        strMsg.SendToNotify(MessageTypes.ClipCreation);
                     }
                     return true;
                 }
@@ -656,7 +656,7 @@ namespace MultiCameraReview.Common
                                 var channelName = EncodingHelper.DefaultEncoding.GetString(new byte[] { clip.ChannelId });
                                 var channelrealPos = string.Format("{0:D}", clip.Pos) + channelName;
                                 string strMsg = string.Format(LanguageResourceManager.Instance.LocalizationResource("Resource.StoryBoard.CreateClipSucc", "{0} has been created to {1}/ {2} and added to {3}.", ""), channelrealPos, server.BuildServerName(), server.MachineNetNumber, sb.PlstName);
-                                strMsg.SendToNotify();
+                                strMsg.SendToNotify(MessageTypes.ClipCreation);
                             }
                             return true;
                         }

@@ -27,7 +27,7 @@ namespace MultiCameraReview.Common
         /// <returns>
         /// 所在位置.
         /// </returns>
-        public static int GetOverIndex(byte[] pbyte)
+        public static int GetOverIndex(this byte[] pbyte)
         {
             // Returns the index of the first zero byte, or the array length if there is none,
             // which is the length of a zero-terminated string.
@@ -340,7 +340,7 @@ namespace MultiCameraReview.Common
         /// <returns>
         /// 一个LsmId的位置.3+3
         /// </returns>
-        public static int GetPosFromLsmid(string strLsmid)
+        public static int GetPosFromLsmid(this string strLsmid)
         {
             // Strings shorter than 6 return 0, while non-digits at positions 3-5 return -1, so
             // callers see two different "not found" values. Example: "001023X" gives 23.
@@ -409,7 +409,7 @@ namespace MultiCameraReview.Common
         /// <returns>
         /// 路由编号.
         /// </returns>
-        public static byte GetDesChFromLsmid(string strLsmid)
+        public static byte GetDesChFromLsmid(this string strLsmid)
         {
             if (strLsmid.Length < 7)
             {

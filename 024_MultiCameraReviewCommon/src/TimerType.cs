@@ -18,6 +18,8 @@ namespace MultiCameraReview.Common
         /// <summary>
         /// timeout
         /// </summary>
-        TimeOut
+        TimeOut,
+
+        TabManageTimer
     }
 }

@@ -1,5 +1,5 @@
 using Lib.Common.Time;
-using Lib.Controls.MTimeCode4Control;
+using static Lib.Controls.MTimeCode4Control;
 
 namespace MultiCameraReview.Common.Message
 {

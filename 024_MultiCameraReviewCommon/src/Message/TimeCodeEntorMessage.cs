@@ -1,4 +1,4 @@
-using Lib.Controls.MTimeCode4Control;
+using static Lib.Controls.MTimeCode4Control;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace MultiCameraReview.Common.Message

@@ -308,7 +308,7 @@ namespace MultiCameraReview.Common.StoryBoardModel
             {
                 CoreStringToNotifyExtension.SendToNotify(
                     string.Format("Preload playlist {0} failed, attached remote is not activated",
-                    this.StoryBoard.DesPos));
+                    this.StoryBoard.DesPos), MessageTypes.Warning);
                 return;
             }
 
@@ -350,7 +350,7 @@ namespace MultiCameraReview.Common.StoryBoardModel
             {
                 CoreStringToNotifyExtension.SendToNotify(
                     string.Format("Preload playlist {0} failed, attached remote is not activated",
-                    this.StoryBoard.DesPos));
+                    this.StoryBoard.DesPos), MessageTypes.Warning);
                 return;
             }
 
