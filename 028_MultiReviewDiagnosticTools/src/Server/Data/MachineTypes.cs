@@ -1,0 +1,10 @@
+namespace MultiReviewDiagnosticTools.Server.Data
+{
+	/// <summary>
+	/// Invalid marks the cleared state.
+	/// </summary>
+	public enum MachineTypes
+	{
+		Invalid = -1
+	}
+}
