@@ -1,6 +1,6 @@
 using System;
 using System.Net;
-using System.Net.FtpClient;
+using FluentFTP;
 
 namespace MultiReviewDiagnosticTools.Server
 {

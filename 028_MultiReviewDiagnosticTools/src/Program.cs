@@ -1,0 +1,53 @@
+namespace MultiReviewDiagnosticTools
+{
+    using System;
+    using System.Linq;
+    using System.Net;
+    using System.Windows.Forms;
+    using GalaSoft.MvvmLight.Messaging;
+    using MultiReviewDiagnosticTools.Properties;
+    using MultiReviewDiagnosticTools.Server;
+
+    internal static class Program
+    {
+        /// <summary>
+        /// Shows the window, then hands the view models what they wait for on the messenger: the
+        /// local addresses and the servers that LinX discovers.
+        /// </summary>
+        [STAThread]
+        private static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            // The view models register on the messenger when the window creates them.
+            var form = new MainForm();
+
+            var localIps = getLocalIpAddresses();
+            Messenger.Default.Send(localIps);
+
+            var linx = new LinxManager();
+            linx.Initialyze(localIps[1].GetAddressBytes());
+            linx.DiscoverServer();
+            foreach (var server in ServerManager.Instance.Servers.ToList())
+            {
+                Messenger.Default.Send(server);
+            }
+
+            Application.Run(form);
+            linx.Shutdown();
+        }
+
+        private static IPAddress[] getLocalIpAddresses()
+        {
+            var setting = Settings.Default.LocalIpAddresses;
+            if (string.IsNullOrEmpty(setting))
+            {
+                return Dns.GetHostAddresses(Dns.GetHostName());
+            }
+
+            return setting.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(o => IPAddress.Parse(o.Trim())).ToArray();
+        }
+    }
+}
