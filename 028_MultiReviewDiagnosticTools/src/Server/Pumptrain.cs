@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using FluentFTP;
+using FluentFTP.Exceptions;
 
 namespace MultiReviewDiagnosticTools.Server
 {
@@ -29,7 +30,7 @@ namespace MultiReviewDiagnosticTools.Server
                 // Connect
                 client.Host = server;
                 client.Credentials = new NetworkCredential("live", "<password>");
-                client.DataConnectionType = FtpDataConnectionType.PASV;
+                client.Config.DataConnectionType = FtpDataConnectionType.PASV;
                 client.Connect();
 
                 // Configure connection to server
