@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Lib.Common.Extensions;
 using Lib.Common.Time;
 using Key = System.Windows.Input.Key;
 

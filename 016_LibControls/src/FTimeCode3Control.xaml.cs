@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Lib.Base;
-using Lib.Common.Extensions;
 using Lib.Common.Time;
 
 namespace Lib.Controls

@@ -16,6 +16,10 @@ namespace Lib.Controls
         /// <summary>
         /// エラー
         /// </summary>
-        Error
+        Error,
+        /// <summary>
+        /// Question (shown with the Information image)
+        /// </summary>
+        Question
     }
 }

@@ -21,7 +21,7 @@ namespace Lib.Controls
 		/// <summary>
 		/// 设置选框右侧元素的光标
 		/// </summary>
-		public static void SetRigthFocus(TextBox myTextBox, Panel layout, bool isFindSelf, out TextBox rightTextbox)
+		public static void SetRigthFocus(this TextBox myTextBox, Panel layout, bool isFindSelf, out TextBox rightTextbox)
 		{
 			//注意：如果是递归调用函数，必须先给此返回值赋默认值
 			rightTextbox = null;
@@ -56,7 +56,7 @@ namespace Lib.Controls
 		/// <summary>
 		/// 设置选框左侧元素的光标
 		/// </summary>
-		public static void SetLeftFocus(TextBox myTextBox, Panel layout, bool isFindSelf, out TextBox leftTextbox)
+		public static void SetLeftFocus(this TextBox myTextBox, Panel layout, bool isFindSelf, out TextBox leftTextbox)
 		{
 			//注意：如果是递归调用函数，必须先给此返回值赋默认值
 			leftTextbox = null;
@@ -86,7 +86,7 @@ namespace Lib.Controls
 			}
 		}
 
-		public static void SetNumRanage(TimeCodeTextBox textBox, string value)
+		public static void SetNumRanage(this TimeCodeTextBox textBox, string value)
 		{
 			// value must hold a '-', as in "0-59", which gives MinimizeValue 0 and MaximizeValue
 			// 59.
