@@ -2,8 +2,6 @@ using GalaSoft.MvvmLight;
 using System;
 using System.Linq;
 using Lib.Common.Time;
-using Lib.Common.Extensions;
-using Lib.Common.Binding;
 using ObroRen;
 using MultiCameraReview.Core.Core;
 using System.Xml.Serialization;

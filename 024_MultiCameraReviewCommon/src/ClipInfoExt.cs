@@ -1,4 +1,3 @@
-using Lib.Common.Extensions;
 using Lib.Common.Time;
 using Lib.LinXApi;
 using MultiCameraReview.Common.Extensions;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Collections.ObjectModel;
 using MultiCameraReview.Core.Helper;
-using Lib.Common.Extensions;
 using Lib.Base;
 using Lib.Base.Extensions;
 using Lib.Common.Time;
