@@ -57,7 +57,8 @@ namespace MultiCameraReview.Core.Core
                         }
                     });
                 }
-                return sb.ToString();
+                // Lines end in "\r\n" on every platform, as ToKeyValueObject splits them.
+                return sb.ToString().Replace(Environment.NewLine, "\r\n");
             }
             throw new Exception("this Type " + type.Name + " isn't serializable");
         }

@@ -4,15 +4,21 @@ using MultiCameraReview.Common;
 using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Extentions;
 using System;
+using System.Configuration;
 using System.Diagnostics;
+using System.IO;
 
 namespace MultiCameraReview.Core.Helper.Log
 {
     public class DefaultMultireviewLogger: IMultireviewLogger
     {
-        public static string ErrorKeyFramePath = @"C:\TORBETORLogs\MultiReview\InCorretKeyFrame\";
+        /// <summary>
+        /// The log folder: setting MultiReviewLogsDir (appSettings, else environment variable), else C:\TORBETORLogs\MultiReview.
+        /// </summary>
+        private static readonly string LogsDir = ConfigurationManager.AppSettings["MultiReviewLogsDir"]
+            ?? Environment.GetEnvironmentVariable("MultiReviewLogsDir") ?? @"C:\TORBETORLogs\MultiReview";
 
-        private const string LogsDir = @"C:\TORBETORLogs\MultiReview";
+        public static string ErrorKeyFramePath = Path.Combine(LogsDir, "InCorretKeyFrame") + Path.DirectorySeparatorChar;
         public const string LalLogsDir = @"C:\TORBETORLogs\MultiReview";
 
         public void Initialize()

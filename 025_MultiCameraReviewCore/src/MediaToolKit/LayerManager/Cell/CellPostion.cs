@@ -38,7 +38,7 @@ namespace MultiCameraReview.Core.MediaToolKit.LayerManager.Cell
 
         [Index(4,true)]
         [EnableToSource(true)]
-        [ReplaceCells(Self)]
+        [ReplaceCells(Fat)]
         [Proxy(typeof(TopLeftSearcher))]
         TopLeft =  Top | Left,
         [Index(3, false)]
@@ -53,7 +53,7 @@ namespace MultiCameraReview.Core.MediaToolKit.LayerManager.Cell
         BottomLeft =  Bottom | Left,
         [Index(1, false)]
         [EnableToSource(true)]
-        [ReplaceCells(Self)]
+        [ReplaceCells(Fat)]
         [Proxy(typeof(BottomRightSearcher))]
         BottomRight = Bottom | Right,
         Fat = Top | Bottom | Left | Right,

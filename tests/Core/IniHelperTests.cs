@@ -1,0 +1,53 @@
+using System.IO;
+using MultiCameraReview.Core.IniConfigurationProvider;
+using NUnit.Framework;
+
+namespace Tests.Core
+{
+    /// <summary>
+    /// The data-access configuration read from its ini file through IniHelper (kernel32 profile functions).
+    /// </summary>
+    [TestFixture]
+    public class IniHelperTests
+    {
+        private string _iniFile;
+
+        [SetUp]
+        public void SetUp()
+        {
+            _iniFile = Path.GetTempFileName();
+            File.WriteAllText(_iniFile, "[DAClient]\r\nLowRes_DAClientNumber=4\r\n[Cache_LowRes]\r\nDiskCachePath = /cache/lowres\r\nDiskCacheSize_GB=200\r\nDiskCacheLivePercentage=25\r\n");
+        }
+
+        [Test]
+        public void ValuesAreReadBySectionAndKey_AMissingKeyOrFileGivesEmpty()
+        {
+            var configuration = new MultireviewDataAcessConfiguration(_iniFile);
+
+            Assert.AreEqual("4", configuration.DAClient_LowRes_DAClientNumber);
+            Assert.AreEqual("/cache/lowres", configuration.Cache_LowRes_DiskCachePath);
+            Assert.AreEqual(50f, float.Parse(configuration.Cache_LowRes_DiskCacheSize_GB));
+            Assert.AreEqual(string.Empty, configuration.Cache_LowRes_MemoryUnitNum);
+            Assert.AreEqual(string.Empty, new MultireviewDataAcessConfiguration(_iniFile + ".missing").DAClient_LowRes_DAClientNumber);
+        }
+
+        [Test]
+        public void WrittenValueIsReadBack()
+        {
+            var ini = new IniHelper(_iniFile);
+
+            ini.IniWriteValue("Cache_HiRes", "MemoryUnitNum", "16");
+            ini.IniWriteValue("DAClient", "LowRes_DAClientNumber", "8");
+
+            Assert.AreEqual("16", ini.IniReadValue("Cache_HiRes", "MemoryUnitNum"));
+            Assert.AreEqual("8", ini.IniReadValue("DAClient", "LowRes_DAClientNumber"));
+            Assert.AreEqual("/cache/lowres", ini.IniReadValue("Cache_LowRes", "DiskCachePath"));
+        }
+
+        [TearDown]
+        public void TearDown()
+        {
+            File.Delete(_iniFile);
+        }
+    }
+}
