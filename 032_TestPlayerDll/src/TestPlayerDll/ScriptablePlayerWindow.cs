@@ -1,3 +1,4 @@
+extern alias CTorbetorUtil033;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,11 +15,12 @@ using System.Net.NetworkInformation;
 using MMEPlayerWrapper;
 using CIPRemoteConstants = ExpPlayerDllLib.CIPRemoteConstants;
 using ButtonConstants = ShuttlePro.ShuttlePro2Wrapper.ButtonConstants;
-using CLog = Log.CLog.Log;
-using Log.CLog;
+using CLog = CTorbetorUtil033::Xviewer.Log.CLog.Log;
+using static Log.CLog;
 using ShuttlePro;
 using Range2SliderControl;
-using CTorbetorUtil.CConvert;
+using static CTorbetorUtil033::CTorbetorUtil.CConvert;
+using TimeCode = CTorbetorUtil033::TimeCode;
 using System.Text;
 using PlayerCommonLibs;
 using Microsoft.Win32;
@@ -2608,7 +2610,7 @@ namespace TestPlayerDll
 
         public string GetOffsetTC()
         {
-            return GetStringFromUInt64( _mmePlayer.GetOffsetTC() );
+            return GetStringFromUInt64( (uint)_mmePlayer.GetOffsetTC() );
         }
 
         public void SetAudioOutputChannelStr( string audioChannels )

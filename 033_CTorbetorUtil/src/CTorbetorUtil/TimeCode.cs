@@ -18,6 +18,7 @@ public class CIPRemoteConstants
     public enum TC_TYPE : byte
     {
         TC_TYPE_ANAL_LTC = 2,
+        TYPE_LEGACY = 2,
         TC_TYPE_HANC_LTC = 1,
         TC_TYPE_HANC_VITC = 0,
         // Name 038's go-to-timecode uses for the user timecode.
@@ -28,7 +29,10 @@ public class CIPRemoteConstants
     {
         Std_Pal = 1,
         Std_Ntsc = 2,
-        Std_Ntsc_Drop = 4
+        Std_Ntsc_Drop = 4,
+        LSM_VIDEO_SYSTEM_PAL_25 = 1,
+        LSM_VIDEO_SYSTEM_NTSC = 2,
+        LSM_VIDEO_SYSTEM_NTSC2997 = 4
     }
 
     public enum LsmClipVideoFormatStatus : byte
