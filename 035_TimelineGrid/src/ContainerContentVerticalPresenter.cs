@@ -22,7 +22,7 @@ namespace TimelineGrid
         /// </summary>
         protected override string ContentTemplatePropertyName
         {
-            get { return TimelineGridControlDate.ContainerHorizontalPanelProperty.Name; }
+            get { return TimelineGridControlDate.ContainerVerticalPanelProperty.Name; }
         }
     }
 }
