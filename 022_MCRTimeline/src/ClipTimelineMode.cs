@@ -1,6 +1,5 @@
 using System;
 using Lib.Common.Time;
-using Lib.Common.Proto.API.Request;
 using MCRTimeline.Extensions;
 using System.Diagnostics;
 using MultiCameraReview.Core.Helper;

@@ -47,6 +47,8 @@ namespace MCRTimeline
         GardBandOut,
     }
 
+    // MarkerType stands in MarkerInfo.cs too, with the same values in the same order: that copy builds.
+#if false
     public enum MarkerType
     {
         StoryBoard,
@@ -57,4 +59,5 @@ namespace MCRTimeline
         CurrentTime,
         CacheMarker,
     }
+#endif
 }

@@ -1,5 +1,4 @@
 using Lib.Base;
-using Lib.Common.Event;
 using Lib.Common.Time;
 using Lib.LinXApi;
 using MultiCameraReview.Core.Core;

@@ -8,7 +8,7 @@ namespace MultiCameraReview.Core.Core
     /// </summary>
     public static class ExceptionHandler
     {
-        public static void ThrowException<T>(T exception, ExceptionType exceptionType) where T : Exception
+        public static void ThrowException<T>(T exception, ExceptionType exceptionType = ExceptionType.Normal) where T : Exception
         {
             LogWriter.CriticalLogInfo(exceptionType, "{0}", exception);
         }
