@@ -104,7 +104,7 @@ namespace Tests.Common
             _lal.AddServer(3301, "XT3-D", "127.0.0.51", "127.0.0.151", "CAM A", "CAM B");
             ServerManager.DiscoverServers();
             SessionManager.Instance.SetAttachedServer(Attach(3301, "127.0.0.51"));
-            var trainB = ServerManager.GetServer(3301);
+            var server = ServerManager.GetServer(3301);
             Assert.AreEqual(0, ServerManager.GetUseablePlyPos(), "no playlist position before the playlist database is loaded");
 
             var create = new LAL_COMMAND_MANAGEMENT_CLIP_CREATE
@@ -127,7 +127,7 @@ namespace Tests.Common
             Assert.AreEqual(2u, ServerManager.GetUseableClipPos(3301, ref channel));
             Assert.IsTrue(ServerManager.IsPlayListExist(3301, 1));
             Assert.AreEqual(2, ServerManager.GetUseablePlyPos());
-            Assert.AreSame(trainB, ServerManager.GetServer(clip._umidField));
+            Assert.AreSame(server, ServerManager.GetServer(clip._umidField));
         }
     }
 }
