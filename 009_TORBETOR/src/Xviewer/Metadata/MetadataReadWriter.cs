@@ -7,6 +7,9 @@ using TORBETOR.IPDirector.Logic;
 
 namespace Xviewer.Metadata
 {
+    // TimeCode here is the global class of 033, not the namespace Xviewer.TimeCode.
+    using TimeCode = global::TimeCode;
+
     /// <summary>
     /// Reads and writes the clip metadata XML. The "2" methods go through an ITorbetorXmlUpdater
     /// built from the same file, and the plain XmlDocument code covers nodes the updater does not

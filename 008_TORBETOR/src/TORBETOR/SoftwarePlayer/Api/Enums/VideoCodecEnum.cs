@@ -335,6 +335,32 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         [EnumMember] CodecFlashG2M4 = 223,
         [EnumMember] CodecFlashVP6 = 224,
         [EnumMember] CodecFlashVP8 = 225,
-        [EnumMember] CodecKmt = 226
+        [EnumMember] CodecKmt = 226,
+        // Codecs of XT recorders (MetadataReadWriter.ConvertFromXTVideoFormat), on the members above.
+        [EnumMember] VIDEO_CODEC_UNNKNOWN = 200,
+        [EnumMember] VIDEO_CODEC_MPEG2I_50 = 12,
+        [EnumMember] VIDEO_CODEC_MPEG2I_25 = 12,
+        [EnumMember] VIDEO_CODEC_DVCPROHD_50 = 23,
+        [EnumMember] VIDEO_CODEC_DVCPROHD_25 = 23,
+        [EnumMember] VIDEO_CODEC_AVCI50_100 = 30,
+        [EnumMember] VIDEO_CODEC_AVCI50_50 = 29,
+        [EnumMember] VIDEO_CODEC_AVCI50_25 = 29,
+        [EnumMember] VIDEO_CODEC_AVCI50_12 = 29,
+        [EnumMember] VIDEO_CODEC_XDCAM_50HD422_50 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_35HD422_50 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_18HD420_50 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_50HD422_25 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_35HD422_25 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_18HD420_25 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_50HD422_30 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_35HD422_30 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_18HD420_30 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_50SD422_50 = 4,
+        [EnumMember] VIDEO_CODEC_XDCAM_50SD422_25 = 4,
+        [EnumMember] VIDEO_CODEC_XDCAM_50SD422_30 = 4,
+        [EnumMember] VIDEO_CODEC_XDCAM_35SD422_30 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_25SD420_50 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_25SD420_25 = 31,
+        [EnumMember] VIDEO_CODEC_XDCAM_25SD420_30 = 31
     }
 }

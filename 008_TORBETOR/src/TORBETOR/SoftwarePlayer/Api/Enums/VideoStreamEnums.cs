@@ -91,6 +91,7 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         [EnumMember] Mpeg2ES = 17,
         [EnumMember] Mp4 = 18,
         [EnumMember] Wave = 50,
+        [EnumMember] UNKNOWN = 99,
         [EnumMember] Not_specified = 99,
         [EnumMember] XT_MEDIA = 100,
         [EnumMember] Transcoded_file = 200,

@@ -55,6 +55,7 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         SYS_60 = 8,
         // Names the callers use, with the values of the members above.
         [EnumMember] SystemUnknown = 0,
+        [EnumMember] Undefined = 0,
         [EnumMember] Pal2398 = 1,
         [EnumMember] Pal24 = 2,
         [EnumMember] Pal25 = 3,
