@@ -23,7 +23,8 @@ namespace TORBETOR.IPDirector.Logic
             public enum CLockerErrorType
             {
                 NoError,
-                Timeout
+                Timeout,
+                NotOwner
             }
 
             private readonly Mutex mutex;
@@ -50,14 +51,13 @@ namespace TORBETOR.IPDirector.Logic
                 return owned ? CLockerErrorType.NoError : CLockerErrorType.Timeout;
             }
 
-            /// <summary> Releases the mutex if Lock took it; a lock not taken leaves nothing to release. </summary>
+            /// <summary> Releases the mutex Lock took; a lock not taken cannot be released (NotOwner). </summary>
             public CLockerErrorType Unlock()
             {
-                if (owned)
-                {
-                    mutex.ReleaseMutex();
-                    owned = false;
-                }
+                if (!owned)
+                    return CLockerErrorType.NotOwner;
+                mutex.ReleaseMutex();
+                owned = false;
                 return CLockerErrorType.NoError;
             }
 

@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using NUnit.Framework;
+using TORBETOR.Player.Controller.SoftwarePlayer.WPF;
+using TORBETOR.SoftwarePlayer.Api;
+using TORBETOR.SoftwarePlayer.Api.Enums;
+using TORBETOR.SoftwarePlayer.Provider;
+
+namespace Tests.SoftwarePlayer
+{
+    /// <summary>
+    /// PlayerProvider (009) as Xviewer builds it, with the callback helper of 007, over 023's MMEPlayer and the
+    /// native player stand-in. Needs a display (the player control's handle): run under xvfb-run.
+    /// </summary>
+    [TestFixture]
+    public class PlayerProviderTests
+    {
+        private string _dir;
+        private string _media;
+        private string _ini;
+
+        [SetUp]
+        public void CreateMedia()
+        {
+            _dir = Path.Combine(Path.GetTempPath(), "provider-" + Guid.NewGuid());
+            Directory.CreateDirectory(_dir);
+            _media = Path.Combine(_dir, "match12A.mxf");
+            File.WriteAllBytes(_media, new byte[100 * 1024]);
+            _ini = Path.Combine(TestContext.CurrentContext.TestDirectory, "MMEPlayerDll.ini");
+            File.WriteAllText(_ini, "LogsPath=" + Path.Combine(_dir, "logs") + "/\n");
+        }
+
+        [TearDown]
+        public void DeleteMedia()
+        {
+            File.Delete(_ini);
+            Directory.Delete(_dir, true);
+        }
+
+        [Test]
+        public void OpeningAMediaFillsItsDescriptionAndTellsTheHost()
+        {
+            using (var helper = new SoftwarePlayerCommandsCallbackHelper())
+            using (var provider = new PlayerProvider(helper, "PlayerProviderTests"))
+            {
+                MediaDescription announced = null;
+                helper.MediaChanged += (sender, e) => announced = e.MediaDescription;
+
+                provider.FillMediaDescription(_media);
+                // Not its return value: the stand-in's first frame callback hands MMEPlayer no audio
+                // levels (a null pointer), which MMEPlayer's Marshal.Copy refuses inside the open.
+                provider.Open(_media, false, 0);
+
+                MediaDescription desc = provider.MediaDescription();
+                Assert.AreSame(desc, announced);
+                Assert.AreEqual("match12A.mxf", desc.Filename);
+                Assert.AreEqual(_media, desc.FullPath);
+                Assert.AreEqual("match12A", desc.Clipname);
+                Assert.IsTrue(provider.IsOpen());
+                Assert.Greater(provider.GetLastTC(), provider.GetFirstTC());
+            }
+        }
+
+        [Test]
+        public void AMissingMediaIsNotOpened()
+        {
+            using (var helper = new SoftwarePlayerCommandsCallbackHelper())
+            using (var provider = new PlayerProvider(helper, "PlayerProviderTests"))
+            {
+                Assert.AreEqual(ReturnValue.FailedToOpen, provider.Open(_media + ".missing", false, 0));
+                Assert.IsFalse(provider.IsOpen());
+            }
+        }
+    }
+}
