@@ -1,7 +1,9 @@
 using System.Linq;
 using MultiCameraReview.Common;
 using MultiCameraReview.Common.Extensions;
-using MultiCameraReview.Core.Core.Messenger;
+using Lib.Common.Enum;
+using Lib.Common.Time;
+using MultiCameraReview.Core.Core;
 using NUnit.Framework;
 using ObroRen;
 
@@ -22,14 +24,7 @@ namespace Tests.Common
         [SetUp]
         public void SetUp()
         {
-            _files.Keep("Config\\MCR.ConfigFile.cfg");
-            _files.Keep("Config\\MCR.ConfigFile.bak");
-            _files.Keep("Config\\IncludedServersIPs.txt");
-            System.IO.File.Delete(CommonTestFiles.PathOf("Config\\IncludedServersIPs.txt"));
-            MessageSender.Initialize(new MultireviewMessenger());
-            PlayerConfigurationManager.Instance = new PlayerConfigurationManager();
-            SessionManager.Instance = new SessionManager();
-            SessionManager.Instance.LoadNewSession(false);
+            SessionFixture.Start(_files, MCRTimeline.Services.ApplicationState.Starting);
 
             _lal = new QUAVOVEX_LALComInterfaceClass();
             LinXManager.Instance.SetLalObject(_lal);
@@ -128,6 +123,40 @@ namespace Tests.Common
             Assert.IsTrue(ServerManager.IsPlayListExist(3301, 1));
             Assert.AreEqual(2, ServerManager.GetUseablePlyPos());
             Assert.AreSame(server, ServerManager.GetServer(clip._umidField));
+        }
+        /// <summary>
+        /// A clip and a playlist created through LinXManager reach the server and come back through
+        /// the database callbacks. ClipInfo and StoryBoard hold PresentationCore types, so this runs
+        /// only where WPF is (NeedsWpf); under Mono the test above follows the same callbacks.
+        /// </summary>
+        [Test]
+        [Category("NeedsWpf")]
+        public void AClipAndAPlaylistCreatedThroughLinXManagerComeBack()
+        {
+            _lal.AddServer(3501, "XT3-F", "127.0.0.71", "127.0.0.171", "CAM A", "CAM B");
+            ServerManager.DiscoverServers();
+            SessionManager.Instance.SetAttachedServer(Attach(3501, "127.0.0.71"));
+            ServerManager.RefreshServer(3501);
+            ServerManager.RefreshDataBase(3501);
+            var server = ServerManager.GetServer(3501);
+
+            var clip = new ClipInfo(ModeType.HighLight)
+            {
+                SourceServerId = 3501, ChannelId = (byte)'B', ClipUmid = server.GetTrainId(1), ChannelName = "CAM B",
+                OverrideDefaultAutoName = true, ClipName = "GOAL",
+                TcInTimeCode = new TimeCode(FrameRate.FPS_25, 2026, 12, 13, 10, 0, 0, 0, false),
+                TcOutTimeCode = new TimeCode(FrameRate.FPS_25, 2026, 12, 13, 10, 0, 4, 0, false)
+            };
+            Assert.IsTrue(LinXManager.Instance.LalCreateClip(ref clip));
+            var created = ServerManager.GetClip(3501, clip.Pos, (byte)'B');
+            Assert.IsNotNull(created);
+            Assert.AreEqual("GOAL", created._nameField);
+            Assert.AreEqual(200u, created._outField, "4 s at 25 frames of 2 fields");
+
+            var storyBoard = new StoryBoard("10:00:00:00", 1, ModeType.HighLight);
+            LinXManager.Instance.LalCreatePlaylist(storyBoard);
+            Assert.AreEqual("PL01", storyBoard.PlstName);
+            Assert.IsTrue(ServerManager.IsPlayListExist(3501, 1));
         }
     }
 }

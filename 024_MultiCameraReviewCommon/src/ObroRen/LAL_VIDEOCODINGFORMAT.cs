@@ -1,9 +1,11 @@
 namespace ObroRen
 {
 	/// <summary>
-	/// LAL enum named only by the XmlInclude list of ExportConfigurationNode; no member is used.
+	/// LAL enum named only by the XmlInclude list of ExportConfigurationNode; none of its values is
+	/// used, and the serializer needs at least one.
 	/// </summary>
 	public enum LAL_VIDEOCODINGFORMAT
 	{
+		LAL_VIDEOCODINGFORMAT_NONE = 0,
 	}
 }
