@@ -8,6 +8,9 @@ using TORBETOR.Player.WPF;
 
 namespace AttachedBehaviours
 {
+	// The class TCBox.SyleZa, not the namespace SyleZa (011's SyleZa.Properties).
+	using SyleZa = TCBox.SyleZa;
+
 	/// <summary>
 	/// Routes focus away from an SyleZa when a right click, Escape or Return happens, and pauses
 	/// playback while the box has keyboard focus.

@@ -71,5 +71,25 @@ namespace Xviewer.Helper
         /// gaps, so a new message should use 8 rather than reuse a number.
         /// </summary>
         EndOfGrowing_Msg = 7,
+
+        // Names Xviewer's view models use. A sender and its receiver name one message differently:
+        // both names take the value of the message above that they stand for.
+        UpdateInOut = 0,
+        STARTMEDIA = 0,
+        CancelShortInOutRange = 1,
+        SendXmlNameToMetadataView = 2,
+        NEWMEDIAOPEN = 2,
+        NewMediaOpened = 2,
+        MarkInChangedByUser = 3,
+        NEWSHORTIN = 3,
+        MarkOutChangedByUser = 4,
+        NEWSHORTOUT = 4,
+        ShortInOutSettersChanged = 5,
+        CloseMedia = 6,
+        RESET = 6,
+        ShortInOutRangeChanged = 7,
+        ENDOFGROWINGDETECTED = 7,
+        ENABLED_DISABLED_CONTROLS = 8,
+        LOADWAVE = 9,
     }
 }

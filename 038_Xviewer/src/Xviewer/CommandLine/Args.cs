@@ -3,7 +3,7 @@ using System.IO;
 namespace Xviewer.CommandLine
 {
 	using Xviewer.Helper;
-	using Xviewer.Log.CLog;
+	using static Xviewer.Log.CLog;
 
 	/// <summary>
 	/// Reads start-up arguments into static fields: the file to open, an optional goto timecode,

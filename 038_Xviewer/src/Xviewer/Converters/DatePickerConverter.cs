@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using XSecure;
+using Xsecure;
 
 namespace Xviewer.Converters
 {

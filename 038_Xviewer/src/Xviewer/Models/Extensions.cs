@@ -6,7 +6,7 @@ namespace Xviewer.Models
     using System.Text;
     using System.Windows;
 
-    using Xviewer.Log.CLog;
+    using static Xviewer.Log.CLog;
 
     /// <summary>
     /// A singleton class used for storing the extensions

@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Xviewer.Converters;
-using Xviewer.Log.CLog;
+using static Xviewer.Log.CLog;
 
 namespace Xviewer.ViewModels 
 {

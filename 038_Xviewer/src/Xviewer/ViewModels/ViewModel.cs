@@ -1,5 +1,6 @@
 namespace Xviewer.ViewModels
 {
+    using TORBETOR.Player.WPF;
     using TORBETOR.SoftwarePlayer.Api;
     using TORBETOR.SoftwarePlayer.Api.Enums;
     using GalaSoft.MvvmLight;
@@ -16,14 +17,14 @@ namespace Xviewer.ViewModels
     using System.Windows;
     using System.Windows.Input;
     using TimeCode;
-    using XSecure;
+    using Xsecure;
     using Xviewer.CommandLine;
     using Xviewer.Converters;
     using Xviewer.Helper;
     using Xviewer.Log;
     using Xviewer.Metadata;
-    using Xviewer.SerializedMessages;
-    using Xviewer.SerializedSettings;
+    using SerializedMessages;
+    using SerializedSettings;
     using Xviewer.Services;
     using Xviewer.Views;
 
@@ -1164,7 +1165,7 @@ namespace Xviewer.ViewModels
                 // The text timecode is parsed as a user timecode in the media's video standard,
                 // then converted to a field count.
                 UInt64 vfc = TcConverters.ConvertFromStringToUInt64(gotoTcStr, (CIPRemoteConstants.LSM_Video)TimecodeConverter.ConvertVideoSystemToVideoStandart(PlayerController.MediaDescription.VideoSystem), CIPRemoteConstants.TC_TYPE.TC_USER);
-                TimeCode.TimeCode tc = TimeCode.TimeCode.CreateTimeCodeFromUInt64(vfc);
+                global::TimeCode tc = global::TimeCode.CreateTimeCodeFromUInt64(vfc);
                 gotoTc = tc.ToFields();
             }
             return OpenAtTc(filename, gotoTc);
@@ -1208,14 +1209,14 @@ namespace Xviewer.ViewModels
         {
             // Compares the calendar day of the first and last timecodes. Different days mean the
             // clip crosses midnight.
-            var media = new TimeCode.TimeCode(TimecodeConverter.getVideoStandart(PlayerController));
-            media += PlayerController.FirstTC;
-            var firstTcTimeCode = new TimeCode.TimeCode(TimecodeConverter.getVideoStandart(PlayerController));
-            firstTcTimeCode += PlayerController.LastTC;
+            var media = new global::TimeCode((byte)TimecodeConverter.getVideoStandart(PlayerController));
+            media += (long)PlayerController.FirstTC;
+            var firstTcTimeCode = new global::TimeCode((byte)TimecodeConverter.getVideoStandart(PlayerController));
+            firstTcTimeCode += (long)PlayerController.LastTC;
             if (media.Day != firstTcTimeCode.Day)
             {
                 CLog.Log.AddLog("Passage Over Midnight detected.");
-                var day1 = new TimeCode.TimeCode(TimecodeConverter.getVideoStandart(PlayerController));
+                var day1 = new global::TimeCode((byte)TimecodeConverter.getVideoStandart(PlayerController));
                 day1.AddDay(1);
                 //we would never be here without this. We are entering if the firstTcTimeCode is in day1.
                 if (PlayerController.MediaDescription.TcIn < PlayerController.FirstTC)

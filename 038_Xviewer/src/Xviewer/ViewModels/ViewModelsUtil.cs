@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Xviewer.Log.CLog;
+using Xviewer.Log;
 using Xviewer.Metadata;
 using Xviewer.Services;
 

@@ -17,7 +17,8 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         /// </summary>
         [EnumMember] Unkown = 1000,
         // Names the callers use, with the values of the members above.
-        [EnumMember] AUDIO_CODEC_FILE_UNCOMPRESSED = 0
+        [EnumMember] AUDIO_CODEC_FILE_UNCOMPRESSED = 0,
+        [EnumMember] Unknown = 1000
     }
 
     [DataContract]
