@@ -13,7 +13,6 @@ using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Extentions;
 using MultiCameraReview.Core.Helper;
 using MultiCameraReview.Core.MediaToolKit;
-using MultiCameraReview.Core.MessageDispatcher;
 
 namespace MultiCameraReview.Common.Extensions
 {
@@ -89,7 +88,7 @@ namespace MultiCameraReview.Common.Extensions
                 }
                 catch (Exception re)
                 {
-                    ExceptionHandler.ThrowException(re);
+                    ExceptionHandler.ThrowException(re, ExceptionType.Normal);
                 }
             });
         }
