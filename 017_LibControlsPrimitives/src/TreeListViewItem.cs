@@ -10,6 +10,11 @@ namespace Lib.Controls.Primitives
     {
         private int _level = -1;
 
+        static TreeListViewItem()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(TreeListViewItem), new FrameworkPropertyMetadata(typeof(TreeListViewItem)));
+        }
+
         public int Level
         {
             get
