@@ -5,15 +5,9 @@ using System.Runtime.CompilerServices;
 using GalaSoft.MvvmLight.Messaging;
 using Lib.Base.Extensions;
 using Lib.Base.Utils;
-using Lib.Common.Configuration;
-using Lib.Common.Controls;
-using Lib.Common.Enums;
-using Lib.Common.Model.Platform;
 using Lib.Common.Time;
-using Lib.Common.Utils;
 using Lib.LinXApi;
 using MCRTimeline.Services;
-using MultiCameraReview.Common.Attributes;
 using MultiCameraReview.Common.Extensions;
 using MultiCameraReview.Common.Message;
 using MultiCameraReview.Core;
@@ -22,7 +16,6 @@ using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Core.Messenger;
 using MultiCameraReview.Core.Helper;
 using MultiCameraReview.DataModel.Message;
-using MultiCameraReview.DataModel.Serializable;
 using LoadToPGM = MultiCameraReview.Core.Helper.LoadToPGM;
 
 namespace MultiCameraReview.Common
