@@ -11,10 +11,8 @@ namespace Tests.Automation
         [Test]
         public void CallThroughRemotingChannelReachesHostDelegate()
         {
-            var server = new Server();
-            try
             {
-                Assert.IsTrue(server.InterProcessCom);
+                Assert.IsTrue(AutomationChannel.Server.InterProcessCom);
                 RemoteObject._LoadFile = path => "loaded " + path;
                 var remote = (RemoteObject)Activator.GetObject(typeof(RemoteObject), "tcp://localhost:1847/RemoteObject");
                 Assert.IsTrue(System.Runtime.Remoting.RemotingServices.IsTransparentProxy(remote));
@@ -28,10 +26,6 @@ namespace Tests.Automation
                 }
                 caller.Join();
                 Assert.AreEqual("loaded /media/a.mxf", answer);
-            }
-            finally
-            {
-                server.StopInterProcessCom();
             }
         }
     }

@@ -23,7 +23,7 @@ namespace Tests.SoftwarePlayer
         {
             _media = Path.Combine(Path.GetTempPath(), "meta-" + Guid.NewGuid() + ".mxf");
             MediaToolHelper.GenerateXmlCompanionFile(_media);
-            _xml = Xviewer.Helper.Generic.GetXmlCompanionPathFromTemp(_media);
+            _xml = global::Xviewer.Helper.Generic.GetXmlCompanionPathFromTemp(_media);
         }
 
         [TearDown]
