@@ -14,7 +14,7 @@ namespace MultiCameraReview.Test
         /// 開発時の調査用
         /// </summary>
         [TestAttribute]
-        [Ignore]
+        [Ignore("Development investigation only")]
         [Category("DEV")]
         public void TestDev()
         {

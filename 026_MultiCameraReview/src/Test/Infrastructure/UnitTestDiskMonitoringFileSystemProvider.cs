@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using MultiCameraReview.Controls.Monitoring;
 using MultiCameraReview.DataModel.Monitoring;
 
@@ -41,7 +42,8 @@ namespace MultiCameraReview.Test.Infrastructure
         {
             // Mixes one non-numeric folder name with numeric ones, two of which end in a
             // backslash, so name parsing sees both forms.
-            return new[] { @"C:\cache\TestDirA", @"C:\cache\110592266", @"C:\cache\2207744266\", @"C:\cache\362250506\" };
+            return new[] { @"C:\cache\TestDirA", @"C:\cache\110592266", @"C:\cache\2207744266\", @"C:\cache\362250506\" }
+                .Select(d => d.Replace('\\', System.IO.Path.DirectorySeparatorChar)).ToArray();
         }
 
         public void UpdateDriveInfoForGivenPath(string path, DiskCacheMonitoringInfo monitoringInfosToSend)

@@ -21,6 +21,7 @@ namespace MultiCameraReview.Test.SoftwarePlayerManager
     using NSubstitute;
     using Common.Message;
     using DataModel.Control;
+    using MultiCameraReview.Server;
 
     /// <summary>
     /// Base fixture for the nested Given/When/Then hierarchy. Each nested class inherits and
@@ -600,7 +601,7 @@ namespace MultiCameraReview.Test.SoftwarePlayerManager
                         // Execute returns true when the manager consumed the command, and false
                         // when the command should pass on to other handlers. FasterRewind maps to
                         // FastRewind on the player.
-                        this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.FasterRewind, null));
+                        this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.FastRewind, null));
                     }
 
                     [Test]
@@ -722,7 +723,7 @@ namespace MultiCameraReview.Test.SoftwarePlayerManager
                     public override void When()
                     {
                         // The End operation is mapped to GoToEnd, and Begin to GoToStart, below.
-                        this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.End, null));
+                        this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.GoToOut, null));
                     }
 
                     [Test]
@@ -746,7 +747,7 @@ namespace MultiCameraReview.Test.SoftwarePlayerManager
 
                     public override void When()
                     {
-                        this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.Begin, null));
+                        this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.GoToIn, null));
                     }
 
                     [Test]
@@ -886,7 +887,7 @@ namespace MultiCameraReview.Test.SoftwarePlayerManager
 
                 public override void When()
                 {
-                    this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.ReturnPanel, null));
+                    this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.Return, null));
                 }
 
                 [Test]
@@ -910,7 +911,7 @@ namespace MultiCameraReview.Test.SoftwarePlayerManager
 
                 public override void When()
                 {
-                    this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.TwoSwap, null));
+                    this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.E2E, null));
                 }
 
                 [Test]
@@ -938,7 +939,7 @@ namespace MultiCameraReview.Test.SoftwarePlayerManager
 
                 public override void When()
                 {
-                    this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.ServerMarker, null));
+                    this.isCommandExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.ServerMark, null));
                 }
 
                 [Test]
@@ -1130,7 +1131,7 @@ namespace MultiCameraReview.Test.SoftwarePlayerManager
                 {
                     // While the player is hidden, every command returns false, so the panel keeps
                     // full control.
-                    this.isCommandNotExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.TwoSwap, null));
+                    this.isCommandNotExecuted = this.softwarePlayerManager.Execute(new ComwrapperMessage(ComOperateType.E2E, null));
                 }
 
                 [Test]

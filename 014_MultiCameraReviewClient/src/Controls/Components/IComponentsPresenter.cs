@@ -1,0 +1,9 @@
+namespace MultiCameraReview.Controls.Components
+{
+    public interface IComponentsPresenter
+    {
+        PlayerState GetCurrentState();
+
+        void SetCurrentState(PlayerState state);
+    }
+}

@@ -1,0 +1,7 @@
+namespace MultiCameraReview.Controls.Components.ViewModel
+{
+    public interface ITimeCodeComponentsViewModel
+    {
+        DurationUiEntity DurationUiEntity { get; set; }
+    }
+}

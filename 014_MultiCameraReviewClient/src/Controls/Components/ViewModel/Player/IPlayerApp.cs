@@ -1,0 +1,7 @@
+namespace MultiCameraReview.Controls.Components.ViewModel.Player
+{
+    public interface IPlayerApp
+    {
+        string PlayerName { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace MultiCameraReview.Controls.Components.ViewModel.Player
+{
+    public interface IPlayerHostViewModel
+    {
+        bool IsSoftwarePlayerActive { get; set; }
+    }
+}
