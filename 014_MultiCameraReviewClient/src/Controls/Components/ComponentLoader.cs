@@ -9,6 +9,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Threading;
+using Lib.AppLog;
+using Lib.Base;
 using Lib.License;
 using MultiCameraReview.Common;
 using MultiCameraReview.Common.Extensions;
@@ -18,6 +20,7 @@ using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Helper;
 using MultiCameraReview.Core.IniConfigurationProvider;
 using MultiCameraReview.Core.SinglnstanceWrapper;
+using ObroRen;
 
 namespace MultiCameraReview.Controls.Components
 {
@@ -132,7 +135,7 @@ namespace MultiCameraReview.Controls.Components
         /// </summary>
         public static void LoadLinxManager()
         {
-            LinXManager.Instance.SetLalObject(LalObjectFactory.Create());
+            LinXManager.Instance.SetLalObject(new QUAVOVEX_LALComInterfaceClass());
             if (!LinXManager.Instance.Initialize())
             {
                 LogWriter.Write(TraceEventType.Error, "ComponentLoader::LoadLinxManager LinX did not start");

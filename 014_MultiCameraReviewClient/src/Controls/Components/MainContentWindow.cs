@@ -6,12 +6,13 @@ using MultiCameraReview.Common;
 using MultiCameraReview.Controls.Components.ViewModel;
 using MultiCameraReview.Controls.Components.ViewModel.ClipGrid;
 using ApplicationBank = TORBETOR.MultiReview.Application.Bank;
+using ApplicationClip = TORBETOR.MultiReview.Application.Clip;
 
 namespace MultiCameraReview.Controls.Components
 {
     /// <summary>
     /// The main window: the clip grid of the attached server (page, bank, 10 rows of 12 cameras),
-    /// the software player, the in/out of what it has open and the events.
+    /// renaming and deleting its clips, the software player, the in/out of what it has open and the events.
     /// </summary>
     public class MainContentWindow : Window
     {
@@ -31,6 +32,12 @@ namespace MultiCameraReview.Controls.Components
             var refresh = new Button { Content = "Refresh", Margin = new Thickness(4) };
             refresh.Click += (sender, e) => clipGrid.RefreshClips(true);
             toolBar.Children.Add(refresh);
+            var clipName = new TextBox { Width = 120, Margin = new Thickness(4) };
+            toolBar.Children.Add(clipName);
+            var rename = new Button { Content = "Rename", Margin = new Thickness(4) };
+            toolBar.Children.Add(rename);
+            var delete = new Button { Content = "Delete", Margin = new Thickness(4) };
+            toolBar.Children.Add(delete);
             var player = new Button { Content = "Player", Margin = new Thickness(4) };
             player.Click += async (sender, e) => await SoftwarePlayerManager.Instance.ShowAsync(true);
             toolBar.Children.Add(player);
@@ -43,8 +50,25 @@ namespace MultiCameraReview.Controls.Components
 
             var clipPanel = new FrameworkElementFactory(typeof(UniformGrid));
             clipPanel.SetValue(UniformGrid.ColumnsProperty, ApplicationBank.CameraCount);
-            var clips = new ItemsControl { ItemsPanel = new ItemsPanelTemplate(clipPanel), DisplayMemberPath = "Properties" };
+            var clips = new ListBox { ItemsPanel = new ItemsPanelTemplate(clipPanel), DisplayMemberPath = "Properties" };
             clips.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Clips.Clips") { Source = clipGrid });
+
+            rename.Click += (sender, e) =>
+            {
+                var clip = clips.SelectedItem as ApplicationClip;
+                if (clip != null && clipGrid.RenameClip(clip, clipName.Text))
+                {
+                    clipGrid.RefreshClips(true);
+                }
+            };
+            delete.Click += (sender, e) =>
+            {
+                var clip = clips.SelectedItem as ApplicationClip;
+                if (clip != null && clipGrid.DeleteClip(clip))
+                {
+                    clipGrid.RefreshClips(true);
+                }
+            };
 
             var events = new ListBox { Height = 120 };
             events.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Events") { Source = EventViewModel.Instance });

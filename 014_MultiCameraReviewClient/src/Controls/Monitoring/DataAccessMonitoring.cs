@@ -31,15 +31,14 @@ namespace MultiCameraReview.Controls.Monitoring
                     var recInfo = serverRecInfo.RecInfo[recorderIndex];
                     recorderInfos.Add(new RecorderMonitoringInfo
                     {
-                        ServerId = serverId,
+                        XtServerSerialNumber = serverRecInfo.XtServerSerialNumber,
                         ServerName = ServerConfigurationProvider.Instance.GetServerName(serverId),
                         RecorderIndex = recorderIndex,
                         RecorderName = ServerConfigurationProvider.Instance.GetRecoderName(serverId, recorderIndex),
-                        IsInLayout = ServerConfigurationProvider.Instance.IsRecorderInLayout(serverId, recorderIndex),
                         MissedLiveFrameCounter = recInfo.MissedLiveFrameCounter,
-                        LivePosition = ServerConfigurationProvider.Instance.GetTimecodeFromField(serverId, recorderIndex, (uint)recInfo.LivePositionField),
-                        LivePositionStart = ServerConfigurationProvider.Instance.GetTimecodeFromField(serverId, recorderIndex, (uint)recInfo.LivePositionStartField),
-                        FramePosition = ServerConfigurationProvider.Instance.GetTimecodeFromField(serverId, recorderIndex, (uint)recInfo.FramePositionField)
+                        LivePosition = ServerConfigurationProvider.Instance.GetTimecodeFromField(serverId, recorderIndex, recInfo.LivePositionField),
+                        LivePositionStart = ServerConfigurationProvider.Instance.GetTimecodeFromField(serverId, recorderIndex, recInfo.LivePositionStartField),
+                        FramePosition = ServerConfigurationProvider.Instance.GetTimecodeFromField(serverId, recorderIndex, recInfo.FramePositionField)
                     });
                 }
             }
@@ -64,7 +63,7 @@ namespace MultiCameraReview.Controls.Monitoring
                 liveProcessInfos.Add(new LiveProcessMonitoringInfo
                 {
                     // LastLiveTime is the FILETIME (UTC) of the process' last keep-alive.
-                    ElapsedTimeSinceLastKeepAlive = DateTime.UtcNow - DateTime.FromFileTimeUtc((long)liveProcessInfo.LastLiveTime),
+                    ElapsedTimeSinceLastKeepAlive = DateTime.UtcNow - DateTime.FromFileTimeUtc(liveProcessInfo.LastLiveTime),
                     ProcessInfo = ToProcessInfo(liveProcessInfo.NativeProcessInfo)
                 });
             }
@@ -76,8 +75,7 @@ namespace MultiCameraReview.Controls.Monitoring
             return new ProcessInfo
             {
                 ProcessStatus = (ProcessStatus)(int)nativeProcessInfo.ProcessStatus,
-                XtServerSerialNumber = nativeProcessInfo.XtServerSerialNumber,
-                ServerName = ServerConfigurationProvider.Instance.GetServerName((int)nativeProcessInfo.XtServerSerialNumber)
+                XtServerSerialNumber = nativeProcessInfo.XtServerSerialNumber
             };
         }
     }

@@ -4,7 +4,6 @@ namespace MultiCameraReview.Test.ClipGrid
     using NUnit.Framework;
     using MultiCameraReview.Common;
     using MultiCameraReview.Controls.Components.ViewModel.ClipGrid;
-    using MultiCameraReview.Server;
 
     /// <summary>
     /// Given only creates the substitutes, and When builds the grid. Nested classes can therefore

@@ -21,7 +21,6 @@ namespace MultiCameraReview.Test.SoftwarePlayerManager
     using NSubstitute;
     using Common.Message;
     using DataModel.Control;
-    using MultiCameraReview.Server;
 
     /// <summary>
     /// Base fixture for the nested Given/When/Then hierarchy. Each nested class inherits and

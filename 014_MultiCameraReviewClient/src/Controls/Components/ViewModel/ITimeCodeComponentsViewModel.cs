@@ -1,3 +1,5 @@
+using MultiCameraReview.DataModel.Control;
+
 namespace MultiCameraReview.Controls.Components.ViewModel
 {
     public interface ITimeCodeComponentsViewModel

@@ -1,4 +1,5 @@
 using GalaSoft.MvvmLight;
+using MultiCameraReview.DataModel.Control;
 
 namespace MultiCameraReview.Controls.Components.ViewModel
 {

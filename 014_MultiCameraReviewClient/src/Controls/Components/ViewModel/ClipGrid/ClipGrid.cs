@@ -124,6 +124,57 @@ namespace MultiCameraReview.Controls.Components.ViewModel.ClipGrid
         }
 
         /// <summary>
+        /// Deletes the clip of the cell on the server (through LinXManager and the LAL object).
+        /// </summary>
+        public bool DeleteClip(ApplicationClip clip)
+        {
+            var clipInfo = GetClipInfo(clip);
+            if (clipInfo == null)
+            {
+                return false;
+            }
+            LinXManager.Instance.LalDeleteClip(clipInfo);
+            return true;
+        }
+
+        /// <summary>
+        /// Renames the clip of the cell on the server (through LinXManager and the LAL object).
+        /// </summary>
+        public bool RenameClip(ApplicationClip clip, string name)
+        {
+            var clipInfo = GetClipInfo(clip);
+            if (clipInfo == null)
+            {
+                return false;
+            }
+            clipInfo.ClipName = name;
+            return LinXManager.Instance.LalEditClip(clipInfo);
+        }
+
+        /// <summary>
+        /// The server's clip at the cell, as the LinX calls take it; null for an empty cell.
+        /// </summary>
+        private ClipInfo GetClipInfo(ApplicationClip clip)
+        {
+            var server = _serverManager.GetServerM(ServerId);
+            var metaData = server != null ? server.GetClipInfo(clip.GetPos(), (byte)clip.Channel) : null;
+            if (metaData == null)
+            {
+                return null;
+            }
+            return new ClipInfo(_sessionManager.GetCurrentMode())
+            {
+                ClipName = metaData._nameField,
+                ClipUmid = metaData._umidField,
+                SourceServerId = ServerId,
+                DesServerId = ServerId,
+                ChannelId = metaData._chField,
+                Pos = metaData._posField,
+                KeywordArray = metaData._keywordArray
+            };
+        }
+
+        /// <summary>
         /// Fills a new bank from the server's clip cache.
         /// </summary>
         private void LoadClips()

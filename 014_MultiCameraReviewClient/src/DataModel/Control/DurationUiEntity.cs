@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight;
 
-namespace MultiCameraReview.Controls.Components.ViewModel
+namespace MultiCameraReview.DataModel.Control
 {
     /// <summary>
     /// In and out time codes of what the preview player has open, as the time code bar shows them.
