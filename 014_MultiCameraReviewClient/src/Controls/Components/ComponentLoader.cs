@@ -67,9 +67,13 @@ namespace MultiCameraReview.Controls.Components
 
         #region Main
 
+        /// <summary>
+        /// Called on the main (UI) thread before the application exists: its dispatcher becomes the
+        /// one the messenger delivers on.
+        /// </summary>
         public static void RegistorDispatcher()
         {
-            DispatcherHelper.Initialize();
+            LogWriter.Write(TraceEventType.Information, "ComponentLoader::RegistorDispatcher thread {0}", DispatcherHelper.UiDispatcher.Thread.ManagedThreadId);
         }
 
         public static void LoadLogComponets()
