@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Threading;
-using Lib.AppLog;
 using Lib.Base;
 using Lib.License;
 using MultiCameraReview.Common;
@@ -207,7 +206,7 @@ namespace MultiCameraReview.Controls.Components
         {
             bool isEnabled;
             IsUdpLogEnabled = bool.TryParse(ConfigurationManager.AppSettings[UdpLogEnableSetting], out isEnabled) && isEnabled;
-            DTMessageSender.IsEnabled = IsUdpLogEnabled;
+            LogWriter.Write(TraceEventType.Information, "ComponentLoader::SetUdpLogEnable {0}", IsUdpLogEnabled);
         }
 
         /// <summary>
