@@ -169,8 +169,8 @@ namespace MultiCameraReview.UnitTest
                     testCache.m_Cameras[i].m_bChannelInfo = (i < 16) ? true : false;
                     // Channel and server IDs repeat (i % 12 and i % 6), so several cameras share
                     // the same ID pairs.
-                    testCache.m_Cameras[i].stCameraInfo.m_dwChannelID = (uint)i % 12;
-                    testCache.m_Cameras[i].stCameraInfo.m_dwServerID = (uint)i % 6;
+                    testCache.m_Cameras[i].stCameraInfo.m_dwChannelID = i % 12;
+                    testCache.m_Cameras[i].stCameraInfo.m_dwServerID = i % 6;
                 }
             }
 

@@ -102,7 +102,7 @@ namespace MultiCameraReview.Test.ExportImport
             PlayerConfigurationManager.Instance.BuildConfigurateBasket();
             PlayerConfigurationManager.Instance.BuildDefaultPlayerConfig(false);
             PlayerConfigurationManager.Instance.ClonePlayerConfig();
-            PlayerConfigurationManager.Instance.InsertNewPage(PageType.Layout1, "test");
+            PlayerConfigurationManager.Instance.InsertNewPage(PageType.PageOne, "test");
         }
 
 
