@@ -7,7 +7,6 @@ using MultiCameraReview.Common.Message;
 using MultiCameraReview.Core.Core;
 using MultiCameraReview.Core.Core.Messenger;
 using MultiCameraReview.Core.Helper;
-using MultiCameraReview.DataModel.LangRes;
 using MultiCameraReview.DataModel.Message;
 using ObroRen;
 using System;
@@ -309,7 +308,7 @@ namespace MultiCameraReview.Common.StoryBoardModel
             {
                 CoreStringToNotifyExtension.SendToNotify(
                     string.Format("Preload playlist {0} failed, attached remote is not activated",
-                    this.StoryBoard.DesPos));
+                    this.StoryBoard.DesPos), MessageTypes.Warning);
                 return;
             }
 
@@ -351,7 +350,7 @@ namespace MultiCameraReview.Common.StoryBoardModel
             {
                 CoreStringToNotifyExtension.SendToNotify(
                     string.Format("Preload playlist {0} failed, attached remote is not activated",
-                    this.StoryBoard.DesPos));
+                    this.StoryBoard.DesPos), MessageTypes.Warning);
                 return;
             }
 
