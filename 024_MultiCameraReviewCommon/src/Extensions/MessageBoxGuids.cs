@@ -10,6 +10,11 @@ namespace MultiCameraReview.Common.Extensions
         /// </summary>
         ServerDisConnected,
         ModeTopOfMessageBox,
-        SingleOne
+        SingleOne,
+
+        /// <summary>
+        /// Error boxes of the client start (MessageBoxWrapper.SendToErrorBox).
+        /// </summary>
+        ButtonA
     }
 }
