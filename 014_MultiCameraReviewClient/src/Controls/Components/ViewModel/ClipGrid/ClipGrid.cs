@@ -187,7 +187,8 @@ namespace MultiCameraReview.Controls.Components.ViewModel.ClipGrid
                 {
                     var standard = new ServerStandardInfo();
                     server.GetStandardType(ref standard);
-                    var frameRate = standard.TimeCodeStandard_E == LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_PAL ? FrameRate.PAL : FrameRate.NTSC;
+                    var frameRate = standard.TimeCodeStandard_E == LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_NTSC_DROP ? FrameRate.NTSCDrop
+                        : standard.TimeCodeStandard_E == LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_NTSC_NODROP ? FrameRate.NTSC : FrameRate.PAL;
                     foreach (var clip in bank.Clips)
                     {
                         var metaData = server.GetClipInfo(clip.GetPos(), (byte)clip.Channel);
