@@ -255,6 +255,8 @@ namespace MultiCameraReview.Controls.Components
             var mainWindow = new MainContentWindow();
             Application.Current.MainWindow = mainWindow;
             mainWindow.Show();
+            // From here on SessionManager also writes the player, storyboard and timeline sessions.
+            MCRTimeline.Services.ApplicationSession.RealTimeApplicationState = MCRTimeline.Services.ApplicationState.Running;
         }
 
         #endregion
