@@ -8,6 +8,7 @@ namespace Lib.Common.Time
     /// A time code with its date: year to second, frame, field parity and frame rate. The field
     /// maths is TimeCodeAssistant's: fields are counted from 0001-01-01 00:00:00.
     /// </summary>
+    [Serializable]
     public struct TimeCode : IEquatable<TimeCode>
     {
         public TimeCode(FrameRate frameRate, int year, int month, int day, int hour, int minute, int second, int frame, bool parity)
