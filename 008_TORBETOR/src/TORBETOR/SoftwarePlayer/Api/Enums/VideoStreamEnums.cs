@@ -17,7 +17,8 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         /// </summary>
         [EnumMember] Unkown = 1000,
         // Names the callers use, with the values of the members above.
-        [EnumMember] AUDIO_CODEC_FILE_UNCOMPRESSED = 0
+        [EnumMember] AUDIO_CODEC_FILE_UNCOMPRESSED = 0,
+        [EnumMember] Unknown = 1000
     }
 
     [DataContract]
@@ -91,6 +92,7 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         [EnumMember] Mpeg2ES = 17,
         [EnumMember] Mp4 = 18,
         [EnumMember] Wave = 50,
+        [EnumMember] UNKNOWN = 99,
         [EnumMember] Not_specified = 99,
         [EnumMember] XT_MEDIA = 100,
         [EnumMember] Transcoded_file = 200,
