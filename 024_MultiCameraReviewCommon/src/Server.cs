@@ -300,6 +300,11 @@ namespace MultiCameraReview.Common
         /// </summary>
         public virtual void GetChannelInfo(ref CameraConfig_S stCameraConfig, ref int index)
         {
+            // A server that was only discovered has not read its channels yet.
+            if (_channelInfo == null)
+            {
+                RefreshServer(null);
+            }
             List<ChannelInfo> channels;
             lock (_syncLock)
             {

@@ -35,7 +35,6 @@ namespace Tests.Common
             LinXManager.Instance.SetLalObject(lal);
             LinXManager.Instance.Initialize();
             ServerManager.DiscoverServers();
-            ServerManager.RefreshServer(3401);
 
             PlayerConfigurationManager.Instance.BuildConfigurateBasket();
 
