@@ -81,6 +81,12 @@ namespace MCRTimeline
 
             ClickKeywordCommand = new RelayCommand<MarkerInfo>(ClickKeywordCommandHandler);
             ClickMarkerCommand = new RelayCommand<MarkerInfo>(ClickMarkerCommandHandler);
+
+            // The storyboards (MultiCameraReview.Common) keep their marker here: id = storyboard guid.
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<Message.TimeLineUpdatePlayListTimeCodeMessage>(this,
+                m => UpdateOrAddMark(m.TimeCode, MarkerType.StoryBoard, m.MakerId, m.Name, m.ClipModeType));
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<Message.TimeLineDeletePlayListerMessage>(this,
+                m => ClearMarker(MarkerType.StoryBoard, m.Name));
         }
 
         #endregion
