@@ -50,7 +50,7 @@ namespace Xviewer
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
-            ShutdownMode = ShutdownMode.OnExplicitShutdown;
+            ShutdownMode = ShutdownMode.OnMainWindowClose;
 
             // The player is made first: its settings (MMEPlayerDll.ini) give the logs folder.
             var helper = new SoftwarePlayerCommandsCallbackHelper();
