@@ -1,4 +1,4 @@
-using PRIRORIO.Plugins.Truck.Core.Helper;
+using MCR.Plugins.Truck.Core.Helper;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using System;
 using System.Reflection;

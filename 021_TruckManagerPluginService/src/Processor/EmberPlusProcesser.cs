@@ -52,11 +52,11 @@ namespace TruckManagerPluginService.Processor
             return null;
         }
 
-        private TruckManagerPlugin.Common.SessionEntity.SessionRoot ModelToSession(MainModel mainModel)
+        private MultiCameraReview.Common.SessionRoot ModelToSession(MainModel mainModel)
         {
-            var sessionRoot = new TruckManagerPlugin.Common.SessionEntity.SessionRoot
+            var sessionRoot = new MultiCameraReview.Common.SessionRoot
             {
-                Setting = new TruckManagerPlugin.Common.SessionEntity.SettingNode()
+                Setting = new MultiCameraReview.Common.SettingNode()
             };
 
             if (mainModel != null)
@@ -64,43 +64,44 @@ namespace TruckManagerPluginService.Processor
                 sessionRoot.Setting.OnLine = _mainModel.OnLine;
                 sessionRoot.Setting.AddKwdOnClip = _mainModel.AddKeywordsOnClip;
                 sessionRoot.Setting.AddKwdOnMark = _mainModel.AddKeywordsOnMark;
-                sessionRoot.Setting.AutoClipNaming = new TruckManagerPlugin.Common.SessionEntity.AutoClipTemplate
+                sessionRoot.Setting.AutoClipNaming = new MultiCameraReview.Common.AutoClipTemplate
                 {
                     IsCustom = mainModel.AutoClipIsCustom,
                     Content = mainModel.AutoClipContent
                 };
 
-                sessionRoot.Setting.ModeSetting = new TruckManagerPlugin.Common.SessionEntity.ConfigFileRootModeSetting()
+                sessionRoot.Setting.ModeSetting = new MultiCameraReview.Common.ConfigFileRootModeSetting()
                 {
-                    SyncReplay = new TruckManagerPlugin.Common.SessionEntity.ConfigFileRootModeSettingSyncReplay
+                    SyncReplay = new MultiCameraReview.Common.ConfigFileRootModeSettingSyncReplay
                     {
-                        AutomaticToPGM = _mainModel.AutoLoadOnPGM
+                        // The client reads "load to PGM" from LoadToPGM (the session has no AutomaticToPGM).
+                        LoadToPGM = _mainModel.AutoLoadOnPGM ? MultiCameraReview.Core.Helper.LoadToPGM.Automatic : MultiCameraReview.Core.Helper.LoadToPGM.Manual
                     }
                 };
 
-                sessionRoot.Setting.TransitionConfig = new TruckManagerPlugin.Common.SessionEntity.SyncReplayModeTransitionConfig
+                sessionRoot.Setting.TransitionConfig = new MultiCameraReview.Common.SyncReplayModeTransitionConfig
                 {
-                    TransitionTypesConfig = (TruckManagerPlugin.Common.SessionEntity.TransitionTypes)Enum.Parse(typeof(TruckManagerPlugin.Common.SessionEntity.TransitionTypes), mainModel.Transitions),
-                    TransitionDuration = new TruckManagerPlugin.Common.SessionEntity.TransitionDuration
+                    TransitionTypesConfig = (MultiCameraReview.Common.TransitionTypes)Enum.Parse(typeof(MultiCameraReview.Common.TransitionTypes), mainModel.Transitions),
+                    TransitionDuration = new MultiCameraReview.Common.TransitionDuration
                     {
                         Second = _mainModel.TranDurSecond,
                         Frame = _mainModel.TranDurFrame
                     }
                 };
 
-                sessionRoot.Setting.ServerConnSetting = new TruckManagerPlugin.Common.SessionEntity.ConfigFileRootServerConnSetting
+                sessionRoot.Setting.ServerConnSetting = new MultiCameraReview.Common.ConfigFileRootServerConnSetting
                 {
-                    PlayListDestination = new TruckManagerPlugin.Common.SessionEntity.ConfigFileRootServerConnSettingPlayListDestination
+                    PlayListDestination = new MultiCameraReview.Common.ConfigFileRootServerConnSettingPlayListDestination
                     {
                         Page = mainModel.PlaylistDestinationPage,
                         Bank = mainModel.PlaylistDestinationBank
                     },
-                    ClipDestination = new TruckManagerPlugin.Common.SessionEntity.ConfigFileRootServerConnSettingClipDestination
+                    ClipDestination = new MultiCameraReview.Common.ConfigFileRootServerConnSettingClipDestination
                     {
                         Page = mainModel.ClipDestinationPage,
                         Bank = mainModel.ClipDestinationBank
                     },
-                    AttachedServer = new TruckManagerPlugin.Common.SessionEntity.ConfigFileRootServerConnSettingAttachedServer
+                    AttachedServer = new MultiCameraReview.Common.ConfigFileRootServerConnSettingAttachedServer
                     {
                         ServerID = mainModel.AttachServerId,
                         RemoteID = mainModel.AttachRemoteId,

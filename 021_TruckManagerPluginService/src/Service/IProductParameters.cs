@@ -1,4 +1,4 @@
-using TruckManagerPlugin.Common.SessionEntity;
+using MultiCameraReview.Common;
 
 namespace TruckManagerPluginService.Service
 {

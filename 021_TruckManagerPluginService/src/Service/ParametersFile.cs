@@ -1,8 +1,9 @@
-using MCR.Plugins.Truck.Core;
+using Lib.Base;
+using Lib.Base.Extensions;
 using MCR.Plugins.Truck.Core.Logger;
 using System;
 using System.IO;
-using TruckManagerPlugin.Common.SessionEntity;
+using MultiCameraReview.Common;
 
 namespace TruckManagerPluginService.Service
 {
