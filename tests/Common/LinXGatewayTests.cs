@@ -125,21 +125,16 @@ namespace Tests.Common
             Assert.AreSame(server, ServerManager.GetServer(clip._umidField));
         }
         /// <summary>
-        /// A clip and a playlist created through LinXManager reach the server and come back through
-        /// the database callbacks. ClipInfo and StoryBoard hold PresentationCore types, so this runs
-        /// only where WPF is (NeedsWpf); under Mono the test above follows the same callbacks.
+        /// A clip created through LinXManager reaches the server at a free slot of its channel and
+        /// comes back through the database callback. ClipInfo builds an ArchorInfo, which holds
+        /// PresentationCore fields, so this runs only where WPF is (NeedsWpf); under Mono
+        /// TheServerDatabaseComesBackThroughTheEventParsers follows the same callbacks.
         /// </summary>
         [Test]
         [Category("NeedsWpf")]
-        public void AClipAndAPlaylistCreatedThroughLinXManagerComeBack()
+        public void AClipCreatedThroughLinXManagerComesBack()
         {
-            _lal.AddServer(3501, "XT3-F", "127.0.0.71", "127.0.0.171", "CAM A", "CAM B");
-            ServerManager.DiscoverServers();
-            SessionManager.Instance.SetAttachedServer(Attach(3501, "127.0.0.71"));
-            ServerManager.RefreshServer(3501);
-            ServerManager.RefreshDataBase(3501);
-            var server = ServerManager.GetServer(3501);
-
+            var server = AttachServer(3501, "127.0.0.71");
             var clip = new ClipInfo(ModeType.HighLight)
             {
                 SourceServerId = 3501, ChannelId = (byte)'B', ClipUmid = server.GetTrainId(1), ChannelName = "CAM B",
@@ -147,16 +142,42 @@ namespace Tests.Common
                 TcInTimeCode = new TimeCode(FrameRate.FPS_25, 2026, 12, 13, 10, 0, 0, 0, false),
                 TcOutTimeCode = new TimeCode(FrameRate.FPS_25, 2026, 12, 13, 10, 0, 4, 0, false)
             };
+
             Assert.IsTrue(LinXManager.Instance.LalCreateClip(ref clip));
+
             var created = ServerManager.GetClip(3501, clip.Pos, (byte)'B');
             Assert.IsNotNull(created);
             Assert.AreEqual("GOAL", created._nameField);
             Assert.AreEqual(200u, created._outField, "4 s at 25 frames of 2 fields");
+        }
+
+        /// <summary>
+        /// A playlist created through LinXManager takes the first free position of the attached
+        /// server. StoryBoard holds PresentationCore fields, so this runs only where WPF is
+        /// (NeedsWpf); under Mono TheServerDatabaseComesBackThroughTheEventParsers follows the same
+        /// callbacks.
+        /// </summary>
+        [Test]
+        [Category("NeedsWpf")]
+        public void APlaylistCreatedThroughLinXManagerComesBack()
+        {
+            AttachServer(3601, "127.0.0.81");
 
             var storyBoard = new StoryBoard("10:00:00:00", 1, ModeType.HighLight);
             LinXManager.Instance.LalCreatePlaylist(storyBoard);
+
             Assert.AreEqual("PL01", storyBoard.PlstName);
-            Assert.IsTrue(ServerManager.IsPlayListExist(3501, 1));
+            Assert.IsTrue(ServerManager.IsPlayListExist(3601, 1));
+        }
+
+        private Server AttachServer(uint serial, string mtpcIp)
+        {
+            _lal.AddServer(serial, "XT3-" + serial, mtpcIp, "127.0.1." + (serial % 200), "CAM A", "CAM B");
+            ServerManager.DiscoverServers();
+            SessionManager.Instance.SetAttachedServer(Attach(serial, mtpcIp));
+            ServerManager.RefreshServer(serial);
+            ServerManager.RefreshDataBase(serial);
+            return ServerManager.GetServer(serial);
         }
     }
 }
