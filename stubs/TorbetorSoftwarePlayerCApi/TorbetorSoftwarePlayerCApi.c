@@ -234,6 +234,8 @@ static Player *new_player(void)
     pthread_mutex_init(&p->lock, NULL);
     p->clipIn = p->clipOut = NO_TC;
     p->currentElement = -1;
+    /* output on the first two channels until SetAudioOutputChannelConfig says otherwise */
+    snprintf(p->audioOutConfig, sizeof p->audioOutConfig, "%s", "--audio_stereo_0_1");
     pthread_mutex_lock(&iniLock);
     read_ini();
     memcpy(p->config, iniConfig.config, sizeof p->config);
@@ -369,7 +371,9 @@ static uint32_t open_media(Player *p, const uint16_t *wpath)
     p->speed = 0;
     p->open = 1;
     pthread_mutex_unlock(&p->lock);
-    if (p->videoChanged) p->videoChanged(p, NULL, 720, 576, 0, 0, NULL, 0);
+    /* no audio levels yet: an empty list, but a valid pointer the wrapper can copy from */
+    static float noLevels[1];
+    if (p->videoChanged) p->videoChanged(p, NULL, 720, 576, 0, 0, noLevels, 0);
     if (p->mediaLimitsChanged) p->mediaLimitsChanged(p, tc64(p->in, TC_TOD), tc64(p->outExcl, TC_TOD), 0);
     if (p->limitsChanged) p->limitsChanged(p, tc64(p->limIn, TC_TOD), tc64(p->limOutExcl, TC_TOD));
     fire_state(p);

@@ -47,9 +47,7 @@ namespace Tests.SoftwarePlayer
                 helper.MediaChanged += (sender, e) => announced = e.MediaDescription;
 
                 provider.FillMediaDescription(_media);
-                // Not its return value: the stand-in's first frame callback hands MMEPlayer no audio
-                // levels (a null pointer), which MMEPlayer's Marshal.Copy refuses inside the open.
-                provider.Open(_media, false, 0);
+                Assert.AreEqual(ReturnValue.Ok, provider.Open(_media, false, 0));
 
                 MediaDescription desc = provider.MediaDescription();
                 Assert.AreSame(desc, announced);
