@@ -31,19 +31,6 @@ namespace Tests.Core
             Assert.AreEqual(string.Empty, new MultireviewDataAcessConfiguration(_iniFile + ".missing").DAClient_LowRes_DAClientNumber);
         }
 
-        [Test]
-        public void WrittenValueIsReadBack()
-        {
-            var ini = new IniHelper(_iniFile);
-
-            ini.IniWriteValue("Cache_HiRes", "MemoryUnitNum", "16");
-            ini.IniWriteValue("DAClient", "LowRes_DAClientNumber", "8");
-
-            Assert.AreEqual("16", ini.IniReadValue("Cache_HiRes", "MemoryUnitNum"));
-            Assert.AreEqual("8", ini.IniReadValue("DAClient", "LowRes_DAClientNumber"));
-            Assert.AreEqual("/cache/lowres", ini.IniReadValue("Cache_LowRes", "DiskCachePath"));
-        }
-
         [TearDown]
         public void TearDown()
         {

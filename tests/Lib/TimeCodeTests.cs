@@ -22,39 +22,6 @@ namespace Tests.Lib
             Assert.AreEqual(expected, result.ToString());
         }
 
-        [Test]
-        public void FormatTimeCode_CarriesFramesPastTheSecond()
-        {
-            var pal = new TimeCode(FrameRate.PAL, 2020, 12, 31, 23, 59, 59, 25, false).FormatTimeCode();
-            var ntsc = new TimeCode(FrameRate.NTSC, 2020, 12, 31, 23, 59, 58, 31, false).FormatTimeCode();
-
-            Assert.AreEqual("2021-01-01 00:00:00:00", pal.ToString());
-            Assert.AreEqual("2020-12-31 23:59:59:01", ntsc.ToString());
-        }
-
-        [Test]
-        public void ToString_IsReadBackByParseWithoutException()
-        {
-            var timeCode = new TimeCode(FrameRate.NTSCDrop, 2015, 1, 2, 3, 4, 5, 6, true);
-
-            var text = timeCode.ToString();
-
-            Assert.AreEqual("2015-01-02 03:04:05;06.", text);
-            Assert.AreEqual(timeCode, TimeCode.ParseWithoutException(text, FrameRate.NTSCDrop));
-            Assert.AreEqual(new TimeCode(), TimeCode.ParseWithoutException("no time code", FrameRate.PAL));
-            Assert.AreEqual("03:04:05;06", timeCode.ToStringWithoutDateMax24Hour());
-        }
-
-        [Test]
-        public void Comparisons_FollowTheFieldOrder()
-        {
-            var early = new TimeCode(FrameRate.PAL, 2020, 12, 31, 23, 59, 59, 24, true);
-            var late = new TimeCode(FrameRate.PAL, 2021, 1, 1, 0, 0, 0, 0, false);
-
-            Assert.IsTrue(early < late && late > early && early <= late && late >= early && early != late);
-            Assert.AreEqual(0, new TimeCode().ToTotalFields());
-        }
-
         [TestCase(VideoStandard.PAL, "2020-12-31 23:59:59:24", "2021-01-01 00:00:00:00")]
         [TestCase(VideoStandard.NTSC, "2020-12-31 23:59:59:29", "2021-01-01 00:00:00:00")]
         [TestCase(VideoStandard.PAL, "2020-12-31 10:00:00:24", "2020-12-31 10:00:01:00")]

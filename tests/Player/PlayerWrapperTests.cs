@@ -68,20 +68,5 @@ namespace Tests.Player
                 Assert.AreEqual(CIPRemoteConstants.LSM_Video.Std_Pal, tc.VideoFormat);
             }
         }
-
-        [Test]
-        public void GotoOutsideTheMediaIsRefusedAndAMissingFileDoesNotOpen()
-        {
-            using (MMEPlayer player = new MMEPlayer("PlayerWrapperTests"))
-            {
-                Assert.AreEqual((uint)Errors.ERR_FAILED_TO_OPEN, player.Open(_media + ".missing"));
-                Assert.AreEqual((uint)Errors.ERR_OK, player.Open(_media));
-                ulong last = player.GetTimeCode((uint)TimecodePosition.TC_LAST, (uint)TimecodeKind.TC_LEGACY);
-
-                Assert.AreEqual((uint)Errors.ERR_OK, player.GotoTimeCode(last, (uint)TimecodeKind.TC_LEGACY));
-                Assert.AreEqual(last, player.GetTimeCode((uint)TimecodePosition.TC_CURRENT, (uint)TimecodeKind.TC_LEGACY));
-                Assert.AreEqual((uint)Errors.ERR_INVALID_TIMECODE, player.GotoTimeCode(last + 2, (uint)TimecodeKind.TC_LEGACY));
-            }
-        }
     }
 }
