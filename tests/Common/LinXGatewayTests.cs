@@ -89,6 +89,22 @@ namespace Tests.Common
         }
 
         /// <summary>
+        /// After the start, servers are not rediscovered: one that comes up or goes off the network
+        /// is followed through the LAL server callback.
+        /// </summary>
+        [Test]
+        public void AServerComingUpOrGoingOffIsFollowedThroughItsCallback()
+        {
+            _lal.AddServer(3701, "XT3-G", "127.0.0.91", "127.0.0.191", "CAM A");
+
+            Assert.AreEqual("XT3-G", ServerManager.GetServerName(3701));
+
+            _lal.RemoveServer(3701);
+
+            Assert.IsNull(ServerManager.GetServer(3701));
+        }
+
+        /// <summary>
         /// Clips and playlists that stand on the server come back through the database callbacks:
         /// the clip at its LSMID slot, the playlist at its position, and the next free slots skip
         /// them.

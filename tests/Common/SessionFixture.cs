@@ -23,6 +23,7 @@ namespace Tests.Common
                 files.Keep(file);
             }
             System.IO.File.Delete(CommonTestFiles.PathOf("Config\\IncludedServersIPs.txt"));
+            ServerManager.ReadIncludedServers();
             ApplicationSession.RealTimeApplicationState = state;
             MessageSender.Initialize(new MultireviewMessenger());
             PlayerConfigurationManager.Instance = new PlayerConfigurationManager();

@@ -19,6 +19,7 @@ namespace ObroRen
         private readonly object _syncLock = new object();
         private readonly List<StandInServer> _servers = new List<StandInServer>();
         private uint _nextUmid = 1;
+        private bool _working;
 
         public event _INBS_LALComInterfaceEvents_LAL_ServerEventCBEventHandler LAL_ServerEventCB;
         public event _INBS_LALComInterfaceEvents_LAL_ChanneEventCBEventHandler LAL_ChanneEventCB;
@@ -72,12 +73,36 @@ namespace ObroRen
                 audioMode = LAL_AUDIOMODE.LAL_AUDIOMODE_Stereo,
                 gbeIpAvailability = LAL_GBEIP_AVAILABILITY.GBEIP1_AVAILABLE
             };
+            bool working;
             lock (_syncLock)
             {
                 _servers.RemoveAll(s => s.Info.SerialNumber_U32 == serial);
                 _servers.Add(new StandInServer { Info = info, ChannelNames = channelNames.ToList() });
+                working = _working;
+            }
+            // Once the work has started, a server that comes up is announced.
+            if (working)
+            {
+                RaiseServerEvent(LAL_SERVER_EVENT.LAL_enSERVER_EVENT_NewServer, info);
             }
             return info;
+        }
+
+        /// <summary>
+        /// The server goes off the network: it is announced as removed.
+        /// </summary>
+        public void RemoveServer(uint serial)
+        {
+            StandInServer server;
+            lock (_syncLock)
+            {
+                server = Find(serial);
+                _servers.Remove(server);
+            }
+            if (server != null)
+            {
+                RaiseServerEvent(LAL_SERVER_EVENT.LAL_enSERVER_EVENT_RemoveServer, server.Info);
+            }
         }
 
         /// <summary>
@@ -110,6 +135,10 @@ namespace ObroRen
 
         public void LALStartWork(LAL_enPluginType pluginType, string logPath, out uint result)
         {
+            lock (_syncLock)
+            {
+                _working = true;
+            }
             result = 0;
         }
 
@@ -117,6 +146,7 @@ namespace ObroRen
         {
             lock (_syncLock)
             {
+                _working = false;
                 _servers.ForEach(s => s.Connected = false);
             }
         }
@@ -650,6 +680,19 @@ namespace ObroRen
                     pPlaylistInfo = memory.WriteArray(playlists?.Select(p => new LAL_DATABASE_PLAYLISTINFO { playlistHeader = p }).ToArray())
                 };
                 handler(dwEvent, memory.Write(info), 0);
+            }
+        }
+
+        private void RaiseServerEvent(LAL_SERVER_EVENT emEvent, LAL_SERVERINFO info)
+        {
+            var handler = LAL_ServerEventCB;
+            if (handler == null)
+            {
+                return;
+            }
+            using (var memory = LowMemory.Open())
+            {
+                handler(emEvent, memory.Write(info));
             }
         }
 
