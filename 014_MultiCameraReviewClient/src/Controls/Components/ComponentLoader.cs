@@ -227,7 +227,7 @@ namespace MultiCameraReview.Controls.Components
 
             DataAccessConfigurationProvider.Initialize(new MultireviewDataAcessConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, DataAccessIniFile)));
             DiskMonitoringFileSystemProvider.Initialize(new DiskMonitoringFileSystemProvider());
-            ServerConfigurationProvider.Initialize(new ServerConfigurationProvider(), new Dictionary<int, ServerConfiguration>());
+            ServerConfigurationProvider.Initialize(new ServerConfigurationProvider(), ServerConfigurationProvider.BuildConfiguration());
         }
 
         /// <summary>

@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Lib.Common.Enum;
 using Lib.Common.Time;
+using MultiCameraReview.Common;
+using MultiCameraReview.Common.Extensions;
+using ObroRen;
 
 namespace MultiCameraReview.Controls.Monitoring
 {
@@ -18,6 +21,48 @@ namespace MultiCameraReview.Controls.Monitoring
         {
             Instance = instance;
             Instance.Initialize(configuration);
+        }
+
+        /// <summary>
+        /// The configuration of the servers ServerManager keeps: name, ip, frame rate and recorder names.
+        /// </summary>
+        public static IDictionary<int, ServerConfiguration> BuildConfiguration()
+        {
+            var configuration = new Dictionary<int, ServerConfiguration>();
+            foreach (var server in ServerManager.ServerList.ToList())
+            {
+                var standard = new ServerStandardInfo();
+                server.GetStandardType(ref standard);
+                var serverConfiguration = new ServerConfiguration
+                {
+                    ServerName = server.BuildServerName(),
+                    ServerIp = server.ServerIp,
+                    FrameRate = ToFrameRate(standard.TimeCodeStandard_E)
+                };
+                for (var channel = 0; channel < server.ChannelCount; channel++)
+                {
+                    var channelInfo = ServerManager.GetChannelInfo(server.ServerId, (byte)channel);
+                    serverConfiguration.RecorderNames.Add(channelInfo != null ? channelInfo.Name : string.Empty);
+                }
+                configuration[(int)server.ServerId] = serverConfiguration;
+            }
+            return configuration;
+        }
+
+        /// <summary>
+        /// Frame rate of a server's time code standard; PAL when the standard is not known.
+        /// </summary>
+        public static FrameRate ToFrameRate(LAL_TIMECODE_STANDARD standard)
+        {
+            switch (standard)
+            {
+                case LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_NTSC_DROP:
+                    return FrameRate.NTSCDrop;
+                case LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_NTSC_NODROP:
+                    return FrameRate.NTSC;
+                default:
+                    return FrameRate.PAL;
+            }
         }
 
         #endregion

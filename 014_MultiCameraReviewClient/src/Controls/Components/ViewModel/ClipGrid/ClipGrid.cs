@@ -1,10 +1,9 @@
 using System;
 using System.Diagnostics;
 using GalaSoft.MvvmLight;
-using Lib.Common.Enum;
 using MultiCameraReview.Common;
+using MultiCameraReview.Controls.Monitoring;
 using MultiCameraReview.Core.Helper;
-using ObroRen;
 using ApplicationBank = TORBETOR.MultiReview.Application.Bank;
 using ApplicationClip = TORBETOR.MultiReview.Application.Clip;
 
@@ -187,8 +186,7 @@ namespace MultiCameraReview.Controls.Components.ViewModel.ClipGrid
                 {
                     var standard = new ServerStandardInfo();
                     server.GetStandardType(ref standard);
-                    var frameRate = standard.TimeCodeStandard_E == LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_NTSC_DROP ? FrameRate.NTSCDrop
-                        : standard.TimeCodeStandard_E == LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_NTSC_NODROP ? FrameRate.NTSC : FrameRate.PAL;
+                    var frameRate = ServerConfigurationProvider.ToFrameRate(standard.TimeCodeStandard_E);
                     foreach (var clip in bank.Clips)
                     {
                         var metaData = server.GetClipInfo(clip.GetPos(), (byte)clip.Channel);
