@@ -156,7 +156,8 @@ namespace MultiCameraReview.Controls.Components
             if (!ValidateLicense(out message))
             {
                 MessageBoxWrapper.SendToErrorBox(message, MessageBoxGuids.ButtonA);
-                Application.Current.Shutdown();
+                // OnStartup goes on after this call: the process ends here so no later step runs.
+                Environment.Exit(1);
             }
         }
 
