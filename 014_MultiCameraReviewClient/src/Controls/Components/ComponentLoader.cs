@@ -156,7 +156,8 @@ namespace MultiCameraReview.Controls.Components
             if (!ValidateLicense(out message))
             {
                 MessageBoxWrapper.SendToErrorBox(message, MessageBoxGuids.ButtonA);
-                Application.Current.Shutdown();
+                // OnStartup goes on after this call: the process ends here so no later step runs.
+                Environment.Exit(1);
             }
         }
 
@@ -227,7 +228,7 @@ namespace MultiCameraReview.Controls.Components
 
             DataAccessConfigurationProvider.Initialize(new MultireviewDataAcessConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, DataAccessIniFile)));
             DiskMonitoringFileSystemProvider.Initialize(new DiskMonitoringFileSystemProvider());
-            ServerConfigurationProvider.Initialize(new ServerConfigurationProvider(), new Dictionary<int, ServerConfiguration>());
+            ServerConfigurationProvider.Initialize(new ServerConfigurationProvider(), ServerConfigurationProvider.BuildConfiguration());
         }
 
         /// <summary>
