@@ -116,7 +116,7 @@ namespace Tests.Common
             ServerManager.DiscoverServers();
             SessionManager.Instance.SetAttachedServer(Attach(3301, "127.0.0.51"));
             var server = ServerManager.GetServer(3301);
-            Assert.AreEqual(0, ServerManager.GetUseablePlyPos(), "no playlist position before the playlist database is loaded");
+            Assert.AreEqual(1, ServerManager.GetUseablePlyPos(), "the attached server pushes its playlists when it connects");
 
             var create = new LAL_COMMAND_MANAGEMENT_CLIP_CREATE
             {

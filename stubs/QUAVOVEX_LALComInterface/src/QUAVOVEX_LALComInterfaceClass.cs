@@ -173,19 +173,32 @@ namespace ObroRen
             }
         }
 
+        /// <summary>
+        /// With playlist sync asked for, the server pushes its playlist database once connected.
+        /// </summary>
         public void LALConnectToServer(ref LAL_INITIALIZE_PARAM pInitializeParam, out LAL_SERVERPARAM pParam, out uint result)
         {
             pParam = new LAL_SERVERPARAM();
+            var serverId = pInitializeParam.serverInfo.SerialNumber_U32;
+            LAL_PLAYLIST_METADATA[] playlists = null;
             lock (_syncLock)
             {
-                var server = Find(pInitializeParam.serverInfo.SerialNumber_U32);
+                var server = Find(serverId);
                 result = server == null ? 1u : 0u;
                 if (server != null)
                 {
                     server.Connected = true;
                     pParam.netNumber = server.Info.netNumber;
                     pParam.bSDTIConnected = server.Info.bSDTIConnected;
+                    if (pInitializeParam.bSyncPlaylist != 0 && pInitializeParam.bOpenDatabaseConnection != 0)
+                    {
+                        playlists = server.Playlists.Select(p => p.Header).ToArray();
+                    }
                 }
+            }
+            if (playlists != null)
+            {
+                RaiseDatabaseEvent(LAL_EVENT.LAL_EVENT_DATABASE_GETPLAYLISTDB, serverId, null, null, playlists);
             }
         }
 
