@@ -13,10 +13,5 @@ namespace JetBrains.dotMemoryUnit
     {
       myQuery = query;
     }
-
-    internal Query Query
-    {
-      get { return myQuery; }
-    }
   }
 }

@@ -17,11 +17,6 @@ namespace JetBrains.dotMemoryUnit.Client.Interface
       myQueries = queries.ToArray();
     }
 
-    public Query[] Queries
-    {
-      get { return myQueries; }
-    }
-
     protected abstract string DebugSign { get; }
 
     public override string ToString()

@@ -19,16 +19,6 @@ namespace JetBrains.dotMemoryUnit.Client.Interface
       myTo = to;
     }
 
-    public int From
-    {
-      get { return myFrom; }
-    }
-
-    public int To
-    {
-      get { return myTo; }
-    }
-
     public override string ToString()
     {
       return myFrom + ".." + myTo;
