@@ -88,7 +88,7 @@ namespace MultiCameraReview.Common.Extensions
                 }
                 catch (Exception re)
                 {
-                    ExceptionHandler.ThrowException(re, ExceptionType.Normal);
+                    ExceptionHandler.ThrowException(re);
                 }
             });
         }
