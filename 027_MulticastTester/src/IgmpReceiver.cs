@@ -1,5 +1,3 @@
-using System;
-using System.Net;
 using System.Net.Sockets;
 
 namespace MulticastTester
@@ -8,14 +6,9 @@ namespace MulticastTester
     /// Counts the IGMP general queries (sent to all hosts, 224.0.0.1) that reach this host, which
     /// shows whether a querier is active on the network. Needs a raw socket, so administrator rights.
     /// </summary>
-    [Serializable]
     public class IgmpReceiver : Receiver
     {
         public const string AllHostsGroup = "224.0.0.1";
-
-        public IgmpReceiver()
-        {
-        }
 
         public IgmpReceiver(string localIp)
         {

@@ -1,4 +1,3 @@
-using System;
 using System.Net;
 using System.Net.Sockets;
 
@@ -8,7 +7,6 @@ namespace MulticastTester
     /// Counts the UDP packets arriving on Port, after joining MulticastIp on the LocalIp interface
     /// when JoinGroup is set. The public settings are saved as XML, the socket is not.
     /// </summary>
-    [Serializable]
     public class McReceiver : Receiver
     {
         public McReceiver(string localIp, string multicastIp, int port, bool joinGroup)

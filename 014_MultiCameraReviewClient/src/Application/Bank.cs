@@ -15,8 +15,6 @@ namespace TORBETOR.MultiReview.Application
 
         public Bank(byte page, byte bank)
         {
-            Page = page;
-            Number = bank;
             for (var row = 0; row < RowCount; row++)
             {
                 for (var camera = 0; camera < CameraCount; camera++)
@@ -25,10 +23,6 @@ namespace TORBETOR.MultiReview.Application
                 }
             }
         }
-
-        public byte Page { get; private set; }
-
-        public byte Number { get; private set; }
 
         public IEnumerable<Clip> Clips
         {

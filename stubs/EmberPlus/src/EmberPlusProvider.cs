@@ -2,8 +2,8 @@
 // Written from its caller (021 EmberPlusProcesser), with only the members it uses, and without the Ember+
 // wire format (S101 framing, BER Glow tree): consumers connect by TCP to 127.0.0.1:<port> and exchange
 // one UTF-8 line per message: the kind ("Command", "Node", ...) then "identifier=value" fields, separated
-// by TAB. Each line a consumer sends raises EmberDataEvent; Write keeps the container (Published) and
-// sends it to every connected consumer as a "Data" line.
+// by TAB. Each line a consumer sends raises EmberDataEvent; Write sends the container to every
+// connected consumer as a "Data" line.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,15 +32,11 @@ namespace EmberPlus.Core
 
         public event EventHandler<EmberDataEventArgs> EmberDataEvent;
 
-        /// <summary>The last container written.</summary>
-        public GlowContainer Published { get; private set; }
-
         /// <summary>
-        /// Keeps the container and sends it to the connected consumers; false when a send failed.
+        /// Sends the container to the connected consumers; false when a send failed.
         /// </summary>
         public bool Write(GlowContainer container)
         {
-            Published = container;
             string line = format("Data", container.Elements);
             bool sent = true;
             lock (_consumers)

@@ -20,10 +20,5 @@ namespace Lextm.SharpSnmpLib
         public ObjectIdentifier Id { get; private set; }
 
         public ISnmpData Data { get; private set; }
-
-        public override string ToString()
-        {
-            return Id + " " + Data;
-        }
     }
 }

@@ -4,7 +4,6 @@ using Lib.Common.Enum;
 using Lib.Common.Time;
 using MultiCameraReview.Common;
 using MultiCameraReview.Common.Extensions;
-using ObroRen;
 
 namespace MultiCameraReview.Controls.Monitoring
 {
@@ -37,7 +36,7 @@ namespace MultiCameraReview.Controls.Monitoring
                 {
                     ServerName = server.BuildServerName(),
                     ServerIp = server.ServerIp,
-                    FrameRate = ToFrameRate(standard.TimeCodeStandard_E)
+                    FrameRate = standard.TimeCodeStandard_E.ToFrameRate()
                 };
                 for (var channel = 0; channel < server.ChannelCount; channel++)
                 {
@@ -47,22 +46,6 @@ namespace MultiCameraReview.Controls.Monitoring
                 configuration[(int)server.ServerId] = serverConfiguration;
             }
             return configuration;
-        }
-
-        /// <summary>
-        /// Frame rate of a server's time code standard; PAL when the standard is not known.
-        /// </summary>
-        public static FrameRate ToFrameRate(LAL_TIMECODE_STANDARD standard)
-        {
-            switch (standard)
-            {
-                case LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_NTSC_DROP:
-                    return FrameRate.NTSCDrop;
-                case LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_NTSC_NODROP:
-                    return FrameRate.NTSC;
-                default:
-                    return FrameRate.PAL;
-            }
         }
 
         #endregion

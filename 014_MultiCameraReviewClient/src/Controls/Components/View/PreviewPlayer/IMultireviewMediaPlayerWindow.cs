@@ -10,7 +10,5 @@ namespace MultiCameraReview.Controls.Components.View.PreviewPlayer
         bool IsVisible { get; }
 
         void Show(UserControl content);
-
-        void Hide();
     }
 }

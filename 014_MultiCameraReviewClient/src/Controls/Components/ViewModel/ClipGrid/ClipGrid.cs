@@ -186,7 +186,7 @@ namespace MultiCameraReview.Controls.Components.ViewModel.ClipGrid
                 {
                     var standard = new ServerStandardInfo();
                     server.GetStandardType(ref standard);
-                    var frameRate = ServerConfigurationProvider.ToFrameRate(standard.TimeCodeStandard_E);
+                    var frameRate = standard.TimeCodeStandard_E.ToFrameRate();
                     foreach (var clip in bank.Clips)
                     {
                         var metaData = server.GetClipInfo(clip.GetPos(), (byte)clip.Channel);
