@@ -1,13 +1,16 @@
 /* Stand-in for the kernel32 profile (ini file) functions that Mono lacks: GetPrivateProfileString
  * and WritePrivateProfileString, as [DllImport("kernel32")] with ANSI strings calls them
  * (MultiCameraReview.Core IniHelper, Xviewer IniFile). Sections and keys match without regard to
- * case, values are trimmed; a missing file, section or key gives the default. */
+ * case, values are trimmed; a missing file, section or key gives the default.
+ * Also the performance counter TestPlayerDll's PerfCount reads (QueryPerformanceCounter/Frequency),
+ * for real: the monotonic clock in nanoseconds. */
 #include <ctype.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <time.h>
 
 static char *trim(char *s)
 {
@@ -121,5 +124,19 @@ int64_t WritePrivateProfileString(const char *section, const char *key, const ch
     }
     fclose(f);
     free(text);
+    return 1;
+}
+
+int QueryPerformanceCounter(int64_t *count)
+{
+    struct timespec ts;
+    clock_gettime(CLOCK_MONOTONIC, &ts);
+    *count = (int64_t)ts.tv_sec * 1000000000LL + ts.tv_nsec;
+    return 1;
+}
+
+int QueryPerformanceFrequency(int64_t *frequency)
+{
+    *frequency = 1000000000LL;
     return 1;
 }

@@ -39,6 +39,8 @@ namespace Tests.Player
             }
             finally
             {
+                // The logger is shared by the whole run: leave it on a folder that stays.
+                CTorbetorUtil033::Xviewer.Log.CLog.Log.Initialize(TestContext.CurrentContext.TestDirectory);
                 File.Delete(ini);
                 if (Directory.Exists(logsPath))
                     Directory.Delete(logsPath, true);

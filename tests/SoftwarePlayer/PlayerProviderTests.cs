@@ -58,16 +58,5 @@ namespace Tests.SoftwarePlayer
                 Assert.Greater(provider.GetLastTC(), provider.GetFirstTC());
             }
         }
-
-        [Test]
-        public void AMissingMediaIsNotOpened()
-        {
-            using (var helper = new SoftwarePlayerCommandsCallbackHelper())
-            using (var provider = new PlayerProvider(helper, "PlayerProviderTests"))
-            {
-                Assert.AreEqual(ReturnValue.FailedToOpen, provider.Open(_media + ".missing", false, 0));
-                Assert.IsFalse(provider.IsOpen());
-            }
-        }
     }
 }

@@ -19,7 +19,6 @@ namespace TORBETOR.Player.WPF
         ulong CurrentTC { get; }
         ulong FirstTC { get; }
         ulong LastTC { get; }
-        ulong Duration { get; }
         string Version { get; }
         bool IsOpen { get; }
         int Gain { get; set; }
