@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using Xviewer.ViewModels;
 
 namespace TORBETOR.Player.WPF
 {
@@ -10,6 +12,17 @@ namespace TORBETOR.Player.WPF
         public XviewerPlayer()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Gives the view model the size of the video at scale 1, which its zoom and fit divide by.
+        /// </summary>
+        private void VideoViewSizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            var vm = DataContext as ViewModel;
+            if (vm == null) return;
+            vm.VideoViewSizeX = e.NewSize.Width;
+            vm.VideoViewSizeY = e.NewSize.Height;
         }
     }
 }
