@@ -82,6 +82,7 @@ namespace MultiCameraReview.Client
             ComponentLoader.SetUdpLogEnable();
             ComponentLoader.InitializeComponents();
             ComponentLoader.LoadExceptionFrame();
+            ComponentLoader.LoadLastSession();
 
             // Only a false result stops start-up; the message describes the case where the
             // included servers file exists but holds badly formatted addresses.

@@ -129,6 +129,8 @@ namespace MultiCameraReview.Controls.Components
             Application.Current.Exit += (sender, e) =>
             {
                 LogWriter.Write(TraceEventType.Information, "ComponentLoader::Application exit code {0}", e.ApplicationExitCode);
+                // The page, bank and settings the user changed are there at the next start.
+                SessionManager.Instance.FlushSession();
                 LinXManager.Instance.UnInitialize();
             };
         }
@@ -249,6 +251,15 @@ namespace MultiCameraReview.Controls.Components
                 MessageBoxWrapper.SendToErrorBox(e.Exception.Message, MessageBoxGuids.ButtonA);
                 e.Handled = true;
             };
+        }
+
+        /// <summary>
+        /// The last session (Config\MCR.ConfigFile.cfg, written with the defaults when there is none):
+        /// the main window's clip grid starts from its page, bank and server.
+        /// </summary>
+        public static void LoadLastSession()
+        {
+            SessionManager.Instance.LoadLastSession();
         }
 
         public static void LoadMainContent()
