@@ -11,6 +11,7 @@ namespace ObroRen
     using System.Linq;
     using System.Runtime.InteropServices;
     using System.Text;
+    using System.Threading;
 
     public class QUAVOVEX_LALComInterfaceClass : QUAVOVEX_LALComInterface
     {
@@ -18,7 +19,8 @@ namespace ObroRen
 
         private readonly object _syncLock = new object();
         private readonly List<StandInServer> _servers = new List<StandInServer>();
-        private uint _nextUmid = 1;
+        // Process-wide: ServerManager finds a server by the UMID of its clip across every LAL object.
+        private static int _lastUmid;
         private bool _working;
 
         public event _INBS_LALComInterfaceEvents_LAL_ServerEventCBEventHandler LAL_ServerEventCB;
@@ -783,12 +785,12 @@ namespace ObroRen
             return $"{server.Info.SerialNumber_U32 % 10000:D4}T{channel:D2}";
         }
 
-        private string NewUmid()
+        /// <summary>
+        /// A UMID of 7 hex digits: the 8-byte UMID fields keep 7 characters and the terminating 0.
+        /// </summary>
+        private static string NewUmid()
         {
-            lock (_syncLock)
-            {
-                return (_nextUmid++).ToString("X8");
-            }
+            return Interlocked.Increment(ref _lastUmid).ToString("X7");
         }
 
         private static LAL_TIMECODE Now()
