@@ -1,7 +1,10 @@
+using System.IO;
 using System.Linq;
+using System.Text;
+using MultiCameraReview.Client;
 using MultiCameraReview.Common;
+using MultiCameraReview.Controls.Components;
 using MultiCameraReview.Controls.Components.ViewModel.ClipGrid;
-using MultiCameraReview.Core.Core.Messenger;
 using NUnit.Framework;
 using ObroRen;
 using Tests.Common;
@@ -9,14 +12,31 @@ using Tests.Common;
 namespace Tests.Client
 {
     /// <summary>
-    /// The clip grid over the LinX servers as the program reaches them: LinXManager over the LAL
-    /// stand-in, ServerManager's clip cache filled back through the event parsers.
+    /// The clip grid over the LinX servers as the program reaches them: the start's steps
+    /// (Bootstrap, LinXManager over the LAL stand-in, the last session), ServerManager's clip cache
+    /// filled back through the event parsers. Each test has its own server: ServerManager's lists
+    /// are process-wide.
     /// </summary>
     [TestFixture]
     public class ClipGridTests
     {
-        private const uint Serial = 4101;
         private readonly CommonTestFiles _files = new CommonTestFiles();
+        private QUAVOVEX_LALComInterfaceClass _lal;
+
+        [SetUp]
+        public void SetUp()
+        {
+            foreach (var file in SessionFixture.SessionFiles)
+            {
+                _files.Keep(file);
+            }
+            File.Delete(CommonTestFiles.PathOf("Config\\IncludedServersIPs.txt"));
+            File.Delete(CommonTestFiles.PathOf("Config\\MCR.ConfigFile.cfg"));
+            MultireviewInstaller.Bootstrap();
+            _lal = new QUAVOVEX_LALComInterfaceClass();
+            LinXManager.Instance.SetLalObject(_lal);
+            Assert.IsTrue(LinXManager.Instance.Initialize());
+        }
 
         [TearDown]
         public void TearDown()
@@ -24,53 +44,95 @@ namespace Tests.Client
             _files.Restore();
         }
 
-        [Test]
-        public void GridShowsTheServerClipsOfItsPageAndBank()
+        /// <summary>
+        /// OnStartup's session step and the main window's clip grid.
+        /// </summary>
+        private static ClipGrid LoadMainContent()
         {
-            _files.Keep("Config\\MCR.ConfigFile.cfg");
-            _files.Keep("Config\\MCR.ConfigFile.bak");
-            _files.Keep("Config\\IncludedServersIPs.txt");
-            System.IO.File.Delete(CommonTestFiles.PathOf("Config\\IncludedServersIPs.txt"));
-            MessageSender.Initialize(new MultireviewMessenger());
-            PlayerConfigurationManager.Instance = new PlayerConfigurationManager();
-            SessionManager.Instance = new SessionManager();
-            SessionManager.Instance.LoadNewSession(false);
-            var lal = new QUAVOVEX_LALComInterfaceClass();
-            LinXManager.Instance.SetLalObject(lal);
-            Assert.IsTrue(LinXManager.Instance.Initialize());
-            lal.AddServer(Serial, "XT3-G", "127.0.0.61", "127.0.0.161", "CAM A", "CAM B");
-            ServerManager.DiscoverServers();
-            // Clip 2 of page 1, bank 3 on camera B (LSM position 132).
-            var create = new LAL_COMMAND_MANAGEMENT_CLIP_CREATE
-            {
-                sztag = new byte[40], clipSourceID = new byte[8], name = new byte[25],
-                dwServerID = Serial, bSpecifyDestination = 1, dwOut = 250,
-                destinationLSMID = new LAL_IDLSM { dwCamera = 'B', dwNumLsm = 132 },
-                tcIn = new LAL_TIMECODE { TimecodeStandard_E = LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_PAL, Hour_U8 = 10 }
-            };
-            lal.LALCreateClip(ref create);
-            ServerManager.RefreshDataBase(Serial);
+            ComponentLoader.LoadLastSession();
+            return new ClipGrid(SessionManager.Instance, new ServerManager());
+        }
 
+        private void AddClips(uint serial, params string[] positions)
+        {
+            _lal.AddServer(serial, "XT3-" + serial, "127.0.0." + (serial % 100 + 60), "127.0.1." + (serial % 100 + 60), "CAM A", "CAM B");
+            ServerManager.DiscoverServers();
+            foreach (var position in positions)
+            {
+                var create = new LAL_COMMAND_MANAGEMENT_CLIP_CREATE
+                {
+                    sztag = new byte[40], clipSourceID = new byte[8], name = Encoding.ASCII.GetBytes(position.PadRight(25, '\0')),
+                    dwServerID = serial, bSpecifyDestination = 1, dwOut = 250,
+                    destinationLSMID = new LAL_IDLSM { dwCamera = position[3], dwNumLsm = uint.Parse(position.Substring(0, 3)) },
+                    tcIn = new LAL_TIMECODE { TimecodeStandard_E = LAL_TIMECODE_STANDARD.LAL_TIMECODE_STANDARD_PAL, Hour_U8 = 10 }
+                };
+                _lal.LALCreateClip(ref create);
+            }
+            ServerManager.RefreshDataBase(serial);
+        }
+
+        /// <summary>
+        /// The grid the user left (server, page 1, bank 3) is written at the exit and shown at the
+        /// next start, with both clips of that bank.
+        /// </summary>
+        [Test]
+        public void TheNextStartShowsTheGridTheLastRunLeft()
+        {
+            AddClips(4101, "131A", "132B");
             try
             {
-                var grid = new ClipGrid(SessionManager.Instance, new ServerManager()) { ServerId = Serial, Page = 1, Bank = 3 };
+                var grid = LoadMainContent();
+                grid.ServerId = 4101;
+                grid.Page = 1;
+                grid.Bank = 3;
+                // What the exit listener does.
+                SessionManager.Instance.FlushSession();
+
+                MultireviewInstaller.Bootstrap();
+                grid = LoadMainContent();
                 grid.RefreshClips(false);
 
-                var cell = grid.Clips.Clips.Single(c => c.Duration != 0);
-                Assert.AreEqual(2, cell.Index);
-                Assert.AreEqual('B', cell.Channel);
-                Assert.AreEqual("00:05", cell.GetDurationAsString());
-                Assert.IsFalse(grid.IsLoading);
-
-                grid.Bank = 4;
-                Assert.IsTrue(grid.Clips.Clips.All(c => c.Duration == 0), "bank 4 holds no clip");
+                Assert.AreEqual(4101u, grid.ServerId);
+                Assert.AreEqual(1, grid.Page);
+                Assert.AreEqual(3, grid.Bank);
+                var cells = grid.Clips.Clips.Where(c => c.Duration != 0).Select(c => c.Name + "@" + c.Index + c.Channel);
+                CollectionAssert.AreEquivalent(new[] { "131A@1A", "132B@2B" }, cells);
+                Assert.AreEqual("00:05", grid.Clips.Clips.First(c => c.Duration != 0).GetDurationAsString());
             }
             finally
             {
-                // ServerManager's lists are process-wide: the clip leaves them again.
-                var clip = ServerManager.GetClip(Serial, 132, (byte)'B');
-                var remove = new LAL_COMMAND_MANAGEMENT_CLIP_REMOVE { sztag = new byte[40], clipID = System.Text.Encoding.ASCII.GetBytes(clip._umidField), dwServerID = Serial };
-                lal.LALDeleteClip(ref remove);
+                _lal.RemoveServer(4101);
+            }
+        }
+
+        /// <summary>
+        /// Renaming and deleting one of two clips leaves the other as it was. ClipGrid hands the
+        /// clip to LinXManager as a ClipInfo, which holds PresentationCore fields (NeedsWpf).
+        /// </summary>
+        [Test]
+        [Category("NeedsWpf")]
+        public void RenamingAndDeletingOneClipLeavesTheOther()
+        {
+            AddClips(4102, "111A", "112B");
+            try
+            {
+                var grid = LoadMainContent();
+                grid.ServerId = 4102;
+                grid.Page = 1;
+                grid.Bank = 1;
+                var first = grid.Clips.Clips.Single(c => c.Name == "111A");
+
+                Assert.IsTrue(grid.RenameClip(first, "GOAL"));
+                Assert.AreEqual("GOAL", ServerManager.GetClip(4102, 111, (byte)'A')._nameField);
+                Assert.AreEqual("112B", ServerManager.GetClip(4102, 112, (byte)'B')._nameField);
+
+                Assert.IsTrue(grid.DeleteClip(first));
+                Assert.IsNull(ServerManager.GetClip(4102, 111, (byte)'A'));
+                Assert.AreEqual("112B", ServerManager.GetClip(4102, 112, (byte)'B')._nameField);
+            }
+            finally
+            {
+                _lal.RemoveServer(4102);
             }
         }
     }
