@@ -48,7 +48,13 @@ namespace MultiReviewDiagnosticTools
             monitoringBar.Controls.Add(new Label { Text = "Category", AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
             monitoringBar.Controls.Add(category);
             monitoringBar.Controls.Add(commandButton("Add device", _monitoring.AddSnmpDevice, showDevices));
-            monitoringBar.Controls.Add(commandButton("Discover", _monitoring.DiscoverSnmpDevice, showDevices));
+            monitoringBar.Controls.Add(commandButton("Discover", _monitoring.DiscoverSnmpDevice, () =>
+            {
+                showDevices();
+                // The server list of the other page shows what Discover added to ServerManager.
+                _servers.DataSource = null;
+                _servers.DataSource = ServerManager.Instance.Servers;
+            }));
             _devicesTree = new TreeView { Dock = DockStyle.Fill };
             monitoringPage.Controls.Add(_devicesTree);
             monitoringPage.Controls.Add(monitoringBar);
@@ -110,6 +116,7 @@ namespace MultiReviewDiagnosticTools
 
             Load += (sender, e) =>
             {
+                _monitoring.DiscoverSnmpDevice.Execute(null);
                 showDevices();
                 _servers.DataSource = ServerManager.Instance.Servers;
             };

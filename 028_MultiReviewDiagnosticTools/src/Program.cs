@@ -11,8 +11,8 @@ namespace MultiReviewDiagnosticTools
     internal static class Program
     {
         /// <summary>
-        /// Shows the window, then hands the view models what they wait for on the messenger: the
-        /// local addresses and the servers that LinX discovers.
+        /// Shows the window, hands the view models the local addresses they wait for on the
+        /// messenger and initializes LinX.
         /// </summary>
         [STAThread]
         private static void Main()
@@ -26,13 +26,9 @@ namespace MultiReviewDiagnosticTools
             var localIps = getLocalIpAddresses();
             Messenger.Default.Send(localIps);
 
+            // The window's Load runs the monitoring's Discover: the LinX servers under "Server".
             var linx = new LinxManager();
             linx.Initialyze(localIps[1].GetAddressBytes());
-            linx.DiscoverServer();
-            foreach (var server in ServerManager.Instance.Servers.ToList())
-            {
-                Messenger.Default.Send(server);
-            }
 
             Application.Run(form);
             linx.Shutdown();

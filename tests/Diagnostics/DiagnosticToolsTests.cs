@@ -114,6 +114,29 @@ namespace Tests.Diagnostics
             Assert.AreEqual(new[] { "", "" }, device.Data.Values.ToArray());
         }
 
+        [Test]
+        public void ServerAddedToTheSettingAfterTheStartAppearsAfterDiscover()
+        {
+            var previous = Environment.GetEnvironmentVariable("LINX_SERVERS");
+            try
+            {
+                // serial,name,mtpcIp,gbeIp,machines: the MTPC address is the one monitored.
+                Environment.SetEnvironmentVariable("LINX_SERVERS", "1001,XT1,127.0.0.1,127.0.0.11,2");
+                var viewModel = new MonitoringViewModel();
+                viewModel.DiscoverSnmpDevice.Execute(null);
+                Environment.SetEnvironmentVariable("LINX_SERVERS", "1001,XT1,127.0.0.1,127.0.0.11,2;1002,XT2,127.0.0.2,127.0.0.12,2");
+
+                viewModel.DiscoverSnmpDevice.Execute(null);
+
+                var servers = viewModel.Devices.Single(o => o.Category == "Server").SnmpDevices;
+                Assert.AreEqual(new[] { "127.0.0.1", "127.0.0.2" }, servers.Select(o => o.Ip.ToString()).ToArray());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LINX_SERVERS", previous);
+            }
+        }
+
         private static int freeUdpPort()
         {
             using (var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))

@@ -44,8 +44,17 @@ namespace MultiReviewDiagnosticTools.ViewModels
 
         public ICommand DiscoverSnmpDevice { get; internal set; }
 
+        /// <summary>
+        /// Runs the LinX discovery and adds each server found that is not yet listed under "Server".
+        /// </summary>
         public void OnDiscoverSnmpDevice(object obj)
         {
+            new LinxManager().DiscoverServer();
+            var listed = Devices.Where(o => o.Category == "Server").SelectMany(o => o.SnmpDevices).Select(o => o.Ip).ToList();
+            foreach (var server in ServerManager.Instance.Servers.Where(o => !listed.Contains(o.MtcpIp)))
+            {
+                ReceiveMessage(server);
+            }
         }
 
         /// <summary>

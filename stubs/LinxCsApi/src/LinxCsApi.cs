@@ -3,8 +3,10 @@
 // - timecode calls do the field arithmetic for real: ADD/SUB of a field count, DIFF of two timecodes,
 //   for PAL (25 fps), NTSC (29.97 fps drop-frame) and NTSC_30 (30 fps), carrying the date across midnight;
 // - LINX_DiscoverServer answers from a setting listing the servers on this machine: appSettings key
-//   "LinxServers" (or environment variable LINX_SERVERS), entries "serial,name,interfaceIp,mtpcIp,machines"
-//   separated by ';', e.g. "1001,XT1,127.0.0.1,127.0.0.1,2";
+//   "LinxServers" (or environment variable LINX_SERVERS), entries "serial,name,mtpcIp,gbeIp,machines"
+//   separated by ';', e.g. "1001,XT1,127.0.0.1,127.0.0.1,2": the first address of a server is its MTPC
+//   address (028 reads it by SNMP), the second its GbE address (028 asks it by FTP for a live stream and
+//   takes its multicast group from it);
 // - the LINX_SetId* calls fill a LINX_ID; Initialize/Shutdown only keep a flag (no network).
 using System;
 using System.Collections.Generic;
@@ -142,11 +144,12 @@ namespace LinxCsApi
 
         /// <summary>
         /// _Count_U32 goes in as the capacity of _pServerList_X and comes back as the number of
-        /// entries filled.
+        /// entries filled. The setting is read again each time, as servers come and go on a network.
         /// </summary>
         public static uint LINX_DiscoverServer(ref uint _Count_U32, ref LINX_SERVERINFO[] _pServerList_X)
         {
-            string setting = ConfigurationManager.AppSettings["LinxServers"];
+            KeyValueConfigurationElement configured = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["LinxServers"];
+            string setting = configured == null ? null : configured.Value;
             if (string.IsNullOrEmpty(setting))
                 setting = Environment.GetEnvironmentVariable("LINX_SERVERS");
 
@@ -160,8 +163,9 @@ namespace LinxCsApi
                 info.SerialNumber_U32 = uint.Parse(parts[0].Trim());
                 info.pName_c = parts[1].Trim();
                 info.pIpAddress_X = new LINX_IPADDRESS[2];
-                info.pIpAddress_X[0].pIpAddress_U8 = IPAddress.Parse(parts[2].Trim()).GetAddressBytes();
-                info.pIpAddress_X[1].pIpAddress_U8 = IPAddress.Parse(parts[3].Trim()).GetAddressBytes();
+                string mtpcIp = parts[2].Trim(), gbeIp = parts[3].Trim();
+                info.pIpAddress_X[0].pIpAddress_U8 = IPAddress.Parse(mtpcIp).GetAddressBytes();
+                info.pIpAddress_X[1].pIpAddress_U8 = IPAddress.Parse(gbeIp).GetAddressBytes();
                 info.NumMachineLocal_U32 = uint.Parse(parts[4].Trim());
                 servers.Add(info);
             }
