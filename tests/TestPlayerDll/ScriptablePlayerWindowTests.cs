@@ -92,5 +92,18 @@ namespace Tests.TestPlayerDll
             string[] commands = report.Log.OfType<LogFunc>().Select(e => e.Text.Split(' ')[0]).ToArray();
             Assert.AreEqual(new[] { "com.OpenFile", "com.Play", "com.Pause", "com.GotoStart" }, commands);
         }
+
+        [Test]
+        public void AReportHoldingAnErrorIsSavedWhole()
+        {
+            TestReport report = new TestReport("errors");
+            report.LogFunc("com.OpenFile");
+            report.LogException("no media");
+            report.SaveToFile(Path.Combine(_work, "report.xml"));
+
+            TestReport loaded = TestReport.FromXmlFile(Path.Combine(_work, "report." + report.Host + ".XML"));
+            Assert.AreEqual(new[] { typeof(LogFunc), typeof(LogException) }, loaded.Log.Select(e => e.GetType()).ToArray());
+            Assert.AreEqual("no media", loaded.Log[1].Text);
+        }
     }
 }

@@ -12,6 +12,7 @@ namespace TestPlayerDll
     /// </summary>
     [XmlInclude( typeof( LogPerf ) )]
     [XmlInclude( typeof( LogFunc ) )]
+    [XmlInclude( typeof( LogException ) )]
     public class LogEntry
     {
         /// <summary>
@@ -146,11 +147,10 @@ namespace TestPlayerDll
             XmlSerializer s = new XmlSerializer( typeof(TestReport) );
 
             // StreamWriter overwrites any existing file of the same name.
-            TextWriter w = new StreamWriter( path );
-
-            s.Serialize( w, this );
-
-            w.Close();
+            using( TextWriter w = new StreamWriter( path ) )
+            {
+                s.Serialize( w, this );
+            }
         }
 
         /// <summary>
