@@ -36,9 +36,8 @@ namespace Lib.Common.Time
         /// </summary>
         public static bool GetParity(long totalFileds)
         {
-            // The cast to int keeps only the low 32 bits, and that is enough for odd or even; a
-            // negative odd count gives -1 and so returns false.
-            return ((int)totalFileds) % 2 == 1;
+            // A negative odd count gives -1 and so returns false.
+            return totalFileds % 2 == 1;
         }
 
         /// <summary>
