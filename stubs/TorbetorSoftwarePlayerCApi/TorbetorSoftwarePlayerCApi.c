@@ -8,7 +8,9 @@
  * user timecode equals the time of day. A 64-bit timecode (TC64) is the global TimeCode's packing:
  * units (599400 per second) in bits 0..51, the TC type in bits 60..61, the standard in bits 62..63.
  * A legacy timecode is the field number since midnight. Playing moves the position on a thread, one
- * frame per 40 ms times the speed, calling the timecode callback each frame.
+ * frame per 40 ms times the speed. Each frame moved to (by play, a go-to or the open) calls the
+ * timecode callback, then the video callback with a blank frame of the media's size (720x576, 4 bytes
+ * a pixel) and no audio levels.
  * Configuration starts from the key=value lines of MMEPlayerDll.ini beside this library; a call with
  * no player (a null handle) reads those values.
  * Transcode hands the bytes of the file for the requested fields to the "ByteWriterCallback1://0x..."
@@ -42,6 +44,8 @@ enum { TC_CURRENT, TC_FIRST, TC_LAST, TC_DURATION, TC_FINAL_OUT };
 #define NO_TC UINT64_MAX
 #define MAX_ITEMS 64
 #define BYTES_PER_FRAME 1024
+#define FRAME_WIDTH 720
+#define FRAME_HEIGHT 576
 
 typedef void (*VideoChangedCb)(void *, void *, uint16_t, uint16_t, uint32_t, uint32_t, void *, int32_t);
 typedef void (*TimeCodeChangedCb)(void *, uint64_t, uint64_t, uint32_t);
@@ -166,10 +170,14 @@ static void read_ini(void)
 
 /* ---- notifications (called without the lock held) ---- */
 
+static uint8_t blankFrame[FRAME_WIDTH * FRAME_HEIGHT * 4];
+static float noLevels[1]; /* an empty list, but a valid pointer the wrapper can copy from */
+
 static void fire_timecode(Player *p)
 {
     if (p->timeCodeChanged)
         p->timeCodeChanged(p, tc64(p->cur, TC_TOD), tc64(p->cur, TC_USR), (uint32_t)tc64(p->cur, TC_LEGACY));
+    if (p->videoChanged) p->videoChanged(p, blankFrame, FRAME_WIDTH, FRAME_HEIGHT, 0, 0, noLevels, 0);
 }
 
 static void fire_state(Player *p)
@@ -371,9 +379,6 @@ static uint32_t open_media(Player *p, const uint16_t *wpath)
     p->speed = 0;
     p->open = 1;
     pthread_mutex_unlock(&p->lock);
-    /* no audio levels yet: an empty list, but a valid pointer the wrapper can copy from */
-    static float noLevels[1];
-    if (p->videoChanged) p->videoChanged(p, NULL, 720, 576, 0, 0, noLevels, 0);
     if (p->mediaLimitsChanged) p->mediaLimitsChanged(p, tc64(p->in, TC_TOD), tc64(p->outExcl, TC_TOD), 0);
     if (p->limitsChanged) p->limitsChanged(p, tc64(p->limIn, TC_TOD), tc64(p->limOutExcl, TC_TOD));
     fire_state(p);

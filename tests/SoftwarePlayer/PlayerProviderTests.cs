@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using NUnit.Framework;
 using TORBETOR.Player.Controller.SoftwarePlayer.WPF;
 using TORBETOR.SoftwarePlayer.Api;
@@ -56,6 +57,63 @@ namespace Tests.SoftwarePlayer
                 Assert.AreEqual("match12A", desc.Clipname);
                 Assert.IsTrue(provider.IsOpen());
                 Assert.Greater(provider.GetLastTC(), provider.GetFirstTC());
+            }
+        }
+
+        [Test]
+        public void PlayRaisesTimecodesThatFollowThePosition()
+        {
+            using (var helper = new SoftwarePlayerCommandsCallbackHelper())
+            using (var provider = new PlayerProvider(helper, "PlayerProviderTests"))
+            {
+                int changes = 0;
+                ulong lastTc = 0;
+                helper.TimecodeChanged += (sender, e) => { changes++; lastTc = e.TC; };
+                provider.FillMediaDescription(_media);
+                provider.Open(_media, false, 0);
+                changes = 0;
+
+                provider.Play();
+                Thread.Sleep(1000);
+                provider.Pause();
+                Thread.Sleep(100);
+
+                Assert.Greater(changes, 10);
+                Assert.AreEqual(provider.GetCurrentTC(), lastTc);
+            }
+        }
+
+        [Test]
+        public void AGeneratedCompanionHoldsTheMediaTimecodes()
+        {
+            using (var helper = new SoftwarePlayerCommandsCallbackHelper())
+            using (var provider = new PlayerProvider(helper, "PlayerProviderTests"))
+            {
+                provider.FillMediaDescription(_media);
+                provider.Open(_media, false, 0);
+
+                MediaDescription desc = provider.MediaDescription();
+                Assert.AreEqual(provider.GetFirstTC(), desc.TcIn);
+                Assert.AreEqual(provider.GetFirstTC(), desc.ShortIn);
+                Assert.AreEqual(provider.GetLastTC(), desc.ShortOut);
+                Assert.AreEqual(provider.GetDuration(), desc.Duration);
+                Assert.AreEqual(desc.TcIn + desc.Duration, desc.TcOut);
+                Assert.AreEqual(VideoSystemEnum.SYS_PAL, desc.VideoSystem);
+            }
+        }
+
+        [Test]
+        public void AnXtClipIsDescribedFromTheCompanionTheProviderReads()
+        {
+            using (var helper = new SoftwarePlayerCommandsCallbackHelper())
+            using (var provider = new PlayerProvider(helper, "PlayerProviderTests"))
+            {
+                provider.FillMediaDescription("ftp://clip@127.0.0.1/012B.CLP");
+
+                MediaDescription desc = provider.MediaDescription();
+                Assert.AreEqual(FileFormatEnum.XT_MEDIA, desc.FileFormat);
+                Assert.AreEqual(desc.XTGFullPath, desc.Path);
+                StringAssert.EndsWith("ClipNum=012;CamId=B;", desc.Path);
             }
         }
     }

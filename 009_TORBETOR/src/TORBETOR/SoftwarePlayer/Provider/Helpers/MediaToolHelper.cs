@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Xml.Linq;
 using Xviewer.Helper;
@@ -6,29 +8,65 @@ namespace TORBETOR.SoftwarePlayer.Provider.Helpers
 {
     /// <summary>
     /// Writes the companion metadata XML of a media (TORBETOR_Metadatas) into the temp folder, where
-    /// the provider then reads it. The media tool that extracts stream information is not in the
-    /// repository: the file holds the media's path and clip name, and the stream values keep the
-    /// defaults the reader gives missing nodes.
+    /// the provider then reads it: the media's path and clip name, and the timecodes (field numbers)
+    /// and video system that the media tool TORBETORMediaTool.exe beside the program reports for it.
+    /// When the tool reports nothing (an XT clip it cannot read), those values keep the defaults the
+    /// reader gives missing nodes.
     /// </summary>
     public static class MediaToolHelper
     {
         public static void GenerateXmlCompanionFile(string mediaPath)
         {
             string name = Path.GetFileNameWithoutExtension(mediaPath);
+            var fileInfos = new XElement("XFile_File_Infos");
+            var clipInfos = new XElement("XFile_Clip_Infos",
+                new XElement("XT_ClipName", name),
+                new XElement("XT_Long_ClipName", name));
+            XElement infos = ReadMediaInfos(mediaPath);
+            if (infos != null)
+            {
+                fileInfos.Add(new XElement("XT_IN", (long)infos.Element("tcin_incl")),
+                    new XElement("XT_OUT", (long)infos.Element("tcout_excl")),
+                    new XElement("XT_Duration", (long)infos.Element("tcduration")),
+                    new XElement("XT_Video_System", (int)infos.Element("system")));
+                // The short out is the last frame: its first field, two before the exclusive out.
+                clipInfos.Add(new XElement("XT_Short_IN", (long)infos.Element("tcin_incl")),
+                    new XElement("XT_Short_OUT", (long)infos.Element("tcout_excl") - 2));
+            }
             var doc = new XDocument(
                 new XDeclaration("1.0", "utf-8", null),
                 new XElement("TORBETOR_Metadatas",
                     new XElement("General_Infos",
                         new XElement("File_Path_HiRes", mediaPath),
                         new XElement("File_Growing", 0),
-                        new XElement("XFile_File_Infos"),
+                        fileInfos,
                         new XElement("XFile_Session_Infos")),
                     new XElement("Clips_Infos",
-                        new XElement("Clip",
-                            new XElement("XFile_Clip_Infos",
-                                new XElement("XT_ClipName", name),
-                                new XElement("XT_Long_ClipName", name))))));
-            doc.Save(Generic.GetXmlCompanionPathFromTemp(mediaPath));
+                        new XElement("Clip", clipInfos))));
+            // An XT clip comes here by its XTG path; the provider reads its companion at the one temp
+            // file of XT media.
+            doc.Save(mediaPath.StartsWith("XT:") ? Path.GetTempPath() + "\\XtClipInfo.xml" : Generic.GetXmlCompanionPathFromTemp(mediaPath));
+        }
+
+        /// <summary>
+        /// The media tool's &lt;infos&gt; for the media, or null when it writes none.
+        /// </summary>
+        private static XElement ReadMediaInfos(string mediaPath)
+        {
+            string infosPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".mediainfo.xml");
+            var startInfo = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TORBETORMediaTool.exe"),
+                "/path=\"" + mediaPath + "\" /outputpath=\"" + infosPath + "\"") { UseShellExecute = false, CreateNoWindow = true };
+            using (Process tool = Process.Start(startInfo))
+            {
+                tool.WaitForExit();
+            }
+            if (!File.Exists(infosPath))
+            {
+                return null;
+            }
+            XElement infos = XElement.Load(infosPath);
+            File.Delete(infosPath);
+            return infos;
         }
     }
 }
