@@ -74,9 +74,10 @@ namespace Xviewer.Converters
 
             ulong iFirstTc = playerController.FirstTC;
             ulong iLastTc = playerController.LastTC;
-            // For non-relative kinds, the clip bounds are read in that kind. Both are pinned to
-            // the same date so that their field values compare by time of day only.
-            if (timecodeKind != VideoTimecodeKind.Relative)
+            // For the other kinds (TOD, user: 64-bit timecodes), the clip bounds are read in that
+            // kind. Both are pinned to the same date so that their field values compare by time of
+            // day only. Legacy, like FirstTC and LastTC, counts fields.
+            if (timecodeKind != VideoTimecodeKind.Relative && timecodeKind != VideoTimecodeKind.Legacy)
             {
                 var vNewFirstTc = (ulong)0;
                 playerController.GetTimecode(TimecodePos.In, timecodeKind, ref vNewFirstTc);
@@ -110,9 +111,10 @@ namespace Xviewer.Converters
         public static string ConvertFromTcToString(IPlayerController playerController, MetadataViewModel metadataViewModel, ulong value, VideoTimecodeKind parameter)
         {
             string param = null;
-            // Any kind other than Relative is shown as an absolute short timecode. Relative keeps
-            // a null parameter and falls through to the frame-count formatting in Convert.
-            if (parameter != VideoTimecodeKind.Relative)
+            // TOD and user values are shown as an absolute short timecode. Relative and Legacy
+            // (field counts) keep a null parameter and fall through to the frame-count formatting
+            // in Convert.
+            if (parameter != VideoTimecodeKind.Relative && parameter != VideoTimecodeKind.Legacy)
             {
                 param = "ShortTimeCode";
             }
