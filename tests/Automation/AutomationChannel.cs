@@ -1,3 +1,4 @@
+using System.Threading;
 using Automation;
 using NUnit.Framework;
 
@@ -16,6 +17,13 @@ namespace Tests
         public void Start()
         {
             Server = new Server();
+            // A socket a run just before left on the port (TIME_WAIT, a minute under Linux) keeps the start
+            // from taking it: retry each second, for at most 90 s.
+            for (int i = 0; i < 90 && !Server.InterProcessCom; i++)
+            {
+                Thread.Sleep(1000);
+                Server.InterProcessCom = Server.StartInterProcessCom();
+            }
         }
 
         [OneTimeTearDown]

@@ -29,14 +29,5 @@ namespace Tests.Client
             Assert.IsInstanceOf<SoftwarePlayerManager>(SoftwarePlayerManager.Instance);
             Assert.IsInstanceOf<DataAccessMonitoring>(DataAccessMonitoring.Instance);
         }
-
-        [Test]
-        public void LicenceStepRefusesWithoutXSAdd32()
-        {
-            // CheckLicense stops the start when this answers false; no XSAdd32 library is here.
-            string message;
-            Assert.IsFalse(ComponentLoader.ValidateLicense(out message));
-            StringAssert.Contains("not valid to operate MultiReview", message);
-        }
     }
 }

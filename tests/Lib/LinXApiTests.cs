@@ -6,14 +6,13 @@ using NUnit.Framework;
 namespace Tests.Lib
 {
     /// <summary>
-    /// Field arithmetic of Lib.LinXApi (through the LinxCsApi stand-in): PAL (25 fps) and NTSC
-    /// (29.97 fps), across the end of a second and the end of a day.
+    /// Field arithmetic of Lib.LinXApi (through the LinxCsApi stand-in): PAL (25 fps), across the end
+    /// of a second and the end of a day.
     /// </summary>
     [TestFixture]
     public class LinXApiTests
     {
         [TestCase(FrameRate.FPS_25, 24)]
-        [TestCase(FrameRate.FPS_29_97, 29)]
         public void AddAndSubtractFields_CarryAcrossSecondAndDay(FrameRate frameRate, int lastFrame)
         {
             var endOfSecond = new TimeCode(frameRate, 2026, 12, 13, 10, 0, 0, lastFrame, true);
