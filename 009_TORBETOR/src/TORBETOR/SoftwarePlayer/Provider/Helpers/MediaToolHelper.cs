@@ -1,7 +1,6 @@
-using System;
-using System.Diagnostics;
 using System.IO;
 using System.Xml.Linq;
+using NordeNia;
 using Xviewer.Helper;
 
 namespace TORBETOR.SoftwarePlayer.Provider.Helpers
@@ -9,7 +8,7 @@ namespace TORBETOR.SoftwarePlayer.Provider.Helpers
     /// <summary>
     /// Writes the companion metadata XML of a media (TORBETOR_Metadatas) into the temp folder, where
     /// the provider then reads it: the media's path and clip name, and the timecodes (field numbers)
-    /// and video system that the media tool TORBETORMediaTool.exe beside the program reports for it.
+    /// and video system that the media tool TORBETORMediaTool.exe in the working folder reports for it.
     /// When the tool reports nothing (an XT clip it cannot read), those values keep the defaults the
     /// reader gives missing nodes.
     /// </summary>
@@ -49,24 +48,19 @@ namespace TORBETOR.SoftwarePlayer.Provider.Helpers
         }
 
         /// <summary>
-        /// The media tool's &lt;infos&gt; for the media, or null when it writes none.
+        /// The media tool's &lt;infos&gt; for the media (NordeNia starts it from the working folder), or
+        /// null when it writes none.
         /// </summary>
         private static XElement ReadMediaInfos(string mediaPath)
         {
-            string infosPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".mediainfo.xml");
-            var startInfo = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TORBETORMediaTool.exe"),
-                "/path=\"" + mediaPath + "\" /outputpath=\"" + infosPath + "\"") { UseShellExecute = false, CreateNoWindow = true };
-            using (Process tool = Process.Start(startInfo))
+            try
             {
-                tool.WaitForExit();
+                return XElement.Parse(Utils.ReadMediaInformation(mediaPath).DocumentElement.OuterXml);
             }
-            if (!File.Exists(infosPath))
+            catch (FileNotFoundException)
             {
                 return null;
             }
-            XElement infos = XElement.Load(infosPath);
-            File.Delete(infosPath);
-            return infos;
         }
     }
 }
