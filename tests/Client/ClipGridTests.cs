@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text;
+using MCRTimeline.Services;
 using MultiCameraReview.Client;
 using MultiCameraReview.Common;
 using MultiCameraReview.Controls.Components;
@@ -22,10 +23,12 @@ namespace Tests.Client
     {
         private readonly CommonTestFiles _files = new CommonTestFiles();
         private QUAVOVEX_LALComInterfaceClass _lal;
+        private ApplicationState _state;
 
         [SetUp]
         public void SetUp()
         {
+            _state = ApplicationSession.RealTimeApplicationState;
             foreach (var file in SessionFixture.SessionFiles)
             {
                 _files.Keep(file);
@@ -42,15 +45,20 @@ namespace Tests.Client
         public void TearDown()
         {
             _files.Restore();
+            ApplicationSession.RealTimeApplicationState = _state;
         }
 
         /// <summary>
-        /// OnStartup's session step and the main window's clip grid.
+        /// A new process's start: OnStartup's session step, the main window's clip grid, then the
+        /// Running state that LoadMainContent sets once the window is shown.
         /// </summary>
         private static ClipGrid LoadMainContent()
         {
+            ApplicationSession.RealTimeApplicationState = ApplicationState.Starting;
             ComponentLoader.LoadLastSession();
-            return new ClipGrid(SessionManager.Instance, new ServerManager());
+            var grid = new ClipGrid(SessionManager.Instance, new ServerManager());
+            ApplicationSession.RealTimeApplicationState = ApplicationState.Running;
+            return grid;
         }
 
         private void AddClips(uint serial, params string[] positions)
