@@ -34,6 +34,10 @@ namespace Tests.Xviewer
             public void ExecuteBackToLiveCommand() { Calls += "live;"; }
             public string GetDuration() { return "00:01:00:00"; }
             public string GetRemainingDuration() { return "00:00:10:00"; }
+            public string Kind;
+            public bool IsTOD { set { Kind = "TOD"; } }
+            public bool IsUser { set { Kind = "User"; } }
+            public bool IsLegacy { set { Kind = "Legacy"; } }
         }
 
         private static string Call(Func<RemoteObject, string> call)
@@ -76,6 +80,19 @@ namespace Tests.Xviewer
             finally
             {
                 File.Delete(media);
+            }
+        }
+
+        [Test]
+        public void SetTimeCodeOneTwoThreeFollowsTheViewMenusOrder()
+        {
+            var target = new RecordingTarget();
+            new AutomationServer(null, null, target, () => { });
+            string[] kinds = { "TOD", "User", "Legacy" };
+            for (int type = 1; type <= 3; type++)
+            {
+                Assert.AreEqual("SetTimeCodeOneTwoThree returned \"OK\"", Call(r => r.SetTimeCodeOneTwoThree(type)));
+                Assert.AreEqual(kinds[type - 1], target.Kind);
             }
         }
     }

@@ -114,6 +114,7 @@ namespace Xviewer.ViewModels
             RemoteObject._IsPictureBlack = IsPictureBlack;
             RemoteObject._NextFrame = NextFrame;
             RemoteObject._PreviousFrame = PreviousFrame;
+            RemoteObject._SetTimeCodeOneTwoThree = SetTimeCodeOneTwoThree;
         }
 
         private void IncrementAutomationCounter(string methodName)
@@ -431,6 +432,26 @@ namespace Xviewer.ViewModels
                 return "GetRemainingTime exception:\"" +
                 ex.Message  + "\"";
 
+            }
+        }
+
+        public string SetTimeCodeOneTwoThree(int timeCodeType)
+        {
+            IncrementAutomationCounter("SetTimeCodeOneTwoThree");
+            try
+            {
+                // In the order of the View menu's items: 1 TOD, 2 User, 3 Legacy.
+                switch (timeCodeType)
+                {
+                    case 1: _automatedTarget.IsTOD = true; break;
+                    case 2: _automatedTarget.IsUser = true; break;
+                    case 3: _automatedTarget.IsLegacy = true; break;
+                }
+                return "SetTimeCodeOneTwoThree returned \"OK\"";
+            }
+            catch (Exception ex)
+            {
+                return string.Format("SetTimeCodeOneTwoThree exception:\"{0}\"", ex.Message);
             }
         }
 

@@ -21,5 +21,8 @@ namespace Xviewer
         void ExecuteBackToLiveCommand();
         string GetDuration();
         string GetRemainingDuration();
+        bool IsTOD { set; }
+        bool IsUser { set; }
+        bool IsLegacy { set; }
     }
 }
