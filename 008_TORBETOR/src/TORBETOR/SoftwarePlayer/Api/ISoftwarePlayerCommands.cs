@@ -70,7 +70,7 @@ namespace TORBETOR.SoftwarePlayer.Api
         /// Overloaded operations need distinct operation names in WCF, otherwise the contract fails
         /// to load.
         /// </summary>
-        [OperationContract]
+        [OperationContract(Name = "OpenWithFields")]
         ReturnValue Open(string fileName, bool live, UInt64 fields);
 
         [OperationContract]
