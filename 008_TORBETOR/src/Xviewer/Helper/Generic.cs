@@ -87,9 +87,9 @@ namespace Xviewer.Helper
                 companionPath = mediaPath.ToUpper().Replace("ES.XML", "torbetor.xml");
                 if (fromTempFolder)
                 {
-                    // This overwrites the line above with the original file name moved into the
-                    // temp folder, without the suffix swap.
-                    companionPath = mediaPath.Replace(System.IO.Path.GetDirectoryName(mediaPath), System.IO.Path.GetTempPath());
+                    // This moves the companion file name from the line above into the temp
+                    // folder.
+                    companionPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(companionPath));
                 }
             }
             else
