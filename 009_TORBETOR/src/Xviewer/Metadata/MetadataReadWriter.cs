@@ -438,7 +438,7 @@ namespace Xviewer.Metadata
                 case 0x0e: divaVideoFormat = TORBETOR.SoftwarePlayer.Api.Enums.VideoCodecEnum.VIDEO_CODEC_XDCAM_50SD422_50; break; //XT_VIDEO_FORMAT_XDCAM_50SD422_50
                 case 0x0f: divaVideoFormat = TORBETOR.SoftwarePlayer.Api.Enums.VideoCodecEnum.VIDEO_CODEC_XDCAM_50SD422_25; break; //XT_VIDEO_FORMAT_XDCAM_50SD422_25
                 case 0x11: divaVideoFormat = TORBETOR.SoftwarePlayer.Api.Enums.VideoCodecEnum.VIDEO_CODEC_XDCAM_18HD420_25; break; //XT_VIDEO_FORMAT_XDCAM_18HD420_25
-                case 0x10: divaVideoFormat = TORBETOR.SoftwarePlayer.Api.Enums.VideoCodecEnum.VIDEO_CODEC_XDCAM_35HD422_25; break; //XT_VIDEO_FORMAT_XDCAM_35SD422_50
+                case 0x10: divaVideoFormat = TORBETOR.SoftwarePlayer.Api.Enums.VideoCodecEnum.VIDEO_CODEC_XDCAM_35SD422_50; break; //XT_VIDEO_FORMAT_XDCAM_35SD422_50
                 case 0x16: divaVideoFormat = TORBETOR.SoftwarePlayer.Api.Enums.VideoCodecEnum.VIDEO_CODEC_XDCAM_25SD420_50; break; //XT_VIDEO_FORMAT_XDCAM_25SD420_50
                 case 0x17: divaVideoFormat = TORBETOR.SoftwarePlayer.Api.Enums.VideoCodecEnum.VIDEO_CODEC_XDCAM_25SD420_25; break; //XT_VIDEO_FORMAT_XDCAM_25SD420_25
                 case 0x1d: divaVideoFormat = TORBETOR.SoftwarePlayer.Api.Enums.VideoCodecEnum.VIDEO_CODEC_XDCAM_50HD422_30; break; //XT_VIDEO_FORMAT_XDCAM_50HD422_30

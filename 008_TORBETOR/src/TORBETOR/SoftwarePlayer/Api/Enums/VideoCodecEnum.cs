@@ -358,6 +358,7 @@ namespace TORBETOR.SoftwarePlayer.Api.Enums
         [EnumMember] VIDEO_CODEC_XDCAM_50SD422_50 = 4,
         [EnumMember] VIDEO_CODEC_XDCAM_50SD422_25 = 4,
         [EnumMember] VIDEO_CODEC_XDCAM_50SD422_30 = 4,
+        [EnumMember] VIDEO_CODEC_XDCAM_35SD422_50 = 31,
         [EnumMember] VIDEO_CODEC_XDCAM_35SD422_30 = 31,
         [EnumMember] VIDEO_CODEC_XDCAM_25SD420_50 = 31,
         [EnumMember] VIDEO_CODEC_XDCAM_25SD420_25 = 31,
