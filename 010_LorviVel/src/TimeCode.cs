@@ -148,7 +148,6 @@ namespace LorviVel
         /// <param name="_TC">TimeCode to copy </param>
         public TimeCode(TimeCode _TC)
         {
-            // m_Negative is not copied, so a copy always starts positive.
             m_TC = _TC.m_TC;
             m_Date = _TC.m_Date;
             m_Frame = _TC.m_Frame;
@@ -157,6 +156,7 @@ namespace LorviVel
             m_Std = _TC.m_Std;
             m_Parity = _TC.m_Parity;
             m_WasChanged = _TC.m_WasChanged;
+            m_Negative = _TC.m_Negative;
         }
 
         /// <summary>
@@ -469,7 +469,7 @@ namespace LorviVel
             TimeCode cur_tc = null;
             try
             {
-                ulong units = m_TC + TimeCode.UnitsPerDay;
+                ulong units = m_TC / TimeCode.UnitsPerDay + 1;
                 cur_tc = new TimeCode(units * TimeCode.UnitsPerDay, m_VideoFormat, m_Type);
             }
             catch (Exception)
@@ -488,7 +488,8 @@ namespace LorviVel
             TimeCode cur_tc = null;
             try
             {
-                ulong units = m_TC - TimeCode.UnitsPerDay;
+                ulong units = m_TC / TimeCode.UnitsPerDay;
+                units = units > 0 ? units - 1 : 0;
                 cur_tc = new TimeCode(units * TimeCode.UnitsPerDay, m_VideoFormat, m_Type);
             }
             catch (Exception)
@@ -1254,8 +1255,7 @@ namespace LorviVel
                 }
                 else
                 {
-                    // Day is the day of the month of m_Date, not a day count.
-                    int heure = Hour + (Day*24);
+                    int heure = LongHour;
                     if (_TwoDigits && heure > 100) heure = 99;
 
                     _TC = heure.ToString("00") + ":" + Minute.ToString("00") + ":" + Second.ToString("00");
@@ -1285,7 +1285,7 @@ namespace LorviVel
                 }
                 else
                 {
-                    var heure = Hour + (Day*24);
+                    var heure = LongHour;
                     if (_TwoDigits && heure > 100) heure = 99;
 
                     _TC = heure.ToString("00") + ":"
@@ -1346,11 +1346,11 @@ namespace LorviVel
 
                     if (VideoFormat == CipRemoteConstants.LSM_Video.Std_Pal)
                     {
-                        if ((iFrame < 0) || (iFrame >= (long) TimeCode.cintPALFrame)) return false;
+                        if ((iFrame < 0) || (iFrame > (long) TimeCode.cintLastFrame)) return false;
                     }
                     else
                     {
-                        if ((iFrame < 0) || (iFrame >= (long) TimeCode.cintNSTCFrame)) return false;
+                        if ((iFrame < 0) || (iFrame >= (long) TimeCode.cintNSTCFrame / 2)) return false;
                     }
 
                     f = iFrame;
@@ -1449,14 +1449,14 @@ namespace LorviVel
 
                     int iFrame = Convert.ToInt32(f1);
 
-                    // PAL frames must be below 50 and other formats below 60.
+                    // PAL frames must be below 25 and other formats below 30.
                     if (VideoFormat == CipRemoteConstants.LSM_Video.Std_Pal)
                     {
-                        if ((iFrame < 0) || (iFrame >= (long) TimeCode.cintPALFrame)) return false;
+                        if ((iFrame < 0) || (iFrame > (long) TimeCode.cintLastFrame)) return false;
                     }
                     else
                     {
-                        if ((iFrame < 0) || (iFrame >= (long) TimeCode.cintNSTCFrame)) return false;
+                        if ((iFrame < 0) || (iFrame >= (long) TimeCode.cintNSTCFrame / 2)) return false;
                     }
 
                     f = iFrame;
@@ -1480,6 +1480,7 @@ namespace LorviVel
                 s = 0;
                 f = 0;
                 p = false;
+                return false;
             }
 
             try
@@ -1541,7 +1542,8 @@ namespace LorviVel
         {
             if (_Tc != null)
             {
-                _Tc.m_TC = _Tc.m_TC - Convert.ToUInt64(UnitsPerFld[(byte) _Tc.m_Std]);
+                ulong step = UnitsPerFld[(byte) _Tc.m_Std];
+                _Tc.m_TC = _Tc.m_TC > step ? _Tc.m_TC - step : 0;
                 _Tc.RefreshInternalDateTime();
             }
 
@@ -1840,8 +1842,7 @@ namespace LorviVel
         public static TimeCode SubTimeCode(TimeCode _a, TimeCode _b)
         {
             TimeCode b_Uni = new TimeCode(_b);
-            // The copy constructor does not copy m_Negative, so the sign is set from _b
-            // explicitly. The call then adds the opposite of _b.
+            // The sign is set from _b explicitly. The call then adds the opposite of _b.
             b_Uni.SetNegative(!_b.Negative);
             return AddTimeCode(_a, b_Uni);
         }
