@@ -154,9 +154,10 @@ namespace TCBox {
             VideoStandardComboBox =
                 GetTemplateChild("PART_VideoStandard") as System.Windows.Controls.ComboBox;
             if (VideoStandardComboBox != null) {
-                Binding binding = new Binding("VideoStandard");
-                binding.Source = VideoStandart;
-                VideoStandardComboBox.SetBinding(VideoStandartProperty, binding);
+                Binding binding = new Binding("VideoStandart");
+                binding.Source = this;
+                VideoStandardComboBox.SelectedValuePath = "Content";
+                VideoStandardComboBox.SetBinding(System.Windows.Controls.ComboBox.SelectedValueProperty, binding);
                 VideoStandardComboBox.SelectionChanged += m_VideoStandardComboBox_SelectionChanged;
             }
 
@@ -179,7 +180,8 @@ namespace TCBox {
             string newTimeCode = e.NewValue as string;
             // Null or empty values show the placeholder text in the box.
             if (!string.IsNullOrEmpty(newTimeCode)) {
-                __this.TimeCodeTextBox.Text = newTimeCode;
+                __this.TimeCodeTextBox.Text = newTimeCode.Length < __this.m_MaskChars.Count
+                    ? newTimeCode + __this.GetDefaultText().Substring(newTimeCode.Length) : newTimeCode;
             } else {
                 __this.TimeCodeTextBox.Text = DefaultTimeCodeText;
             }
@@ -187,10 +189,11 @@ namespace TCBox {
 
         private void m_VideoStandardComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             try {
-                Xviewer.TimeCode.videostandart selectedVideoStandart =
-                    (Xviewer.TimeCode.videostandart)Enum.Parse(typeof(Xviewer.TimeCode.videostandart),
-                    Convert.ToString(((ComboBoxItem)(e.AddedItems[0])).Content));
-                VideoStandart = selectedVideoStandart.ToString();
+                string selectedName = Convert.ToString(((ComboBoxItem)(e.AddedItems[0])).Content);
+                // Parsed only to check the name; the item's own name is kept, as the combo box
+                // selects by it and aliases share one value.
+                Enum.Parse(typeof(Xviewer.TimeCode.videostandart), selectedName);
+                VideoStandart = selectedName;
             } catch (Exception exc) {
                 string str = exc.Message;
             }
@@ -226,7 +229,9 @@ namespace TCBox {
                 }
                 // Existing text is re-separated to match the new mask so that validation
                 // round-trips.
-                __this.UpdateTimeCodeAgainstMask(__this.TimeCode);
+                if (__this.TimeCodeTextBox != null) {
+                    __this.UpdateTimeCodeAgainstMask(__this.TimeCode);
+                }
             } catch (ArgumentException) {
                 // If the name is not parseable, the control falls back to the ':' mask.
                 __this.UpdateInputMask("ii:ii:ii:ii");
