@@ -21,14 +21,14 @@ namespace Lib.Common.Helper
                 RegistryKey aimdir = software.OpenSubKey(folder, true);
                 if (aimdir != null)
                 {
-                    // GetValue returns null when the value is missing, and ToString on it then
-                    // throws rather than returning an empty string.
+                    // GetValue returns null when the value is missing, which is reported as an
+                    // empty string.
                     var registData = aimdir.GetValue(name);
-                    return registData.ToString();
+                    return registData == null ? string.Empty : registData.ToString();
                 }
             }
 
-            // An empty string means the SOFTWARE key or the folder could not be opened.
+            // An empty string means the SOFTWARE key or the folder could not be opened, or the value is missing.
             return string.Empty;
         }
 
