@@ -24,6 +24,7 @@ namespace Tests.Lib
 
         [TestCase(VideoStandard.PAL, "2020-12-31 23:59:59:24", "2021-01-01 00:00:00:00")]
         [TestCase(VideoStandard.NTSC, "2020-12-31 23:59:59:29", "2021-01-01 00:00:00:00")]
+        [TestCase(VideoStandard.NTSCJ, "2020-12-31 23:59:59:29", "2021-01-01 00:00:00:00")]
         public void TimeCodeHelper_OneFrameOnCrossesSecondAndDay(VideoStandard standard, string fullTimeCode, string expected)
         {
             var ms = TimeCodeHelper.FullTimeCodeToMs(fullTimeCode, standard) + TimeCodeHelper.FrameToMs(1, standard);

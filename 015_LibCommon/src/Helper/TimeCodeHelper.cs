@@ -15,9 +15,9 @@ namespace Lib.Common.Helper
                     // to 29 for NTSC.
                     return 24;
                 case VideoStandard.NTSC:
+                case VideoStandard.NTSCJ:
                     return 29;
                 default:
-                    // NTSCJ has no case here, unlike GetOneKeyFrameMS, so it throws.
                     throw new ArgumentOutOfRangeException("videoStandard");
             }
         }
@@ -130,8 +130,7 @@ namespace Lib.Common.Helper
                 hours = 99;
                 minutes = @"59";
                 seconds = @"59";
-                // The frame is set to 24 or 29 using the current culture; NTSCJ throws in
-                // GetMaxFrameOneSecond.
+                // The frame is set to 24 or 29 using the current culture.
                 frame = GetMaxFrameOneSecond(videoStandard).ToString();
             }
             return hours.ToString("D2", NumberFormatInfo.InvariantInfo) + ":" + minutes + ":" + seconds + ":" + frame;
@@ -213,11 +212,12 @@ namespace Lib.Common.Helper
 
         private static long FormatMs(double ms, VideoStandard videoStandard)
         {
-            // NTSC gets an extra millisecond after truncation, and PAL is truncated only. Any
-            // other standard, including NTSCJ, throws, so NTSCJ fails in every caller.
+            // NTSC and NTSCJ get an extra millisecond after truncation, and PAL is truncated only.
+            // Any other standard throws.
             switch (videoStandard)
             {
                 case VideoStandard.NTSC:
+                case VideoStandard.NTSCJ:
                     return (long)ms + 1;
                 case VideoStandard.PAL:
                     return (long)ms;
