@@ -27,5 +27,25 @@ namespace Tests.Lib
             Assert.IsTrue(connected.Wait(5000), "no Connect after data");
             Assert.IsFalse(helper.IsTimeout);
         }
+
+        [Test]
+        public void DataOnOneHelper_DoesNotKeepAnotherConnected()
+        {
+            var busy = new TimeoutStateHelper(100);
+            var silent = new TimeoutStateHelper(100);
+            var disconnected = new ManualResetEventSlim();
+            silent.Disconnect += (s, e) => disconnected.Set();
+            busy.Start();
+            silent.Start();
+
+            for (int i = 0; i < 40 && !disconnected.IsSet; i++)
+            {
+                busy.CalcTime();
+                Thread.Sleep(100);
+            }
+
+            Assert.IsTrue(disconnected.IsSet, "the silent helper never raised Disconnect");
+            Assert.IsFalse(busy.IsTimeout);
+        }
     }
 }

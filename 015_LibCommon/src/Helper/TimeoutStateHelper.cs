@@ -7,17 +7,16 @@ namespace Lib.Common.Helper
     public class TimeoutStateHelper
     {
         /// <summary>
-        /// Both fields are static, so every instance shares one stopwatch and timer, and each
-        /// constructor adds another Elapsed handler to the same timer.
+        /// Each instance has its own stopwatch and timer.
         /// </summary>
-        private static readonly Stopwatch Ticker = new Stopwatch();
-        private static readonly Timer TimeOutTimer = new Timer();
+        private readonly Stopwatch Ticker = new Stopwatch();
+        private readonly Timer TimeOutTimer = new Timer();
 
         /// <summary>
         /// Makes sure Disconnect and Connect are raised only on a change of state, not on every
         /// tick.
         /// </summary>
-        private static bool _isRaiseEventDisconnected;
+        private bool _isRaiseEventDisconnected;
 
         public TimeoutStateHelper(double checkTimeout)
         {
