@@ -12,9 +12,16 @@ namespace Lib.Common.Helper
             if (!IsNetworkAvailable(0))
                 return false;
             var ping = new Ping();
-            // IPAddress.Parse throws when the host is a name rather than an IP address. The ping
-            // waits at most 300 ms.
-            var reply = ping.Send(IPAddress.Parse(new Uri(url).Host), 300);
+            // The host may be a name or an IP address. The ping waits at most 300 ms.
+            PingReply reply;
+            try
+            {
+                reply = ping.Send(new Uri(url).Host, 300);
+            }
+            catch (PingException)
+            {
+                return false;
+            }
             if (reply != null)
             {
                 if (reply.Status != IPStatus.Success)
