@@ -19,7 +19,7 @@ namespace Lib.Common.Helper
         private Point mousePoint;
         private Window _currentWindow;
         /// <summary>
-        /// Corner grab size in pixels; bThickness is the edge grab size.
+        /// Corner grab size in device-independent units; bThickness is the edge grab size.
         /// </summary>
         private readonly int agWidth = 12;
         private readonly int bThickness = 4;
@@ -57,15 +57,19 @@ namespace Lib.Common.Helper
 
             if (msg == WM_NCHITTEST)
             {
-                // The low and high 16 bits of lParam hold the screen X and Y. The high half is not
-                // sign-extended to 16 bits, so negative coordinates on a monitor left of or above
-                // the primary one come out wrong.
-                mousePoint.X = (lParam.ToInt32() & 0xffff);
-                mousePoint.Y = (lParam.ToInt32() >> 16);
+                // The low and high 16 bits of lParam hold the screen X and Y. Each half is read as a
+                // signed 16-bit value, so negative coordinates on a monitor left of or above the
+                // primary one stay negative.
+                mousePoint.X = (short)(lParam.ToInt32() & 0xffff);
+                mousePoint.Y = (short)(lParam.ToInt32() >> 16);
+
+                HwndSource source = HwndSource.FromHwnd(hwnd);
+                if (source != null && source.CompositionTarget != null)
+                    mousePoint = source.CompositionTarget.TransformFromDevice.Transform(mousePoint);
 
                 // Corners are checked before edges, so the corner zones win where they overlap the
-                // edge strips. The comparisons mix screen pixels with window DIPs, so they line up
-                // only at 96 DPI.
+                // edge strips. The point is converted from screen pixels to DIPs so it matches the
+                // window's position and size.
                 if (mousePoint.Y - _currentWindow.Top <= agWidth && mousePoint.X - _currentWindow.Left <= agWidth)
                 {
                     handled = true;
