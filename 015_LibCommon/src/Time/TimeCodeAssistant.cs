@@ -119,9 +119,9 @@ namespace Lib.Common.Time
         public static TimeSpan GetTimeSpanAccurateToSecond(long totalFileds, FrameRate frameRate)
         {
             var totalSeconds = GetTotalSeconds(totalFileds, frameRate);
-            // The cast to int overflows for counts past int.MaxValue seconds, and that is reached
-            // by date-sized field counts such as those from GetTotalFiledsForTimeCode.
-            return new TimeSpan(0, 0, 0, (int)totalSeconds);
+            // The seconds are cut down to a whole number of long seconds before the ticks are made,
+            // so date-sized field counts such as those from GetTotalFiledsForTimeCode still fit.
+            return new TimeSpan((long)totalSeconds * TimeSpan.TicksPerSecond);
         }
     }
 }

@@ -118,7 +118,7 @@ namespace Lib.Common.Time
             var totalSeconds = TimeCodeAssistant.GetTotalSeconds(TotalFields, FrameRate);
             // This truncates to whole seconds, so Hours, Minutes and Seconds drop partial seconds.
             // Hours wraps at 24 into Days, which ToString does not print.
-            return new TimeSpan(0, 0, 0, (int) totalSeconds);
+            return new TimeSpan((long) totalSeconds * TimeSpan.TicksPerSecond);
         }
 
         public override string ToString()
