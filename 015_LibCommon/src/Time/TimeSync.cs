@@ -47,10 +47,10 @@ namespace Lib.Common.Time
         /// </summary>
         public void SyncTime(DateTime dateTime)
         {
-            // The offset is local time minus the given time, so adding it to DateTime.Now gives
-            // server time only when the given time is behind local time; two minutes behind gives
-            // an offset of plus two minutes.
-            _offetTs = DateTime.Now - dateTime;
+            // The offset is the given time minus local time, so adding it to DateTime.Now gives
+            // server time; two minutes behind gives
+            // an offset of minus two minutes.
+            _offetTs = dateTime - DateTime.Now;
             _timer.Stop();
             // Stopping and then starting restarts the one-second interval from the moment of this
             // sync.
