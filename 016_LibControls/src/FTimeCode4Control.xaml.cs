@@ -353,6 +353,7 @@ namespace Lib.Controls
             {
                 case FTimeCode4ControlValueType.TimeCode:
                     TimeCode = _lastSetTimeCode;
+                    SetTimeCode(TimeCode);
                     break;
                 case FTimeCode4ControlValueType.TimeCodeSpan:
                     TimeCodeSpan = _lastSetTimeCodeSpan;
@@ -548,7 +549,7 @@ namespace Lib.Controls
         {
             OnTextChanged();
 
-            if (!IsLoaded)
+            if (!IsLoaded || _valueType != FTimeCode4ControlValueType.TimeCode)
                 return;
 
             // After load, each complete valid entry becomes TimeCode and goes through SetTimeCode.
