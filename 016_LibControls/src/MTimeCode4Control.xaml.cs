@@ -281,7 +281,8 @@ namespace Lib.Controls
                 if (isAdjustingMidnight && _timeCodeFrameRate == _maxTime.FrameRate && result > _maxTime && result > getComputedMaxTimeCode())
                 {
                     // Steps back exactly one day; the time fields are unchanged.
-                    result = new Lib.Common.Time.TimeCode(_timeCodeFrameRate, year, month, day - 1, i1, i2, i3, i4, _innerParity);
+                    var previousDay = new DateTime(year, month, day).AddDays(-1);
+                    result = new Lib.Common.Time.TimeCode(_timeCodeFrameRate, previousDay.Year, previousDay.Month, previousDay.Day, i1, i2, i3, i4, _innerParity);
                 }
                 return new TimeCodeData(result);
             }
@@ -508,16 +509,18 @@ namespace Lib.Controls
                 SecondText = secondText;
                 FrameText = frameText;
 
-                // Any "-" marks the entry incomplete. Otherwise every field must be numeric,
-                // because int.Parse throws FormatException on other text.
-                if (hourText.Contains("-") || MinuteText.Contains("-") || SecondText.Contains("-") || FrameText.Contains("-"))
+                // Any "-" marks the entry incomplete. Any field that is not numeric also marks
+                // the entry incomplete.
+                int h, m, s, f;
+                if (hourText.Contains("-") || MinuteText.Contains("-") || SecondText.Contains("-") || FrameText.Contains("-")
+                    || !int.TryParse(HourText, out h) || !int.TryParse(MinuteText, out m) || !int.TryParse(SecondText, out s) || !int.TryParse(FrameText, out f))
                 {
                     TimeCode = null;
                     Type = TimeCodeDataType.InValid;
                 }
                 else
                 {
-                    TimeCode = new Lib.Common.Time.TimeCode(frameRate, year, month, day, int.Parse(HourText), int.Parse(MinuteText), int.Parse(SecondText), int.Parse(FrameText), parity);
+                    TimeCode = new Lib.Common.Time.TimeCode(frameRate, year, month, day, h, m, s, f, parity);
                     Type = TimeCodeDataType.Valid;
                 }
             }
