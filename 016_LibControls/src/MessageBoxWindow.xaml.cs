@@ -50,7 +50,7 @@ namespace Lib.Controls
                 this.SetOkButtonState(false);
                 // The action runs on a thread-pool thread, and the callback runs on that same
                 // worker thread when the action ends, so it must not touch controls directly.
-                action.BeginInvoke(this.MessageBoxActionCallback, null);
+                action.BeginInvoke(this.MessageBoxActionCallback, action);
             }
             // Blocks until the window closes; _result is read only afterwards.
             this.ShowDialog();
@@ -59,12 +59,27 @@ namespace Lib.Controls
 
         private void MessageBoxActionCallback(IAsyncResult result)
         {
+            Exception error = null;
+            try
+            {
+                ((Action)result.AsyncState).EndInvoke(result);
+            }
+            catch (Exception ex)
+            {
+                error = ex;
+            }
             // Marshals back to the UI thread; the dialog may already be closed by then, since
             // Cancel and No stay enabled while the action runs.
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                this.SetOkButtonState(true);
                 this.ProgressBar.Visibility = Visibility.Collapsed;
+                if (error != null)
+                {
+                    // The action failed, so OK stays disabled and the error is shown instead.
+                    this.SetMessageText(error.Message);
+                    return;
+                }
+                this.SetOkButtonState(true);
                 // With the default empty text, the original message stays.
                 if (!String.IsNullOrWhiteSpace(this._endActionText))
                 {
