@@ -126,7 +126,12 @@ namespace Lib.Controls
         {
             if (IsAutoChangedValue)
             {
-                this.Ms = Ms;
+                int h, m;
+                if (int.TryParse(timeCodeTextBox1.Text, NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out h) &&
+                    int.TryParse(timeCodeTextBox2.Text, NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out m))
+                {
+                    this.Ms = (long)new TimeSpan(h, m, 0).TotalMilliseconds;
+                }
             }
 
             base.OnConfirm();
