@@ -106,8 +106,8 @@ namespace Lib.Controls
                 return;
             }
 
-            // Ms counts from DateTime tick zero. Whole days go into CurrentDateTime and only the
-            // remainder is shown. E.g. 90,061,040 ms is one day plus 01:01:01.040, so
+            // Ms counts from DateTime tick zero. In 24-hour mode whole days go into CurrentDateTime
+            // and only the remainder is shown. E.g. 90,061,040 ms is one day plus 01:01:01.040, so
             // CurrentDateTime becomes day two at midnight. Values past DateTime.MaxValue throw
             // here.
             var tempDate = new DateTime(ms * TimeSpan.TicksPerMillisecond);
@@ -115,13 +115,15 @@ namespace Lib.Controls
             var ts = TimeSpan.FromMilliseconds(ms);
             // 24-hour mode shows ts.Hours (0–23) and leaves the days to CurrentDateTime, so 30 h
             // shows 06. Otherwise TotalHours is truncated and capped at 99: 30 h shows 30, and 120
-            // h shows 99 while minutes and seconds still come from the real value.
+            // h shows 99 while minutes and seconds still come from the real value. The hours field
+            // then carries the days, so CurrentDateTime stays at day one.
             if (this.Is24Hour)
             {
                 this.timeCodeTextBox1.Text = ts.Hours.ToString("D2", NumberFormatInfo.InvariantInfo);
             }
             else
             {
+                this.CurrentDateTime = DateTime.MinValue;
                 var hour = (int)ts.TotalHours;
                 if (hour > 99)
                 {
