@@ -13,6 +13,7 @@ namespace Lib.Controls
         private readonly IEnumerable<IResyncItem> _resyncItems;
 
         private bool _isCanceled;
+        private bool _isFailed;
         private readonly string _doneMessage;
 
 
@@ -44,7 +45,11 @@ namespace Lib.Controls
 
         private void OkButton_OnClick(object sender, RoutedEventArgs e)
         {
-            OkToCloseWindow();
+            // After a failed item, OK closes with the cancel result.
+            if (_isFailed)
+                CancelToCloseWindow();
+            else
+                OkToCloseWindow();
         }
 
         /// <summary>
@@ -55,6 +60,7 @@ namespace Lib.Controls
         public new bool ShowDialog()
         {
             _isCanceled = false;
+            _isFailed = false;
 
             System.Threading.Tasks.Task.Factory.StartNew(
                 () =>
@@ -68,13 +74,24 @@ namespace Lib.Controls
                         // cancellation stops the loop.
                         SetButtonState(false);
 
-                        foreach (var resyncItem in _resyncItems.TakeWhile(resyncItem => !_isCanceled))
+                        try
                         {
-                            // Advanced before Execute, so with 5 items the second shows as
-                            // "message 2/5" while it runs.
-                            SetProgressBarValue(++index);
-                            SetTextMessage(string.Format("{0} {1}/{2}", resyncItem.GetMessage(), index, _resyncItems.Count()));
-                            resyncItem.Execute();
+                            foreach (var resyncItem in _resyncItems.TakeWhile(resyncItem => !_isCanceled))
+                            {
+                                // Advanced before Execute, so with 5 items the second shows as
+                                // "message 2/5" while it runs.
+                                SetProgressBarValue(++index);
+                                SetTextMessage(string.Format("{0} {1}/{2}", resyncItem.GetMessage(), index, _resyncItems.Count()));
+                                resyncItem.Execute();
+                            }
+                        }
+                        catch (System.Exception ex)
+                        {
+                            _isFailed = true;
+                            SetProgressBarVisibility(false);
+                            SetButtonState(true);
+                            SetTextMessage(ex.Message);
+                            return;
                         }
 
                         SetProgressBarVisibility(false);
