@@ -153,7 +153,10 @@ namespace Lib.Controls.Primitives
 					.Where(s => s != this && s.IsChecked != false);
 
                 foreach (var item in selectItems)
+                {
                     item.SetIsCheckedForSingle(false, false);
+                    CheckParentStateForSingle(item.Parent);
+                }
             }
 			else
 			{
