@@ -49,6 +49,10 @@ namespace Lib.Controls.Primitives
 												DependencyPropertyChangedEventArgs e)
 		{
 			var crControl = (CubeRotationControl)d;
+			if (e.OldValue is FrameworkElement oldFront && crControl.Layout != null)
+			{
+				crControl.Layout.Children.Remove(oldFront);
+			}
 			crControl.OnFrontCallback(e.NewValue);
 		}
 
@@ -70,6 +74,10 @@ namespace Lib.Controls.Primitives
 										DependencyPropertyChangedEventArgs e)
 		{
 			var crControl = (CubeRotationControl)d;
+			if (e.OldValue is FrameworkElement oldElement && crControl.Layout != null)
+			{
+				crControl.Layout.Children.Remove(oldElement);
+			}
 			crControl.OnCubeCallback(e.NewValue);
 		}
 
@@ -89,6 +97,12 @@ namespace Lib.Controls.Primitives
 			CrControl.Visibility = Visibility.Visible;
 			var oldElement = GetElement((CubeMode)oldValue);
 			var newElement = GetElement((CubeMode)newValue);
+			if (oldElement == null || newElement == null)
+			{
+				SetCurrentVisible();
+				CrControl.CubeModeVisible = (CubeMode)newValue;
+				return;
+			}
 			oldElement.Visibility = Visibility.Visible;
 			newElement.Visibility = Visibility.Visible;
 			SetElement((CubeMode)oldValue);
@@ -224,9 +238,7 @@ namespace Lib.Controls.Primitives
 			// face is shown.
 			CrControl.Visibility = Visibility.Collapsed;
 
-			// Front has no null check here, so a front face must be set before a turn ends.
-			Front.Visibility = Visibility.Hidden;
-
+			if (Front != null) Front.Visibility = Visibility.Hidden;
 			if (Back != null) Back.Visibility = Visibility.Hidden;
 			if (Top != null) Top.Visibility = Visibility.Hidden;
 			if (Bottom != null) Bottom.Visibility = Visibility.Hidden;
@@ -236,7 +248,10 @@ namespace Lib.Controls.Primitives
 			switch (CubeModeVisible)
 			{
 				case CubeMode.Front:
-					Front.Visibility = Visibility.Visible;
+					if (Front != null)
+					{
+						Front.Visibility = Visibility.Visible;
+					}
 					break;
 				case CubeMode.Top:
 
