@@ -290,6 +290,11 @@ namespace Lib.Controls.Primitives
 				System.Windows.Media.Animation.Storyboard.SetTarget(da, this);
 				System.Windows.Media.Animation.Storyboard.SetTargetProperty(da,
 					new PropertyPath(CurrentVerticalOffsetProperty));
+				sb.Completed += (s, args) =>
+				{
+					CurrentVerticalOffset = endY;
+					BeginAnimation(CurrentVerticalOffsetProperty, null);
+				};
 				sb.Begin();
 			}
 		}
@@ -543,7 +548,7 @@ namespace Lib.Controls.Primitives
 			if (IsSelected)
 			{
 				_isMouseClick = false;
-				if (ListBox.SelectedItems.Count == 1 && ListBox.IsSupportMouseInverse)
+				if (ListBox != null && ListBox.SelectedItems.Count == 1 && ListBox.IsSupportMouseInverse)
 				{
 					base.OnMouseLeftButtonDown(e);
 
@@ -561,7 +566,7 @@ namespace Lib.Controls.Primitives
 		{
 			// Releasing on the only selected item, when click-to-deselect is on and the press did
 			// not start the selection, deselects it.
-			if (_isMouseLeftClick == false && ListBox.SelectedItems.Count == 1 && ListBox.IsSupportMouseInverse)
+			if (_isMouseLeftClick == false && ListBox != null && ListBox.SelectedItems.Count == 1 && ListBox.IsSupportMouseInverse)
 			{
 				IsSelected = false;
 				return;
