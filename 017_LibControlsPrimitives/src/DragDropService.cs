@@ -5,8 +5,8 @@ using System.Windows;
 namespace Lib.Controls.Primitives
 {
     /// <summary>
-    /// Keeps one drag manager and one drop manager per element; the attached properties below are
-    /// the only way they are created or disposed.
+    /// Keeps one drag manager and one drop manager per element; the attached properties below,
+    /// together with the element's Loaded and Unloaded events, decide when they are created or disposed.
     /// </summary>
     public static class DragDropService
     {
@@ -14,7 +14,7 @@ namespace Lib.Controls.Primitives
 
         /// <summary>
         /// Shared by every element in the process; an entry stays until its flag is set back to
-        /// false, so it also keeps its element reachable.
+        /// false or its element is unloaded, and is created again when the element loads.
         /// </summary>
         private static readonly List<DragManager> DragManagers = new List<DragManager>();
         private static readonly List<DropManager> DropManagers = new List<DropManager>();
@@ -40,6 +40,10 @@ namespace Lib.Controls.Primitives
                 return;
             }
             var dragSource = (FrameworkElement)d;
+            dragSource.Loaded -= OnDragSourceLoaded;
+            dragSource.Loaded += OnDragSourceLoaded;
+            dragSource.Unloaded -= OnDragSourceUnloaded;
+            dragSource.Unloaded += OnDragSourceUnloaded;
             if ((bool)e.NewValue)
             {
                 // Equals on elements is reference equality here, so each element gets at most one
@@ -134,6 +138,7 @@ namespace Lib.Controls.Primitives
             {
                 return;
             }
+            HookDropSourceLifetime((FrameworkElement)d);
             AddOrRemoveDropManager((FrameworkElement)d, (bool)e.NewValue);
         }
 
@@ -185,6 +190,7 @@ namespace Lib.Controls.Primitives
             {
                 return;
             }
+            HookDropSourceLifetime((FrameworkElement)d);
             AddOrRemoveDropManager((FrameworkElement)d, (bool)e.NewValue);
         }
 
@@ -264,6 +270,48 @@ namespace Lib.Controls.Primitives
                     manager.Dispose();
                     DropManagers.Remove(manager);
                 }
+            }
+        }
+
+        private static void HookDropSourceLifetime(FrameworkElement dropSource)
+        {
+            dropSource.Loaded -= OnDropSourceLoaded;
+            dropSource.Loaded += OnDropSourceLoaded;
+            dropSource.Unloaded -= OnDropSourceUnloaded;
+            dropSource.Unloaded += OnDropSourceUnloaded;
+        }
+
+        private static void OnDropSourceLoaded(object sender, RoutedEventArgs e)
+        {
+            var dropSource = (FrameworkElement)sender;
+            if (GetIsDrop(dropSource) || GetIsFileDrop(dropSource))
+            {
+                AddOrRemoveDropManager(dropSource, true);
+            }
+        }
+
+        private static void OnDropSourceUnloaded(object sender, RoutedEventArgs e)
+        {
+            AddOrRemoveDropManager((FrameworkElement)sender, false);
+        }
+
+        private static void OnDragSourceLoaded(object sender, RoutedEventArgs e)
+        {
+            var dragSource = (FrameworkElement)sender;
+            if (GetIsDrag(dragSource) && DragManagers.Find(s => Equals(s.DragSource, dragSource)) == null)
+            {
+                DragManagers.Add(new DragManager(dragSource));
+            }
+        }
+
+        private static void OnDragSourceUnloaded(object sender, RoutedEventArgs e)
+        {
+            var dragSource = (FrameworkElement)sender;
+            var manager = DragManagers.Find(s => Equals(s.DragSource, dragSource));
+            if (manager != null)
+            {
+                manager.Dispose();
+                DragManagers.Remove(manager);
             }
         }
 
