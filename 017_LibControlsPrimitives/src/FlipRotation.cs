@@ -275,6 +275,7 @@ namespace Lib.Controls.Primitives
         {
             // Only the target angle is given, so the animation starts from the current angle and a
             // flip interrupted midway continues from where it stopped.
+            if (ModelAxisAngle == null || ModelTranslation == null) return;
             var animation = new DoubleAnimation(newAngle, new Duration(TimeSpan.FromSeconds(RotationTime)));
             animation.Completed += RotationAnimation_Completed;
             // SpeedRatio scales the whole duration, so the actual time is RotationTime divided by
