@@ -68,6 +68,9 @@ namespace Lib.Controls.Primitives
         private static void OnFrontCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var flip = (FlipRotationControl)d;
+            var oldElement = e.OldValue as FrameworkElement;
+            if (oldElement != null && flip.Layout != null)
+                flip.Layout.Children.Remove(oldElement);
             flip.OnFrontCallback(e.NewValue);
         }
 
@@ -81,6 +84,9 @@ namespace Lib.Controls.Primitives
         private static void OnBackCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var flip = (FlipRotationControl)d;
+            var oldElement = e.OldValue as FrameworkElement;
+            if (oldElement != null && flip.Layout != null)
+                flip.Layout.Children.Remove(oldElement);
             flip.OnBackCallback(e.NewValue);
         }
 
@@ -98,14 +104,18 @@ namespace Lib.Controls.Primitives
             // FlipRotation as images, then hidden so only the 3D flip shows while it runs.
             var elementHide = GetElement((bool)oldValue);
             var elementShow = GetElement((bool)newValue);
-            elementHide.Visibility = Visibility.Visible;
-            elementShow.Visibility = Visibility.Visible;
+            if (elementHide != null)
+                elementHide.Visibility = Visibility.Visible;
+            if (elementShow != null)
+                elementShow.Visibility = Visibility.Visible;
 
             SetElement((bool)oldValue);
             SetElement((bool)newValue);
 
-            elementHide.Visibility = Visibility.Hidden;
-            elementShow.Visibility = Visibility.Hidden;
+            if (elementHide != null)
+                elementHide.Visibility = Visibility.Hidden;
+            if (elementShow != null)
+                elementShow.Visibility = Visibility.Hidden;
             FrControl.FrontVisible = (bool)newValue;
         }
 
@@ -207,7 +217,7 @@ namespace Lib.Controls.Primitives
                 // pixels; a zero size gives an empty capture.
                 FrControl.Front = Front.CreateElementScreen((int)RenderSize.Width, (int)RenderSize.Height);
             }
-            else
+            else if (Back != null)
             {
                 FrControl.Back = Back.CreateElementScreen((int)RenderSize.Width, (int)RenderSize.Height);
             }
