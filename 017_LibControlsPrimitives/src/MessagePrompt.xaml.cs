@@ -44,6 +44,8 @@ namespace Lib.Controls.Primitives
 
         private void StartMonitorToClose()
         {
+            if (_monitorCloseTimer == null)
+                _monitorCloseTimer = new DispatcherTimer();
             _monitorCloseTimer.Interval = TimeSpan.FromMilliseconds(MonitorTime);
             // DispatcherTimer ticks on the UI thread, so the storyboard and the Close call need no
             // marshalling.
