@@ -124,20 +124,20 @@ namespace Lib.Controls.Primitives
         protected override Size ArrangeOverride(Size finalSize)
         {
             // A placement callback attached to this adorner takes priority over centring and
-            // receives the available size and the prompt's current actual size.
+            // receives the available size and the prompt's desired size.
             var callback = GetCustomPromptPlacementCallback(this);
             if (callback != null)
             {
-                var rect = callback(finalSize, new Size(LayerUIElement.ActualWidth, LayerUIElement.ActualHeight));
+                var rect = callback(finalSize, LayerUIElement.DesiredSize);
                 LayerUIElement.Arrange(rect);
             }
             else
             {
                 // Centres the prompt, e.g. a 400 wide area and a 100 wide prompt give x = 150; a
                 // prompt larger than the area gives a negative offset.
-                double x = (finalSize.Width - LayerUIElement.ActualWidth) / 2;
-                double y = (finalSize.Height - LayerUIElement.ActualHeight) / 2;
-                LayerUIElement.Arrange(new Rect(x, y, LayerUIElement.ActualWidth, LayerUIElement.ActualHeight));
+                double x = (finalSize.Width - LayerUIElement.DesiredSize.Width) / 2;
+                double y = (finalSize.Height - LayerUIElement.DesiredSize.Height) / 2;
+                LayerUIElement.Arrange(new Rect(x, y, LayerUIElement.DesiredSize.Width, LayerUIElement.DesiredSize.Height));
             }
 
             return base.ArrangeOverride(finalSize);
