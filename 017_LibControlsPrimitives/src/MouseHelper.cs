@@ -29,10 +29,11 @@ namespace Lib.Controls.Primitives
         }
 
         /// <summary>
-        /// One time shared by all elements, so clicks on two different elements within 500 ms count
-        /// as a double click on the second.
+        /// Time and element of the last click; only two clicks on the same element within 500 ms
+        /// count as a double click.
         /// </summary>
         private static DateTime? _lastClickTime;
+        private static WeakReference _lastClickElement;
         private const int MaxClickInterval = 500;     // 最大鼠标点击间隔，单位毫秒
         private static void source_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -40,6 +41,7 @@ namespace Lib.Controls.Primitives
             // Within 500 ms counts as a double click; a click at 400 ms raises it, one at 600 ms
             // starts a new pair.
             if ((_lastClickTime.HasValue)
+                && _lastClickElement != null && ReferenceEquals(_lastClickElement.Target, fwselth)
                 && (DateTime.Now.Subtract(_lastClickTime.Value).TotalMilliseconds <= MaxClickInterval))
             {
                 fwselth.RaiseEvent(new RoutedEventArgs(MouseDoubleClickEvent, fwselth));
@@ -49,6 +51,7 @@ namespace Lib.Controls.Primitives
             else
             {
                 _lastClickTime = DateTime.Now;
+                _lastClickElement = new WeakReference(fwselth);
             }
         }
 
