@@ -39,6 +39,7 @@ namespace Lib.Controls.Primitives
             }
             else
             {
+                frameworkElement.Loaded -= source_Loaded;
                 var layer = AdornerLayer.GetAdornerLayer(frameworkElement);
                 if (layer != null)
                 {
