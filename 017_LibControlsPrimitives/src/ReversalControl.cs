@@ -40,7 +40,12 @@ namespace Lib.Controls.Primitives
 
         private static void OnFrontCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((ReversalControl)d).OnFrontCallback(e.NewValue);
+            ReversalControl control = (ReversalControl)d;
+            if (e.OldValue is FrameworkElement oldElement)
+            {
+                control.Layout?.Children.Remove(oldElement);
+            }
+            control.OnFrontCallback(e.NewValue);
         }
 
         public FrameworkElement Front
@@ -63,7 +68,12 @@ namespace Lib.Controls.Primitives
 
         private static void OnBackCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((ReversalControl)d).OnBackCallback(e.NewValue);
+            ReversalControl control = (ReversalControl)d;
+            if (e.OldValue is FrameworkElement oldElement)
+            {
+                control.Layout?.Children.Remove(oldElement);
+            }
+            control.OnBackCallback(e.NewValue);
         }
 
         public FrameworkElement Back
@@ -212,11 +222,9 @@ namespace Lib.Controls.Primitives
 
         public double SpinTime
         {
-            // The accessors read and write FlipPanel.SpinTimeProperty, not this class's
-            // SpinTimeProperty, so a value set through this wrapper is stored under the FlipPanel
-            // key on this control.
-            get => (double)GetValue(FlipPanel.SpinTimeProperty);
-            set => SetValue(FlipPanel.SpinTimeProperty, value);
+            // The accessors read and write this class's SpinTimeProperty.
+            get => (double)GetValue(SpinTimeProperty);
+            set => SetValue(SpinTimeProperty, value);
         }
 
         public static readonly DependencyProperty SpinAxisProperty =
@@ -224,8 +232,8 @@ namespace Lib.Controls.Primitives
 
         public Orientation SpinAxis
         {
-            get => (Orientation)GetValue(FlipPanel.SpinAxisProperty);
-            set => SetValue(FlipPanel.SpinAxisProperty, value);
+            get => (Orientation)GetValue(SpinAxisProperty);
+            set => SetValue(SpinAxisProperty, value);
         }
 
         public static readonly DependencyProperty RenderAtScaleProperty =
@@ -350,7 +358,7 @@ namespace Lib.Controls.Primitives
 
         /// <summary>
         /// The Contains check keeps an element from being added to Layout twice, which would throw
-        /// because it already has that parent. A replaced Front or Back is not removed.
+        /// because it already has that parent. A replaced Front or Back is removed by its callback.
         /// </summary>
         private void AddLayoutElement(FrameworkElement element, Visibility visibility)
         {
