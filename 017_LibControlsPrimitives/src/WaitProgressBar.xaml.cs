@@ -163,6 +163,16 @@ namespace Lib.Controls.Primitives
             this.ApplyTemplate();
             this.Focus();
 
+            if (_storyboards == null)
+                _storyboards = new List<Storyboard>();
+            if (_timer == null)
+            {
+                _timer = new Timer(1000);
+                _timer.Elapsed += Timer_Elapsed;
+            }
+            Unloaded -= WaitProgressBar_Unloaded;
+            Unloaded += WaitProgressBar_Unloaded;
+
             // Storyboards are built on Loaded because the key frames need the canvas's
             // ActualWidth.
             foreach (FrameworkElement item in CanvasLayout.Children)
