@@ -13,10 +13,10 @@ namespace Lib.Dictionary
         /// </summary>
         /// <param name="message">消息</param>
         /// <param name="ex">异常</param>
-        public LanguageException(string message, Exception ex)
+        public LanguageException(string message, Exception ex) : base(message, ex)
         {
-            // The message and inner exception go only into these properties; the base Exception
-            // receives neither, so Message and InnerException hold the default values.
+            // The message and inner exception go to the base Exception and are also kept
+            // in these properties.
             ExMessage = message;
             Ex = ex;
         }
