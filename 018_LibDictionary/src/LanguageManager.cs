@@ -113,11 +113,8 @@ namespace Lib.Dictionary
         {
             if (_supportedCultures.ContainsKey(culture))
             {
-                // The path is always built from the default Resource\\Language folder and the
-                // culture name, not from the path stored in _supportedCultures, so files loaded
-                // from a custom folder are read from here; e.g.
-                // BaseDirectory\\Resource\\Language\\Language.zh-CN.xml.
-                using (var uriSource = new FileStream(string.Format("{0}\\{1}\\{2}.{3}.xml", AppDomain.CurrentDomain.BaseDirectory, CulturesFolder, ResourcePrefix, culture.Name), FileMode.Open))
+                // The file is read from the path stored in _supportedCultures for this culture.
+                using (var uriSource = new FileStream(_supportedCultures[culture], FileMode.Open, FileAccess.Read))
                 {
                     LanguageProvider.Document = new XmlDocument();
 
@@ -278,8 +275,8 @@ namespace Lib.Dictionary
             else
             {
                 // With no files found or no default name, lookups use whatever document the
-                // provider already holds.
-                _currentXmlDocument = LanguageProvider.Document;
+                // provider already holds, keeping the current one while the provider has none.
+                _currentXmlDocument = LanguageProvider.Document ?? _currentXmlDocument;
             }
         }
 
