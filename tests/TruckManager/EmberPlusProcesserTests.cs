@@ -124,6 +124,25 @@ namespace Tests.TruckManager
             Assert.IsFalse(File.Exists(PluginFile));
         }
 
+        [Test]
+        public void NodeThatCannotBeSignedStillLetsTheNextMessageThrough()
+        {
+            // A folder where the signature goes makes every save of the plugin session fail.
+            Directory.CreateDirectory(PluginFile + ".sign");
+            try
+            {
+                _writer.WriteLine("Node\tOnLine=True\tTransitions=MIX");
+                _writer.WriteLine("Command");
+
+                Assert.AreEqual("Data", _reader.ReadLine().Split('\t')[0]);
+                Assert.IsTrue(File.Exists(PluginFile));
+            }
+            finally
+            {
+                Directory.Delete(PluginFile + ".sign");
+            }
+        }
+
         private static void deleteFile(string path)
         {
             if (File.Exists(path))

@@ -155,10 +155,15 @@ namespace TruckManagerPluginService.Processor
                         var session = ModelToSession(_mainModel);
                         var saveRes = _productParametersService.Save(session);
 
-                        while (!saveRes)
+                        if (!saveRes)
                         {
                             Thread.Sleep(100);
                             saveRes = _productParametersService.Save(session);
+                        }
+
+                        if (!saveRes)
+                        {
+                            LogWritter.WriteLog("Save model to local failed", System.Diagnostics.TraceEventType.Error);
                         }
 
                         LogModel("Rec new model from plugin succeeded", _mainModel);
