@@ -37,7 +37,7 @@ namespace TruckManagerPluginService.Service
             {
                 return Siging(pluginCfg);
             }
-            return true;
+            return false;
         }
 
         private bool FlushSessionToFile(SessionRoot sessionRoot, string filePath)
