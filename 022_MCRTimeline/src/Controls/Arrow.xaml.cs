@@ -24,7 +24,7 @@ namespace MCRTimeline.Controls
         /// Only a change of this value runs DirectionChangedCallback, which swaps which of the two
         /// grids is shown.
         /// </summary>
-        public static readonly DependencyProperty DirectionProperty = DependencyProperty.Register("ArrowTypeProperty", typeof(ArrowDirection), typeof(Arrow), new PropertyMetadata(DirectionChangedCallback));
+        public static readonly DependencyProperty DirectionProperty = DependencyProperty.Register("Direction", typeof(ArrowDirection), typeof(Arrow), new PropertyMetadata(DirectionChangedCallback));
 
         #endregion Events/Delegates
 
