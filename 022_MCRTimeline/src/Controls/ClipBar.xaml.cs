@@ -66,17 +66,16 @@ namespace MCRTimeline.Controls
 
             //Don't go over the out point of the last clip
             ClipBarItemInfo lastItem = itemList.Last();
-            // This changes the caller's last item in place, so each assignment that contains the
-            // same item takes off one more frame.
-            lastItem.TcOutTimeCode = lastItem.TcOutTimeCode.SubtractFrames(1);
-            long sumFields = itemList.Sum(x => x.TcOutTimeCode.SubtractTimeCode(x.TcInTimeCode).TotalFields);
+            // The shortened out point is kept locally so the caller's last item is not changed.
+            var lastOut = lastItem.TcOutTimeCode.SubtractFrames(1);
+            long sumFields = itemList.Sum(x => (object.ReferenceEquals(x, lastItem) ? lastOut : x.TcOutTimeCode).SubtractTimeCode(x.TcInTimeCode).TotalFields);
 
             for(int i=0;i<itemList.Count;i++)
             {
                 ClipBarItemInfo item = itemList[i];
                 // Example: clips of 100 and 300 fields give star widths 0.25 and 0.75, splitting
                 // the bar one to three.
-                double width = (double)item.TcOutTimeCode.SubtractTimeCode(item.TcInTimeCode).TotalFields / (double)sumFields;
+                double width = (double)(object.ReferenceEquals(item, lastItem) ? lastOut : item.TcOutTimeCode).SubtractTimeCode(item.TcInTimeCode).TotalFields / (double)sumFields;
                 ColumnDefinition columnDefinition = new ColumnDefinition { Width = new GridLength(width, GridUnitType.Star) };
                 cb.gridContainer.ColumnDefinitions.Add(columnDefinition);
 
