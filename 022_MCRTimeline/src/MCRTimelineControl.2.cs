@@ -226,7 +226,7 @@ namespace MCRTimeline
                 if (ItemPointInfos.Any())
                 {
                     var items = ItemPointInfos.Where(o => (TimeCode)o.HorizontalStartItem == timeCode).ToList();
-                    if (items.Any() && items.Cast<MarkerInfo>().Any(o => o.MarkerType == markerType && o.CreateModeType == modeType))
+                    if (items.Any() && items.OfType<MarkerInfo>().Any(o => o.MarkerType == markerType && o.CreateModeType == modeType))
                     {
                         return;
                     }

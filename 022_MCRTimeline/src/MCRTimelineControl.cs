@@ -271,7 +271,7 @@ namespace MCRTimeline
                     o =>
                         o.LastPosition is TimeCode
                         && (TimeCode) (o.LastPosition) == CurrentTimeCode
-                        && ((MarkerInfo) o).MarkerType == MarkerType.NormalMarker);
+                        && (o as MarkerInfo)?.MarkerType == MarkerType.NormalMarker);
             IsMarkedCurPos = currentPosMarkerInfo != null;
 
             List<MarkerInfo> tmpMarkerInfos = new List<MarkerInfo>();
@@ -369,7 +369,7 @@ namespace MCRTimeline
                         o =>
                             o.LastPosition is TimeCode
                             && (TimeCode) (o.LastPosition) == CurrentTimeCode
-                            && ((MarkerInfo) o).MarkerType == MarkerType.NormalMarker);
+                            && (o as MarkerInfo)?.MarkerType == MarkerType.NormalMarker);
 
                 IsMarkedCurPos = currentPosMarkerInfo != null;
                 ItemPointInfos = MarkBarItems;
