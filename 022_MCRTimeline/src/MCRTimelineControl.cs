@@ -29,10 +29,10 @@ namespace MCRTimeline
     public partial class MCRTimelineControl : Canvas
     {
         /// <summary>
-        /// Registered with an enum type but read and written as string by FrameRate.
+        /// Registered with a string type and read and written as string by FrameRate.
         /// </summary>
         public static readonly DependencyProperty FrameRateProperty = DependencyProperty.Register("FrameRate",
-            typeof(EnumInputApplication.ApplicationHMode), typeof(MCRTimelineControl));
+            typeof(string), typeof(MCRTimelineControl));
 
         public static readonly DependencyProperty ClipInOutBarItemsProperty =
             DependencyProperty.Register("ClipBarItems", typeof(ObservableCollection<ItemPointInfo>),
