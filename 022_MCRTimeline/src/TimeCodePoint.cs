@@ -55,13 +55,13 @@ namespace MCRTimeline
 		}
         
         /// <summary>
-        /// Treats the point as an absolute field count, not as an offset from the guard band start,
+        /// Treats the point as a field offset from the guard band start,
         /// and uses the start timecode's frame rate. Convert.ToInt64 rounds to nearest, with halves
         /// going to even.
         /// </summary>
         public override object ConvertItemFromPoint(double currentIndex)
 		{
-			return TimeCode.FromTotalFields(Convert.ToInt64(currentIndex), StartTimeCode.FrameRate);
+			return TimeCode.FromTotalFields(Convert.ToInt64(currentIndex) + GardBandStartTimeCode.ToTotalFields(), StartTimeCode.FrameRate);
 		}
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace MCRTimeline
         /// </summary>
         public override object GetPointInfo(double currentIndex)
 		{
-			var value = Convert.ToInt64(currentIndex);
+			var value = Convert.ToInt64(currentIndex) + GardBandStartTimeCode.ToTotalFields();
 			var tc = StartTimeCode;
 			tc = TimeCode.FromTotalFields(value, tc.FrameRate);
 			return tc.ToStringWithoutDateMax24Hour();
