@@ -315,7 +315,7 @@ namespace MMEPlayerWrapper
                         // stay valid only until the loop below frees them after the call.
                         pPath[i] = Marshal.StringToHGlobalUni(path[i]);
                     }
-                    MMEPlayerWrapper.MultiOpen(m_Ptr, nbOpen, mmePlayers, pPath);
+                    rtn = MMEPlayerWrapper.MultiOpen(m_Ptr, nbOpen, mmePlayers, pPath);
 
                     for (UInt32 i = 0; i < nbOpen; i++)
                     {
@@ -362,7 +362,7 @@ namespace MMEPlayerWrapper
                     {
                         pPath[i] = Marshal.StringToHGlobalUni(path[i]);
                     }
-                    // Unlike MultiOpen, the native status is returned to the caller here.
+                    // As in MultiOpen, the native status is returned to the caller here.
                     rtn = MMEPlayerWrapper.MultiOpenAtTC(m_Ptr, nbOpen, mmePlayers, pPath, tc, tcKind);
 
                     for (UInt32 i = 0; i < nbOpen; i++)
