@@ -119,7 +119,7 @@ namespace MMEPlayerWrapper
         /// place. All three arrays must hold at least NbCH entries.
         /// </summary>
         [DllImport("TorbetorSoftwarePlayerCApi.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        public static extern void DoSizeChangedAuVuMeters(IntPtr _PtrMMEPlayer, [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.SysInt, SizeParamIndex = 2)] IntPtr[] _hWin,  [In, Out][MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.SysInt, SizeParamIndex = 2)] int[] x, [In, Out][MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.SysInt, SizeParamIndex = 2)] int[] y, int NbCH);
+        public static extern void DoSizeChangedAuVuMeters(IntPtr _PtrMMEPlayer, [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.SysInt, SizeParamIndex = 4)] IntPtr[] _hWin,  [In, Out][MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.I4, SizeParamIndex = 4)] int[] x, [In, Out][MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.I4, SizeParamIndex = 4)] int[] y, int NbCH);
 
         /// <summary>
         /// The path is a raw pointer here, not a string, so CharSet has no effect on it. The caller
