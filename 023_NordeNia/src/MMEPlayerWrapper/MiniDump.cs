@@ -63,18 +63,26 @@ namespace MMEPlayerWrapper
 
         static private void MiniDumpToFile(string whereToDump)
         {
-            if(!System.IO.Directory.Exists(whereToDump))
-                System.IO.Directory.CreateDirectory(whereToDump);
+            try
+            {
+                if(!System.IO.Directory.Exists(whereToDump))
+                    System.IO.Directory.CreateDirectory(whereToDump);
 
-            System.Diagnostics.Process procDump = new Process();
-            Process thisprocess = Process.GetCurrentProcess();
-            procDump.StartInfo.FileName = "adplus.exe";
-            // adplus must be resolvable by name; the dump targets every process with this
-            // executable name, and the path is unquoted, so it must not contain spaces.
-            procDump.StartInfo.Arguments = "-hang -pn " + thisprocess.ProcessName + ".exe -o " + whereToDump;
+                System.Diagnostics.Process procDump = new Process();
+                Process thisprocess = Process.GetCurrentProcess();
+                procDump.StartInfo.FileName = "adplus.exe";
+                // adplus must be resolvable by name; the dump targets every process with this
+                // executable name, and the path is unquoted, so it must not contain spaces.
+                procDump.StartInfo.Arguments = "-hang -pn " + thisprocess.ProcessName + ".exe -o " + whereToDump;
 
-            procDump.Start();
-            procDump.WaitForExit();
+                procDump.Start();
+                procDump.WaitForExit();
+            }
+            catch (Exception ex)
+            {
+                // A dump that cannot be taken must not replace the error being reported.
+                Console.WriteLine(ex);
+            }
         }
         #endregion
         /// <summary>
@@ -97,6 +105,10 @@ namespace MMEPlayerWrapper
                         + ex.Message + ex.StackTrace, "Fatal Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     AddLog("Displaying MessageBox DONE");
                 }
+            }
+            catch (Exception reportEx)
+            {
+                Console.WriteLine(reportEx);
             }
             finally
             {
