@@ -860,7 +860,7 @@ void PL_UpdateEdl(Player *p, const uint8_t *xml) { (void)p; (void)xml; }
 
 /* ---- transcoding: the file's bytes for the requested fields, to the byte-writer callback ---- */
 
-int InitTranscodeW(Player *p, const uint16_t *path, const char **outputPaths, const char **profiles, int nb)
+int InitTranscodeW(Player *p, const uint16_t *path, const uint16_t **outputPaths, const uint16_t **profiles, int nb)
 {
     uint64_t outExcl;
     (void)profiles;
@@ -870,7 +870,7 @@ int InitTranscodeW(Player *p, const uint16_t *path, const char **outputPaths, co
         return ERR_FAILED_TO_OPEN;
     }
     p->nbTranscodeTargets = nb;
-    for (int i = 0; i < nb; i++) snprintf(p->transcodeTargets[i], sizeof p->transcodeTargets[i], "%s", outputPaths[i]);
+    for (int i = 0; i < nb; i++) to_utf8(outputPaths[i], p->transcodeTargets[i], sizeof p->transcodeTargets[i]);
     return ERR_OK;
 }
 

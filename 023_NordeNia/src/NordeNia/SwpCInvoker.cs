@@ -21,7 +21,7 @@ namespace NordeNia
         /// marshal, and the two arrays are expected to hold nbProfiles entries.
         /// </summary>
         [DllImport("TorbetorSoftwarePlayerCApi.dll", EntryPoint = "InitTranscodeW", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int InitTranscode(IntPtr _Ptr, IntPtr path, string[] outputPaths, string[] encodingProfiles, int nbProfiles);
+        public static extern int InitTranscode(IntPtr _Ptr, IntPtr path, [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.LPWStr)] string[] outputPaths, [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.LPWStr)] string[] encodingProfiles, int nbProfiles);
 
         [DllImport("TorbetorSoftwarePlayerCApi.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int Transcode(IntPtr _Ptr, UInt64 tcIn, UInt64 tcOut, uint tcKind, Double speed, int[] encodingProfiles, int nbProfiles);
