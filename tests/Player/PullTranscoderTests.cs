@@ -55,5 +55,24 @@ namespace Tests.Player
                 File.Delete(media);
             }
         }
+
+        [Test]
+        public void MediaInfoOfAMissingMediaIsNotTheLastOnesRead()
+        {
+            string media = Path.Combine(Path.GetTempPath(), "mediainfo-" + Guid.NewGuid() + ".mxf");
+            File.WriteAllBytes(media, new byte[4096]);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
+            try
+            {
+                Assert.IsNotNull(MainFactory.ReadMediaInfo(media).SelectSingleNode("infos"));
+                Assert.Throws<FileNotFoundException>(() => MainFactory.ReadMediaInfo(media + ".missing"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                File.Delete(media);
+            }
+        }
     }
 }

@@ -9,13 +9,14 @@ namespace NordeNia
     {
         /// <summary>
         /// Every call shares one fixed temp file, so concurrent calls can overwrite each other's
-        /// output, and the file is never deleted.
+        /// output, and the file is left behind after each call.
         /// </summary>
         public static XmlDocument ReadMediaInfo(string mediaFile)
         {
             // GetTempPath ends in a separator, so this gives a file named ".mediainfo.xml" in the
             // temp folder.
             string tempXMLFile = System.IO.Path.GetTempPath()+".mediainfo.xml";
+            File.Delete(tempXMLFile);
             WriteMediaInfoToFile(mediaFile, tempXMLFile);
 
             XmlDocument xmlDocument = new XmlDocument();            
