@@ -585,11 +585,10 @@ namespace MultiCameraReview.Common
 
                 if (isReleaseSituation)
 				{
-					oldChannels.Pgm1 = currentChannels.Pgm2;
+					oldChannels.Pgm1 = currentChannels.Pgm1;
 					rt = ChannelTakeStatus.Take;
-					// This assignment is replaced by the following line, so the lasting effect of
-					// a take here is the rt value and oldChannels.Pgm1.
-					currentChannels.Pgm2 = currentChannels.Pgm1;
+					// Pgm1 keeps the former Pgm2 detail while Pgm2 gets the new one below.
+					currentChannels.Pgm1 = currentChannels.Pgm2;
 				}
 				currentChannels.Pgm2 = a;
 				playlistChannels.Pgm2 = a;
