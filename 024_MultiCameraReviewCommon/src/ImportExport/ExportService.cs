@@ -153,7 +153,7 @@ namespace MultiCameraReview.Common.ImportExport
         /// <param name="path"></param>
         private static void Save(ExportConfigurationNode configuration, string path)
         {
-            // Failures are logged, not thrown, so the caller cannot tell whether the file was
+            // Failures are logged and then thrown on, so the caller knows the file was not
             // written.
             try
             {
@@ -170,6 +170,7 @@ namespace MultiCameraReview.Common.ImportExport
             catch (Exception wEx)
             {
                 LogWriter.Write(System.Diagnostics.TraceEventType.Critical, "ImportExportService::" + wEx.Message, wEx);
+                throw;
             }
         }
 
@@ -391,10 +392,14 @@ namespace MultiCameraReview.Common.ImportExport
                                 //通道解析问题处理，如果解析时问题，则设置该摄像机为无效摄像机
                                 serverId = 0;
                                 // An unknown channel disables the camera but keeps the saved
-                                // channel id. A server id missing from the list keeps it enabled
-                                // with no IP or name set.
+                                // channel id. A server id missing from the list does the same.
                                 cameraInfo.ChannelID = parsedInnerCameraInfo.ChannelID;
                             }
+                        }
+                        else
+                        {
+                            serverId = 0;
+                            cameraInfo.ChannelID = parsedInnerCameraInfo.ChannelID;
                         }
                         #endregion
                     }
