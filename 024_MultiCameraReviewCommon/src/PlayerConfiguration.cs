@@ -147,7 +147,7 @@ namespace MultiCameraReview.Common
         {
             // Searches pages in order and returns the first camera with that identity, or null; a
             // null identity argument throws.
-            return this.Pages.Select(page => page.CameraInfo.FirstOrDefault(o => o.Indentity.ToString() == indentity.ToString())).FirstOrDefault(find => find != null);
+            return this.Pages.Select(page => page.CameraInfo.FirstOrDefault(o => o.Indentity == indentity.ToString())).FirstOrDefault(find => find != null);
         }
 
         /// <summary>
