@@ -67,7 +67,7 @@ namespace MultiCameraReview.Common
                 // Written after each server, so it ends as the total channel count. An empty cache
                 // leaves both counts as allocated.
                 currentCameraConfig.m_dwEnableNum = (uint)i;
-                currentCameraConfig.m_dwChannelNum = 42;
+                currentCameraConfig.m_dwChannelNum = (uint)i;
             }
 
 
