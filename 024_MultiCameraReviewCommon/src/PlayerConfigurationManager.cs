@@ -313,7 +313,7 @@ namespace MultiCameraReview.Common
             if (newValue.PlayerDragInfo.DragDropTypes == DragDropTypes.None)
             {
                 LogWriter.Write(System.Diagnostics.TraceEventType.Information, "PlayerConfigurationManager::Mapping recorder Page:{0} Index:{1} Start ", page, newValue.Index);
-                var pageCfg = _cameraSettingClone.Pages.Find(o => o.PageIndex == page);
+                var pageCfg = GetCurrentCameraConfig().Pages.Find(o => o.PageIndex == page);
                 if (pageCfg == null)
                 {
                     return;
@@ -349,7 +349,7 @@ namespace MultiCameraReview.Common
                     newValue.RecorderInfo.Reset(false);
                     // Checked after the tile is cleared, so the server is disconnected only when
                     // no tile on any page still points at it.
-                    var result = _cameraSettingClone.Pages.All(p => p.CameraInfo.All(c => c.ServerID != serverId));
+                    var result = GetCurrentCameraConfig().Pages.All(p => p.CameraInfo.All(c => c.ServerID != serverId));
                     if (result)
                     {
                         var server = ServerManager.ServerList.FirstOrDefault(s => Convert.ToInt64(s.ServerId) == serverId);
@@ -736,6 +736,9 @@ namespace MultiCameraReview.Common
             // Copies the snapshot again so it stays intact, and the basket manager is told to
             // restore its own clone in step.
             CameraSetting = _cameraSettingBack.CopySettings();
+            _cameraSettingClone = CameraSetting;
+            ConfigIsChanged = false;
+            SetAssociatedServer();
             PlayerConfigurationBasketManager.Instance.ClonePlayerConfigraution();
         }
 
