@@ -166,7 +166,7 @@ namespace MultiCameraReview.Common
                 // Skips the attached server so that changing the list never disconnects it.
                 if (index == 0 && serverid != GetAttachedServerId())
                 {
-                    ServerList.Find(p => p.ServerId == index)?.DisConnect();
+                    ServerList.Find(p => p.ServerId == (uint)serverid)?.DisConnect();
                 }
             }
         }
