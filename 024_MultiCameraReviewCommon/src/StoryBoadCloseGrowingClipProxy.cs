@@ -311,9 +311,13 @@ namespace MultiCameraReview.Common
                             }
                             else
                             {
-                                // This call clears the shared cache and enumerates it again while
-                                // the outer loop holds its array copy taken before the call.
-                                CloseClips(stopTime, stopSource, liveTime, TimeCodeRefrenceTypes.TcIn);
+                                // The retry runs once, with the TcIn reference, on the shared cache
+                                // while the outer loop holds its array copy taken before the call.
+                                if (useTcInTime != TimeCodeRefrenceTypes.TcIn)
+                                {
+                                    RemoveStopEntityfromCache(item.Key);
+                                    InvokeCloseClips(stopTime, stopSource, TimeCodeRefrenceTypes.TcIn, storyBoadrs, liveTime, clipInfo);
+                                }
                                 LogWriter.Write(System.Diagnostics.TraceEventType.Information, "StoryBoadCloseGrowingClipProxy::Close Clips {0}.{1} aborted: On air or errors", item.Value.StoryBoardGuid, item.Value.ClipLSMID);
                             }
                         }
