@@ -419,6 +419,7 @@ namespace MultiCameraReview.Common
                 {
                     sb.DequeueClip("Failed");
                 }
+                clip = null;
             }
 
             int index = 0;
