@@ -71,13 +71,7 @@ namespace MultiCameraReview.Common.StoryBoardModel
             {
                 index = StoryBoard.GetClipPosition(clip);
 
-                // This check runs before RemoveClip, so it sees the list as it was, and an already
-                // empty list makes the timeline delete its playlist entry.
-                if (StoryBoard.ClipList.Count == 0)
-                {
-                    MessageSender.SendMessage(new TimeLineDeletePlayListerMessage(this.StoryBoard.StoryBoardGuid));
-                }
-                else if (index == 0)
+                if (index == 0)
                 {
                     // A clip at index 0 sets the timeline marker, so the marker is refreshed once
                     // this clip has gone.
@@ -93,6 +87,13 @@ namespace MultiCameraReview.Common.StoryBoardModel
                 else
                 {
                     StoryBoard.AnchorGuid = string.Empty;
+                }
+
+                // This check runs after RemoveClip, so a list that is now empty makes the timeline
+                // delete its playlist entry.
+                if (StoryBoard.ClipList.Count == 0)
+                {
+                    MessageSender.SendMessage(new TimeLineDeletePlayListerMessage(this.StoryBoard.StoryBoardGuid));
                 }
 
                 // RefreshMarker sends nothing when the list is now empty.
