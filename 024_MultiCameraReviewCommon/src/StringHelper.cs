@@ -268,9 +268,9 @@ namespace MultiCameraReview.Common
         {
             for (var iIndex = 0; iIndex < pSbyte.Length; iIndex++)
             {
-                // Convert.ToByte throws OverflowException on negative values. pByte must be at
+                // The unchecked cast keeps the bit pattern of negative values. pByte must be at
                 // least as long as pSbyte.
-                pByte[iIndex] = Convert.ToByte(pSbyte[iIndex]);
+                pByte[iIndex] = unchecked((byte)pSbyte[iIndex]);
             }
         }
 
