@@ -27,9 +27,11 @@ namespace MultiCameraReview.Core.Extentions
                 }
                 else
                 {
-                    // With no adorner layer yet, adding waits for Loaded. The handler is never
-                    // removed, so each later Loaded adds the adorner again.
-                    element.Loaded += (s, e) => { element.AddAdorner(adorner); };
+                    // With no adorner layer yet, adding waits for Loaded. The handler removes
+                    // itself once it has run.
+                    RoutedEventHandler handler = null;
+                    handler = (s, e) => { element.Loaded -= handler; element.AddAdorner(adorner); };
+                    element.Loaded += handler;
                 }
             }
         }
