@@ -287,10 +287,10 @@ namespace MultiCameraReview.Core.Helper
             {
                 LogWriter.Write(System.Diagnostics.TraceEventType.Information,
                     string.Format("IOHelper::ReadFile failed, path:{0}", fileName), ex);
-                // Retries every 100 ms with no limit. A file that stays locked or unreadable keeps
-                // the caller blocked here.
+                // Retries once after 100 ms. A file that stays locked or unreadable throws, so
+                // callers do not take it for an empty file and write defaults over it.
                 System.Threading.Thread.Sleep(100);
-                return ReadFile(fileName);
+                return File.ReadAllText(fileName);
             }
         }
 
