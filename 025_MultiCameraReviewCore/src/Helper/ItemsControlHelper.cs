@@ -38,9 +38,9 @@ namespace MultiCameraReview.Core.Helper
 
         internal static bool IsPositionAboveElement(UIElement i, Point relativePosition)
         {
-            // True while the point is within the element's height, measured from the element's
-            // top; it throws if i is not a FrameworkElement.
-            if (relativePosition.Y < ((FrameworkElement)i).ActualHeight)
+            // True while the point is within the upper half of the element's height, measured from
+            // the element's top; it throws if i is not a FrameworkElement.
+            if (relativePosition.Y < ((FrameworkElement)i).ActualHeight / 2)
                 return true;
             else
                 return false;
