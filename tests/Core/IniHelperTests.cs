@@ -16,7 +16,7 @@ namespace Tests.Core
         public void SetUp()
         {
             _iniFile = Path.GetTempFileName();
-            File.WriteAllText(_iniFile, "[DAClient]\r\nLowRes_DAClientNumber=4\r\n[Cache_LowRes]\r\nDiskCachePath = /cache/lowres\r\nDiskCacheSize_GB=200\r\nDiskCacheLivePercentage=25\r\n");
+            File.WriteAllText(_iniFile, "[DAClient]\r\nLowRes_DAClientNumber=4\r\n[Cache_LowRes]\r\nDiskCachePath = /cache/lowres\r\nDiskCacheSize_GB=200\r\nDiskCacheLivePercentage=25\r\n[Cache_HiRes]\r\nMemoryCacheSize_MB=512\r\n");
         }
 
         [Test]
@@ -27,8 +27,11 @@ namespace Tests.Core
             Assert.AreEqual("4", configuration.DAClient_LowRes_DAClientNumber);
             Assert.AreEqual("/cache/lowres", configuration.Cache_LowRes_DiskCachePath);
             Assert.AreEqual(50f, float.Parse(configuration.Cache_LowRes_DiskCacheSize_GB));
+            Assert.AreEqual("512", configuration.Cache_HiRes_MemoryCacheSize_MB);
             Assert.AreEqual(string.Empty, configuration.Cache_LowRes_MemoryUnitNum);
-            Assert.AreEqual(string.Empty, new MultireviewDataAcessConfiguration(_iniFile + ".missing").DAClient_LowRes_DAClientNumber);
+            var missing = new MultireviewDataAcessConfiguration(_iniFile + ".missing");
+            Assert.AreEqual(string.Empty, missing.DAClient_LowRes_DAClientNumber);
+            Assert.AreEqual(string.Empty, missing.Cache_LowRes_DiskCacheSize_GB);
         }
 
         [TearDown]

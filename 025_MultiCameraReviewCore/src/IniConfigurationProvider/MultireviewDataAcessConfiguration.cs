@@ -71,8 +71,12 @@ namespace MultiCameraReview.Core.IniConfigurationProvider
                     _Cache_LowRes_DiskCacheSize_GB = GetValue("Cache_LowRes", "DiskCacheSize_GB");
                 }
 
-                // float.Parse throws FormatException if either value is empty or not a number in
-                // the current culture.
+                // An empty value reads as empty, like the other settings; float.Parse still throws
+                // FormatException if a value is not a number in the current culture.
+                if (string.IsNullOrEmpty(_Cache_LowRes_DiskCacheSize_GB) || string.IsNullOrEmpty(Cache_LowRes_DiskCacheLivePercentage))
+                {
+                    return string.Empty;
+                }
                 float f = float.Parse(_Cache_LowRes_DiskCacheSize_GB);
                 float f2 = float.Parse(Cache_LowRes_DiskCacheLivePercentage);
                 // Usable size is total times live percentage, e.g. 200 GB at 25 gives "50".
@@ -104,7 +108,7 @@ namespace MultiCameraReview.Core.IniConfigurationProvider
         }
 
         public string DAClient_HiRes_DAClientNumber { get { return GetValue("DAClient_HiRes", "DAClientNumber"); } }
-        public string Cache_HiRes_MemoryCacheSize_MB { get { return GetValue("Cache_HiRes", "");; } }
+        public string Cache_HiRes_MemoryCacheSize_MB { get { return GetValue("Cache_HiRes", "MemoryCacheSize_MB");; } }
         public string Cache_HiRes_MemoryUnitSize_KB { get { return GetValue("Cache_HiRes", "MemoryUnitSize_KB");; } }
         public string Cache_HiRes_MemoryUnitNum { get { return GetValue("Cache_HiRes", "MemoryUnitNum");; } }
     }
