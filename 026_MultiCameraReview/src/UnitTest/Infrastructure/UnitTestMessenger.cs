@@ -23,8 +23,8 @@ namespace MultiCameraReview.UnitTest.Infrastructure
         public Task SendMessage<T>(T t) where T : class
         {
             SentMessages.Add(t);
-            // The returned task is never started, so a caller awaiting it does not resume.
-            return new Task(() => { });
+            // The returned task is already completed, so a caller awaiting it resumes at once.
+            return Task.FromResult(0);
         }
 
         /// <summary>
