@@ -266,9 +266,10 @@ namespace MultiReviewDiagnosticTools.Server.Data
 			else
 				clip = new Clip();
 
-			// VarId is assigned directly, so the copy shares the VarId instance instead of cloning
-			// it; BmpEssences is not copied.
-			clip.mVarId_O = this.mVarId_O;
+			// VarId is cloned through its setter, so the copy does not share the VarId instance;
+			// BmpEssences is copied as well.
+			clip.VarId_O = this.mVarId_O;
+			clip.BmpEssences_U8 = this.mBmpEssences_U8;
 			clip.Name_O = this.mName_O;
 			clip.Keyword1_O = this.mKeyword1_O;
 			clip.Keyword2_O = this.mKeyword2_O;
