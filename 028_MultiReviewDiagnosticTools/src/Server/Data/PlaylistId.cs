@@ -67,7 +67,7 @@ namespace MultiReviewDiagnosticTools.Server.Data {
       } else if (((object)_Left_O == null) || ((object)_Right_O == null)) {
         bReturn = false;
       } else {
-        bReturn = (_Left_O.mNumPlaylist_U32 == _Right_O.mNumPlaylist_U32);
+        bReturn = (_Left_O.mNumPlaylist_U32 == _Right_O.mNumPlaylist_U32) && (_Left_O.mNumMachine_U32 == _Right_O.mNumMachine_U32);
       }
       return bReturn;
     }
