@@ -31,7 +31,8 @@ namespace MultiReviewDiagnosticTools.Snmp
                     try
                     {
                         // Any failure to read or parse the file, including a missing file,
-                        // replaces the whole list with the built-in defaults and writes them out.
+                        // replaces the whole list with the built-in defaults; they are written out
+                        // only when no file exists yet.
                         _instance.LoadValuesFromFile();
                     }
                     catch (Exception)
@@ -40,7 +41,8 @@ namespace MultiReviewDiagnosticTools.Snmp
                         // Writing the defaults can throw too, and that exception escapes the
                         // getter after _instance is already assigned, so the next call returns the
                         // loaded defaults without retrying the save.
-                        _instance.SaveDefaultValues();
+                        if (!File.Exists("Categories.xml"))
+                            _instance.SaveDefaultValues();
                     }
                 }
 
