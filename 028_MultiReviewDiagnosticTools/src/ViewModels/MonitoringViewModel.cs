@@ -75,6 +75,10 @@ namespace MultiReviewDiagnosticTools.ViewModels
                 {
                     group.FirstOrDefault().SnmpDevices.Add(device);
                 }
+                else
+                {
+                    return;
+                }
             }
             else
             {
@@ -82,7 +86,7 @@ namespace MultiReviewDiagnosticTools.ViewModels
                 tempGroupSnmpDevices.SnmpDevices.Add(device);
                 Devices.Add(tempGroupSnmpDevices);
             }
-            // Runs whether or not the device was added.
+            // Runs only for a device that was added.
             device.Update();
         }
 
