@@ -165,12 +165,16 @@ namespace TestPlayerDll
 
             labelFR.Text = _speed.ToString();
 
-            // Only a saved Shuttle mode is acted upon here. Checking the radio button goes through
-            // SetTrackBarType.
+            // A saved Shuttle mode checks its radio button, which goes through SetTrackBarType.
+            // Any other value applies Jog directly, as its radio button is already checked.
             TrackBarType savedTrackBarType = (TrackBarType)GlobalVariables.registryAccess.ReadDWord( "TrackBarType" );
             if (savedTrackBarType == TrackBarType.Shuttle)
             {
                 radioButtonShuttle.Checked = true;
+            }
+            else
+            {
+                SetTrackBarType( TrackBarType.Jog );
             }
 
             LoadAtStartUpCB.Checked = GlobalVariables.registryAccess.ReadBool( "loadMediaAtStartup" );
@@ -643,7 +647,7 @@ namespace TestPlayerDll
             }
             catch (Exception ex)
             {
-                CurrentTestReport.LogException( ex.Message );
+                CurrentTestReport?.LogException( ex.Message );
             }
         }
 
@@ -674,7 +678,7 @@ namespace TestPlayerDll
             }
             catch (Exception ex)
             {
-                CurrentTestReport.LogException( ex.Message );
+                CurrentTestReport?.LogException( ex.Message );
             }
         }
 
@@ -762,7 +766,7 @@ namespace TestPlayerDll
             }
             catch (Exception ex)
             {
-                CurrentTestReport.LogException( ex.Message );
+                CurrentTestReport?.LogException( ex.Message );
             }
         }
 
@@ -830,7 +834,7 @@ namespace TestPlayerDll
             }
             catch (Exception ex)
             {
-                CurrentTestReport.LogException( ex.Message );
+                CurrentTestReport?.LogException( ex.Message );
             }
         }
 
@@ -1831,7 +1835,7 @@ namespace TestPlayerDll
                 }
                 catch (AccessViolationException ex)
                 {
-                    CurrentTestReport.LogException( ex.Message );
+                    CurrentTestReport?.LogException( ex.Message );
                     CLog.AddError( APPLICATIONS.TESTPLAYERDLL, string.Format( "ERROR: OCX access violation while opening : {0}", _openFileAtTcCurrentFilename ) );
                     CLog.AddLog( APPLICATIONS.TESTPLAYERDLL, string.Format( "ERROR: OCX access violation while opening : {0}", ex.Message ) );
                     CLog.DoWriteLog();
@@ -1840,7 +1844,7 @@ namespace TestPlayerDll
             }
             catch (Exception ex)
             {
-                CurrentTestReport.LogException( ex.Message );
+                CurrentTestReport?.LogException( ex.Message );
                 CLog.AddLog( APPLICATIONS.TESTPLAYERDLL, string.Format( "ERROR: Exception while opening : {0}", ex.Message ) );
                 CLog.DoWriteLog();
                 return -1;
@@ -1991,7 +1995,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
             }
         }
 
@@ -2003,7 +2007,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
             }
         }
 
@@ -2017,7 +2021,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2032,7 +2036,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2105,7 +2109,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2177,7 +2181,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2198,7 +2202,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2216,7 +2220,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2232,7 +2236,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2259,7 +2263,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
             }
         }
 
@@ -2276,7 +2280,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
             }
         }
 
@@ -2291,7 +2295,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2307,7 +2311,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2326,7 +2330,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2345,7 +2349,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
                 return -1;
             }
         }
@@ -2409,7 +2413,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
             }
         }
 
@@ -3357,7 +3361,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
             }
         }
 
@@ -3370,7 +3374,7 @@ namespace TestPlayerDll
             }
             catch (Exception e)
             {
-                CurrentTestReport.LogException( e.Message );
+                CurrentTestReport?.LogException( e.Message );
             }
         }
 
