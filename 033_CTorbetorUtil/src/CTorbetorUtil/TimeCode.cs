@@ -504,8 +504,7 @@ public class TcConverters
             if (numberOfSeparator == 3)
             {
                 // Exactly two characters are taken after the last ':'. A shorter tail makes
-                // Substring throw ArgumentOutOfRangeException, which the FormatException catch
-                // does not handle.
+                // Substring throw ArgumentOutOfRangeException, and the method then returns 0.
                 var strFrames = tcString.Substring(tcString.LastIndexOf(":") + 1, 2);
                 frame = uint.Parse(strFrames);
                 tcString = tcString.Substring(0, tcString.LastIndexOf(":"));
@@ -525,6 +524,10 @@ public class TcConverters
             return TimeCode.GetUInt64FromTimeCode(cTimeCode);
         }
         catch (FormatException)
+        {
+            return 0UL;
+        }
+        catch (ArgumentOutOfRangeException)
         {
             return 0UL;
         }
