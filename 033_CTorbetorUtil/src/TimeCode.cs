@@ -291,6 +291,7 @@ public class TimeCode : ICloneable, IEquatable<TimeCode>
         m_Std = _TC.m_Std;
         m_Parity = _TC.m_Parity;
         m_WasChanged = _TC.m_WasChanged;
+        m_Negative = _TC.m_Negative;
     }
     #endregion
 
@@ -493,9 +494,8 @@ public class TimeCode : ICloneable, IEquatable<TimeCode>
 
         try
         {
-            // m_TC is unsigned, so going below zero wraps around, and the constructor then
-            // receives a very large value.
-            ulong EventNumber = m_TC - 51788160000;
+            // m_TC is unsigned, so a value below one day stops at zero instead of wrapping.
+            ulong EventNumber = m_TC > 51788160000 ? m_TC - 51788160000 : 0;
             Result = new TimeCode(EventNumber, m_VideoFormat, m_Type);
         }
         catch (Exception ex)
@@ -815,8 +815,8 @@ public class TimeCode : ICloneable, IEquatable<TimeCode>
     {
         try
         {
-            // m_Date always moves by exactly one day, while m_TC moves by _Day days.
-            m_Date = m_Date.AddDays(1);
+            // m_Date and m_TC both move by _Day days.
+            m_Date = m_Date.AddDays(_Day);
             m_TC += _Day * 51788160000;
             this.m_WasChanged = true;
         }
@@ -889,7 +889,7 @@ public class TimeCode : ICloneable, IEquatable<TimeCode>
             // larger amounts, which avoids unsigned wrap-around.
             if (m_TC > _Day * 51788160000)
             {
-                m_Date = m_Date.Subtract(new TimeSpan(1, 0, 0, 0));
+                m_Date = m_Date.Subtract(TimeSpan.FromDays(_Day));
                 m_TC -= _Day * 51788160000;
                 this.m_WasChanged = true;
             }
@@ -1368,9 +1368,9 @@ public class TimeCode : ICloneable, IEquatable<TimeCode>
             }
             else
             {
-                int lHour = this.Hour + this.Day * 24;
-                // The hour is capped at 99 only when it is strictly above 100. Day is the day of
-                // the month, not a day count.
+                int lHour = this.LongHour;
+                // The hour is capped at 99 only when it is strictly above 100. LongHour counts
+                // hours from 1970-01-01.
                 if (_TwoDigits == true && lHour > 100)
                 {
                     lHour = 99;
@@ -1493,16 +1493,14 @@ public class TimeCode : ICloneable, IEquatable<TimeCode>
 
                 if (this.VideoFormat == CIPRemoteConstants.LSM_Video.Std_Pal)
                 {
-                    // PAL frames are checked against 50, NTSC frames against 60. These limits are
-                    // in fields per second, not frames.
-                    if (iFrames < 0 || (iFrames >= cintPALFrame))
+                    if (iFrames < 0 || (iFrames > cintLastFrame))
                     {
                         return false;
                     }
                 }
                 else
                 {
-                    if (iFrames < 0 || (iFrames >= cintNSTCFrame))
+                    if (iFrames < 0 || (iFrames >= cintNSTCFrame / 2))
                     {
                         return false;
                     }
@@ -1628,14 +1626,14 @@ public class TimeCode : ICloneable, IEquatable<TimeCode>
 
                 if (this.VideoFormat == CIPRemoteConstants.LSM_Video.Std_Pal)
                 {
-                    if (iFrames < 0 || (iFrames >= cintPALFrame))
+                    if (iFrames < 0 || (iFrames > cintLastFrame))
                     {
                         return false;
                     }
                 }
                 else
                 {
-                    if (iFrames < 0 || (iFrames >= cintNSTCFrame))
+                    if (iFrames < 0 || (iFrames >= cintNSTCFrame / 2))
                     {
                         return false;
                     }
@@ -1660,19 +1658,20 @@ public class TimeCode : ICloneable, IEquatable<TimeCode>
         }
         catch
         {
-            // If parsing throws, the fields are reset to zero and still applied below, so the
-            // value becomes midnight of the current date while the result stays false.
+            // If parsing throws, the fields are reset to zero and false is returned without
+            // applying them.
             hour = 00;
             minutes = 00;
             seconds = 00;
             frames = 00;
             parity = false;
+            return false;
         }
 
         try
         {
-            // This runs even after an early false return is skipped by the catch, but never after
-            // an explicit return. The current date is kept and only the time label changes.
+            // This runs only after a successful parse. The current date is kept and only the
+            // time label changes.
             m_Date = new DateTime(m_Date.Year, m_Date.Month, m_Date.Day, hour, minutes, seconds);
             m_Frame = Convert.ToUInt32(frames);
             m_Parity = parity;
@@ -1718,7 +1717,8 @@ public class TimeCode : ICloneable, IEquatable<TimeCode>
     {
         if (_Tc != null)
         {
-            _Tc.m_TC -= System.Convert.ToUInt64(TimeCode.UnitsPerFld[(byte)_Tc.m_Std]);
+            ulong step = TimeCode.UnitsPerFld[(byte)_Tc.m_Std];
+            _Tc.m_TC = _Tc.m_TC > step ? _Tc.m_TC - step : 0;
             _Tc.RefreshInternalDateTime();
         }
 
@@ -2922,8 +2922,14 @@ public class TimeCode : ICloneable, IEquatable<TimeCode>
     /// <param name="_Value">UInt 64 value to unserialize.</param>
     public void UnSerializeUInt64(UInt64 _Value)
     {
-        // The whole word is stored as it is, with no standard bits stripped.
-        m_TC = _Value;
+        // The two top bits hold the standard and are stripped from the units.
+        m_TC = _Value & 0x3FFFFFFFFFFFFFFF;
+        if ((_Value & 0x8000000000000000) != 0)
+            SetVideoFormat(CIPRemoteConstants.LSM_Video.Std_Ntsc_Drop);
+        else if ((_Value & 0x4000000000000000) != 0)
+            SetVideoFormat(CIPRemoteConstants.LSM_Video.Std_Ntsc);
+        else
+            SetVideoFormat(CIPRemoteConstants.LSM_Video.Std_Pal);
         RefreshInternalDateTime();
     }
     #endregion
