@@ -48,10 +48,13 @@ namespace AttachedBehaviours
 		private static TextBox GetTemplateTextBox(Control control)
 		{
 			var dp = control as DatePicker;
-			// Setting a date and then clearing Text resets the displayed value before the template
-			// part is fetched.
-			dp.SelectedDate = System.DateTime.Now;
-			dp.Text = null;
+			// When no date is selected, setting a date and then clearing Text resets the displayed value
+			// before the template part is fetched.
+			if (dp.SelectedDate == null)
+			{
+				dp.SelectedDate = System.DateTime.Now;
+				dp.Text = null;
+			}
 
 			control.ApplyTemplate();
 			var textbox = (TextBox)control.Template.FindName("PART_TextBox", control);
