@@ -17,7 +17,7 @@ namespace AttachedBehaviours
 			DependencyProperty.Register("CommandParameter", typeof(object), typeof(KeyBindingBehavior), new UIPropertyMetadata(null));
 
 		public static readonly DependencyProperty KeyProperty =
-			DependencyProperty.Register("Key", typeof(Key), typeof(KeyBindingBehavior), new UIPropertyMetadata(null));
+			DependencyProperty.Register("Key", typeof(Key), typeof(KeyBindingBehavior), new UIPropertyMetadata(Key.None));
 
 		public static readonly DependencyProperty ModifiersProperty =
 			DependencyProperty.Register("Modifiers", typeof(ModifierKeys), typeof(KeyBindingBehavior), new UIPropertyMetadata(ModifierKeys.None));

@@ -28,7 +28,7 @@ namespace MultiCameraReview.Core.MediaToolKit.LayerManager.Layout
                                                 new PropertyMetadata(false, OnIsZoomedPropertyChangedCallBack));
         public static readonly DependencyProperty CellStatuesProperty =
             DependencyProperty.RegisterAttached("CellStatues", typeof(CellStatues), typeof(LayOutInfos),
-                                                new PropertyMetadata(null));
+                                                new PropertyMetadata(CellStatues.Mapping));
 
         #endregion Fields
 
