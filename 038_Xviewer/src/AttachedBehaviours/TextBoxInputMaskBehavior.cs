@@ -200,9 +200,10 @@ namespace AttachedBehaviours
 							case 3:
 							case 6:
 								// Delete shifts the second digit of a pair left into the first. A
-								// leading hour digit above 2 is refused, since 8 followed by
-								// anything would give 80 or more hours.
-								if ((caretPosition == 0) && (AssociatedObject.Text[caretPosition + 1] > '2')) // Prevent 80 hours
+								// leading hour digit above 2, or a leading minute or second digit
+								// above 5, is refused, since it would give 30 or more hours, or 60
+								// or more minutes or seconds.
+								if (((caretPosition == 0) && (AssociatedObject.Text[caretPosition + 1] > '2')) || ((caretPosition != 0) && (AssociatedObject.Text[caretPosition + 1] > '5'))) // Prevent 30+ hours, 60+ minutes or seconds
 									Provider.Replace(DefaultInputMaskCharacter, caretPosition);
 								else
 									Provider.Replace(AssociatedObject.Text[caretPosition + 1], caretPosition);
@@ -230,12 +231,12 @@ namespace AttachedBehaviours
 
 				//lets make sure the text to be pasted is insertable first
 				//we don't want the user manually entering some crazy invalid string like: "!@#!$#"
-				var tempText = new StringBuilder(clipboard.Length);
+				var tempText = new StringBuilder(_inputMask.Length);
 				// The check runs against zeros, so hour limits that depend on the neighbouring
 				// digit follow the rules for a 0 next to them, not the real text.
-				tempText.Insert(0, "0", clipboard.Length);
+				tempText.Insert(0, "0", _inputMask.Length);
 
-				for (int i = pos; i < clipboard.Length; i++)
+				for (int i = pos; i < pos + clipboard.Length; i++)
 				{
 					if (clipboard[i - pos] != ':')	// ':' is always valid
 					{
