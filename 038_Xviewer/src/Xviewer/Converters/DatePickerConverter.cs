@@ -23,9 +23,9 @@ namespace Xviewer.Converters
 			// A non-null value that is not a DateTime throws InvalidCastException.
 			DateTime dt = (DateTime)value;
 
-			// Universal sortable format, e.g. "2000-01-02 03:04:05Z"; no time zone conversion is
-			// applied.
-			return (!dt.Equals(nullDate) ? dt.ToString("u") : null);
+			// Universal sortable format, e.g. "2000-01-02 03:04:05Z"; the value is converted to
+			// universal time first.
+			return (!dt.Equals(nullDate) ? dt.ToUniversalTime().ToString("u") : null);
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
