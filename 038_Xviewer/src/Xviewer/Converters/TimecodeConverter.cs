@@ -93,9 +93,9 @@ namespace Xviewer.Converters
             }
 
             // The clip wraps midnight when the last timecode is below the first. A typed time
-            // below the last one then belongs to the next day, so one day is added before the
-            // offset is taken.
-            if (iLastTc < iFirstTc && iNewTc < iLastTc)
+            // at or below the last one then belongs to the next day, so one day is added before
+            // the offset is taken.
+            if (iLastTc < iFirstTc && iNewTc <= iLastTc)
             {
                 var oneDay = new global::TimeCode((byte)getVideoStandart(playerController));
                 oneDay.AddDay(1);
@@ -292,7 +292,7 @@ namespace Xviewer.Converters
             else
             {
                 var vPlayerController = arrayOfParameters[0] as IPlayerController;
-                if (vPlayerController == null)
+                if (vPlayerController == null || !(arrayOfParameters[2] is string))
                 {
                     arrayOfParameters[2] = (ulong)0;
                     return arrayOfParameters;
