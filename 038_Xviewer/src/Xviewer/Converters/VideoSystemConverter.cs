@@ -72,7 +72,7 @@ namespace Xviewer.Converters
 
             // With a speed above 1, the leading number of the fps label is multiplied. For
             // example, 25 fps at speed 3 gives "75 fps", while 29.97 at speed 2 gives "59.94 fps".
-            if (!std && (iPlayerController.MediaDescription.VideoSSMSpeed > 1))
+            if (!std && !string.IsNullOrEmpty(toString) && (iPlayerController.MediaDescription.VideoSSMSpeed > 1))
             {
                 string[] tokens = toString.Split(' ');
                 // This parses with the invariant culture because the labels always use "." as the
