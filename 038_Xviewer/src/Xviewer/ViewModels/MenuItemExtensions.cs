@@ -56,10 +56,9 @@ namespace Xviewer.ViewModels
             var checkBox = d as MenuItem;
             if (checkBox != null)
             {
-                // A null group name makes this ToString throw before the empty check below is
-                // reached.
-                string newGroupName = e.NewValue.ToString();
-                string oldGroupName = e.OldValue.ToString();
+                // A null group name is read as null and handled by the empty check below.
+                string newGroupName = e.NewValue as string;
+                string oldGroupName = e.OldValue as string;
 
                 // Unregister events from checkbox if GroupName is empty
                 if (string.IsNullOrEmpty(newGroupName))
