@@ -109,7 +109,7 @@ namespace Xviewer.ViewModels
             // restarting at 1.
             m_FFStatus = FFStatus.FR;
             strIndication = string.Format("-{0:000}%", Math.Abs(m_LastSpeed * 100f));
-            return m_LastSpeed;
+            return -m_LastSpeed;
         }
         
         #endregion
