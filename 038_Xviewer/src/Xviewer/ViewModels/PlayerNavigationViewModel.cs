@@ -37,8 +37,8 @@ namespace Xviewer.ViewModels
                         switch (PlayerController.State)
                             {
                             // Updates the slider to match the real player state. The SpeedSlider
-                            // setter skips its Play and Pause calls when the state already
-                            // matches, so this does not start a second command.
+                            // setter skips its Play, ReversePlay and Pause calls when the state
+                            // already matches, so this does not start a second command.
                             case PlayerStateEnum.Play:
                                 SpeedSlider = 1.0f;
                                 break;
@@ -292,7 +292,8 @@ namespace Xviewer.ViewModels
                         }
                     else if (value == -1f)
                         {
-                        rv = PlayerController.ReversePlay();
+                        if (PlayerController.State != PlayerStateEnum.Rewind)
+                            rv = PlayerController.ReversePlay();
                         }
                     else if (value == 0f)
                         {
