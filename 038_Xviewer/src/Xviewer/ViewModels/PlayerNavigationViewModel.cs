@@ -936,11 +936,9 @@ namespace Xviewer.ViewModels
                         _isFetching = true;
                         ViewModelsUtil.AsyncRun("ShuttleBarFetch", (Action)delegate
                             {
-                            FetchAsyncLegacy(currentShuttleBarPosition);
-                            // Cleared only after the whole recursive chain ends. If
-                            // FetchAsyncLegacy throws, this line is skipped and no later fetch
-                            // starts.
-                            _isFetching = false;
+                            // Cleared only after the whole recursive chain ends, also when it throws.
+                            try { FetchAsyncLegacy(currentShuttleBarPosition); }
+                            finally { _isFetching = false; }
                             });
                         }
                     RaisePropertyChanged("ShuttleBarPosition");

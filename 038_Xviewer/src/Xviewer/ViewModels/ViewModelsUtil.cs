@@ -127,15 +127,23 @@ namespace Xviewer.ViewModels
                                                              // ends only through the shutdown check.
                                                              while (work._goEvent.WaitOne(-1))
                                                              {
+                                                                 // The request is cleared before the run, so one that
+                                                                 // arrives while the delegate runs starts another run.
+                                                                 work._goEvent.Reset();
+
                                                                  if (work._shutdownEvent.WaitOne(0))
                                                                  {
                                                                      break;
                                                                  }
 
-                                                                 work._method.DynamicInvoke();
-                                                                 // A request that arrives while the delegate runs is
-                                                                 // cleared here, so it does not start another run.
-                                                                 work._goEvent.Reset();
+                                                                 try
+                                                                 {
+                                                                     work._method.DynamicInvoke();
+                                                                 }
+                                                                 catch (Exception ex)
+                                                                 {
+                                                                     CLog.Log.AddError("AsyncRun \"{0}\"", (ex.InnerException ?? ex).Message);
+                                                                 }
                                                              }
                                                          };
                     work._backgroundWorker.RunWorkerAsync();
