@@ -5,7 +5,7 @@ namespace Automation
 {
     public static class Register
     {
-        public static void RegisterAutomation(string installationFolder, string progID, string CLSID, string DLLNameNoExt)
+        public static bool RegisterAutomation(string installationFolder, string progID, string CLSID, string DLLNameNoExt)
         {
             try
             {
@@ -85,10 +85,12 @@ namespace Automation
                     rk = Registry.LocalMachine.OpenSubKey(string.Format(@"SOFTWARE\Classes\CLSID\{0}\ProgId", CLSID), true);
                 }
                 rk.SetValue("", progID);
+                return true;
             }
             catch
             {
-
+                // Without the rights to write the keys the class stays unregistered; the caller is told.
+                return false;
             }
         }
 

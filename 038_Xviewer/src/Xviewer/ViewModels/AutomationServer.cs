@@ -66,8 +66,10 @@ namespace Xviewer.ViewModels
             Register.UnRegisterAutomation(progID, CLSID);
             LogAndWrite("{0} unregistered", progID);
 
-            Register.RegisterAutomation(executingDir.FullName, progID, CLSID, DLLNameNoExt);
-            LogAndWrite("{0} registered", progID);
+            if (Register.RegisterAutomation(executingDir.FullName, progID, CLSID, DLLNameNoExt))
+                LogAndWrite("{0} registered", progID);
+            else
+                LogAndWrite("{0} could not be registered", progID);
 
             LogAndWrite("Make certain \"{0}.dll\" is present if you want to use automation...", Path.Combine(executingDir.FullName, DLLNameNoExt));
             LogAndWrite("\"{0}\" should be there as well...", Path.Combine(executingDir.FullName, "Xviewer.exe"));
