@@ -29,10 +29,10 @@ namespace MCRTimeline
     public partial class MCRTimelineControl : Canvas
     {
         /// <summary>
-        /// Registered with an enum type but read and written as string by FrameRate.
+        /// Registered with a string type and read and written as string by FrameRate.
         /// </summary>
         public static readonly DependencyProperty FrameRateProperty = DependencyProperty.Register("FrameRate",
-            typeof(EnumInputApplication.ApplicationHMode), typeof(MCRTimelineControl));
+            typeof(string), typeof(MCRTimelineControl));
 
         public static readonly DependencyProperty ClipInOutBarItemsProperty =
             DependencyProperty.Register("ClipBarItems", typeof(ObservableCollection<ItemPointInfo>),
@@ -271,7 +271,7 @@ namespace MCRTimeline
                     o =>
                         o.LastPosition is TimeCode
                         && (TimeCode) (o.LastPosition) == CurrentTimeCode
-                        && ((MarkerInfo) o).MarkerType == MarkerType.NormalMarker);
+                        && (o as MarkerInfo)?.MarkerType == MarkerType.NormalMarker);
             IsMarkedCurPos = currentPosMarkerInfo != null;
 
             List<MarkerInfo> tmpMarkerInfos = new List<MarkerInfo>();
@@ -369,7 +369,7 @@ namespace MCRTimeline
                         o =>
                             o.LastPosition is TimeCode
                             && (TimeCode) (o.LastPosition) == CurrentTimeCode
-                            && ((MarkerInfo) o).MarkerType == MarkerType.NormalMarker);
+                            && (o as MarkerInfo)?.MarkerType == MarkerType.NormalMarker);
 
                 IsMarkedCurPos = currentPosMarkerInfo != null;
                 ItemPointInfos = MarkBarItems;
