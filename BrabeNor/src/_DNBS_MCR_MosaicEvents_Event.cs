@@ -4,7 +4,7 @@ namespace BrabeNor {
 
     /// <summary>
     /// Managed event interface of _DNBS_MCR_MosaicEvents, served by _DNBS_MCR_MosaicEvents_EventProvider.
-    /// The coclass declares no event members, so none are listed here; the AxHost wrapper (003)
+    /// The coclass declares no event members, so none are listed here; the AxHost wrapper (AxBrabeNor)
     /// receives the events through its own connection-point sink.
     /// </summary>
     [ComVisible(false)]

@@ -4,7 +4,7 @@ namespace EvleLor
     
     /// <summary>
     /// Managed event interface of _DNBS_MCR_LayOutEvents. The coclass declares no event members, so
-    /// none are listed here; the AxHost wrapper (002) receives the events through its own
+    /// none are listed here; the AxHost wrapper (AxEvleLor) receives the events through its own
     /// connection-point sink.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]

@@ -1,5 +1,5 @@
 // STAND-IN for the link to the memory profiler host, which cannot be had here. Compiled into
-// JetBrains.dotMemoryUnit (004). It always reports that the test is not run under the profiler, so
+// JetBrains.dotMemoryUnit. It always reports that the test is not run under the profiler, so
 // dotMemory.Check takes its path for that case: it fails, or only writes a note when
 // DotMemoryUnit(FailIfRunWithoutSupport = false) is set.
 using System;

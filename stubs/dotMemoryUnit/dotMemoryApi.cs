@@ -1,5 +1,5 @@
 // STAND-IN for the profiler side of the snapshot API, which cannot be had here. Compiled into
-// JetBrains.dotMemoryUnit (004). Snapshots come only from the profiler (DotMemoryUnitProxy), which
+// JetBrains.dotMemoryUnit. Snapshots come only from the profiler (DotMemoryUnitProxy), which
 // is never attached here; differences and traffic are the queries that would be sent to it.
 using JetBrains.dotMemoryUnit.Client;
 

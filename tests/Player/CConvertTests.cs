@@ -1,12 +1,12 @@
-extern alias CTorbetorUtil033;
+extern alias CTorbetorUtil;
 using System;
 using System.Text;
-using CTorbetorUtil033::CTorbetorUtil;
+using CTorbetorUtil::CTorbetorUtil;
 using NUnit.Framework;
 
 namespace Tests.Player
 {
-    /// <summary>CTorbetorUtil.CConvert (033): byte conversions and the creation date of a material id.</summary>
+    /// <summary>CTorbetorUtil.CConvert (CTorbetorUtil): byte conversions and the creation date of a material id.</summary>
     [TestFixture]
     public class CConvertTests
     {

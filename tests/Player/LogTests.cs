@@ -1,4 +1,4 @@
-extern alias CTorbetorUtil033;
+extern alias CTorbetorUtil;
 using System;
 using System.IO;
 using MMEPlayerWrapper;
@@ -7,7 +7,7 @@ using NUnit.Framework;
 namespace Tests.Player
 {
     /// <summary>
-    /// The one logger (031 Log.CLog, reached as Xviewer.Log.CLog.Log) writes into the folder that the player's
+    /// The one logger (PlayerCommonLibs' Log.CLog, reached as Xviewer.Log.CLog.Log) writes into the folder that the player's
     /// LogsPath setting gives (MMEPlayerDll.ini beside the player, as SetPlayerLogsPath writes it), as
     /// TestPlayerDll does. Needs a display: run under xvfb-run. Backslash paths need MONO_IOMAP=all.
     /// </summary>
@@ -27,11 +27,11 @@ namespace Tests.Player
                 {
                     Assert.IsTrue(player.GetConfig("LogsPath", ref configured));
                 }
-                CTorbetorUtil033::Xviewer.Log.CLog.Log.Initialize(configured);
-                CTorbetorUtil033::Xviewer.Log.CLog.Log.AddLog("opened {0}", "clip 12A");
-                CTorbetorUtil033::Xviewer.Log.CLog.Log.AddLog(Log.CLog.APPLICATIONS.TESTPLAYERDLL, "creating window");
-                CTorbetorUtil033::Xviewer.Log.CLog.Log.AddException(new InvalidOperationException("no media"));
-                CTorbetorUtil033::Xviewer.Log.CLog.Log.DoWriteLog();
+                CTorbetorUtil::Xviewer.Log.CLog.Log.Initialize(configured);
+                CTorbetorUtil::Xviewer.Log.CLog.Log.AddLog("opened {0}", "clip 12A");
+                CTorbetorUtil::Xviewer.Log.CLog.Log.AddLog(Log.CLog.APPLICATIONS.TESTPLAYERDLL, "creating window");
+                CTorbetorUtil::Xviewer.Log.CLog.Log.AddException(new InvalidOperationException("no media"));
+                CTorbetorUtil::Xviewer.Log.CLog.Log.DoWriteLog();
 
                 StringAssert.EndsWith(" - opened clip 12A" + Environment.NewLine, File.ReadAllText(Path.Combine(logsPath, "Log", "XVIEWER.log")));
                 StringAssert.Contains("creating window", File.ReadAllText(Path.Combine(logsPath, "Log", "TESTPLAYERDLL.log")));
@@ -40,7 +40,7 @@ namespace Tests.Player
             finally
             {
                 // The logger is shared by the whole run: leave it on a folder that stays.
-                CTorbetorUtil033::Xviewer.Log.CLog.Log.Initialize(TestContext.CurrentContext.TestDirectory);
+                CTorbetorUtil::Xviewer.Log.CLog.Log.Initialize(TestContext.CurrentContext.TestDirectory);
                 File.Delete(ini);
                 if (Directory.Exists(logsPath))
                     Directory.Delete(logsPath, true);

@@ -1,6 +1,6 @@
-extern alias CTorbetorUtil033;
-using CIPRemoteConstants = CTorbetorUtil033::CIPRemoteConstants;
-using TimeCode = CTorbetorUtil033::TimeCode;
+extern alias CTorbetorUtil;
+using CIPRemoteConstants = CTorbetorUtil::CIPRemoteConstants;
+using TimeCode = CTorbetorUtil::TimeCode;
 using System;
 using System.IO;
 using System.Threading;
@@ -10,7 +10,7 @@ using NUnit.Framework;
 namespace Tests.Player
 {
     /// <summary>
-    /// MMEPlayer (023) through the native player stand-in: open, play, read the timecode back and receive it
+    /// MMEPlayer (MMEPlayerWrapper) through the native player stand-in: open, play, read the timecode back and receive it
     /// by callback. Needs a display (the control's window handle): run under xvfb-run. The player's
     /// MMEPlayerDll.ini gives it a log folder here (its default is C:\TorbetorLogs).
     /// </summary>

@@ -6,7 +6,7 @@ using NUnit.Framework;
 
 namespace Tests.Player
 {
-    /// <summary>NordeNia's pull transcoder (023): a queued request delivers its data by callback.</summary>
+    /// <summary>NordeNia's pull transcoder: a queued request delivers its data by callback.</summary>
     [TestFixture]
     public class PullTranscoderTests
     {

@@ -1,13 +1,13 @@
-extern alias CTorbetorUtil033;
-using CIPRemoteConstants = CTorbetorUtil033::CIPRemoteConstants;
-using TcConverters = CTorbetorUtil033::TcConverters;
-using TimeCode = CTorbetorUtil033::TimeCode;
+extern alias CTorbetorUtil;
+using CIPRemoteConstants = CTorbetorUtil::CIPRemoteConstants;
+using TcConverters = CTorbetorUtil::TcConverters;
+using TimeCode = CTorbetorUtil::TimeCode;
 using System;
 using NUnit.Framework;
 
 namespace Tests.Player
 {
-    /// <summary>Global TimeCode and TcConverters (033): string to UInt64 to fields.</summary>
+    /// <summary>Global TimeCode and TcConverters (CTorbetorUtil): string to UInt64 to fields.</summary>
     [TestFixture]
     public class TimeCodeTests
     {
@@ -27,7 +27,7 @@ namespace Tests.Player
         [Test]
         public void NtscDropStringKeepsItsStandardThroughTheXviewerEnums()
         {
-            ulong tc64 = TcConverters.ConvertFromStringToUInt64("01:00:00;02.", CIPRemoteConstants.LSM_Video.Std_Ntsc_Drop, CTorbetorUtil033::Xviewer.TimeCode.tctype.TC_TYPE_HANC_LTC);
+            ulong tc64 = TcConverters.ConvertFromStringToUInt64("01:00:00;02.", CIPRemoteConstants.LSM_Video.Std_Ntsc_Drop, CTorbetorUtil::Xviewer.TimeCode.tctype.TC_TYPE_HANC_LTC);
 
             TimeCode tc = TimeCode.CreateTimeCodeFromUInt64(tc64);
             Assert.AreEqual(CIPRemoteConstants.LSM_Video.Std_Ntsc_Drop, tc.VideoFormat);

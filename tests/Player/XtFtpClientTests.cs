@@ -12,7 +12,7 @@ using PlayerCommonLibs;
 namespace Tests.Player
 {
     /// <summary>
-    /// XtFtpClient (031): the clip and train listing of an XT folder over FTP (through the AlexPilotti.FTPS
+    /// XtFtpClient (PlayerCommonLibs): the clip and train listing of an XT folder over FTP (through the AlexPilotti.FTPS
     /// stand-in), against an FTP server on 127.0.0.1 (Debian's python3-pyftpdlib, which .ci/run installs).
     /// </summary>
     [TestFixture]

@@ -10,7 +10,7 @@ using TORBETOR.SoftwarePlayer.Provider;
 namespace Tests.SoftwarePlayer
 {
     /// <summary>
-    /// PlayerProvider (009) as Xviewer builds it, with the callback helper of 007, over 023's MMEPlayer and the
+    /// PlayerProvider (TORBETOR.SoftwarePlayer.Provider) as Xviewer builds it, with the callback helper of TORBETOR.Player.Controller.SoftwarePlayer.WPF, over MMEPlayerWrapper's MMEPlayer and the
     /// native player stand-in. Needs a display (the player control's handle): run under xvfb-run.
     /// </summary>
     [TestFixture]

@@ -9,7 +9,7 @@ using TestPlayerDll;
 namespace Tests.TestPlayerDll
 {
     /// <summary>
-    /// TestPlayerDll's window (032) driven through its scriptable methods, as a test script does, over the native
+    /// TestPlayerDll's window driven through its scriptable methods, as a test script does, over the native
     /// player stand-in. Needs a display: run under xvfb-run. The player's MMEPlayerDll.ini gives the log folder.
     /// </summary>
     [TestFixture, RequiresSTA]

@@ -21,7 +21,7 @@ public class CIPRemoteConstants
         TYPE_LEGACY = 2,
         TC_TYPE_HANC_LTC = 1,
         TC_TYPE_HANC_VITC = 0,
-        // Name 038's go-to-timecode uses for the user timecode.
+        // Name Xviewer's go-to-timecode uses for the user timecode.
         TC_USER = 0
     }
 

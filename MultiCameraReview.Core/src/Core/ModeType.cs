@@ -18,7 +18,7 @@ namespace MultiCameraReview.Core.Core
         
         SmartReplay,
 
-        // Storyboard, clip and timeline modes named by MultiCameraReview.Common (024) and MCRTimeline (022).
+        // Storyboard, clip and timeline modes named by MultiCameraReview.Common and MCRTimeline.
         All,
         Review,
         LiveRec,

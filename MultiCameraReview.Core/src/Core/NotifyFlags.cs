@@ -15,7 +15,7 @@ namespace MultiCameraReview.Core.Core
 
         Bsod,
 
-        // Where a notification goes, combined with |, as MultiCameraReview.Common (024) sends them.
+        // Where a notification goes, combined with |, as MultiCameraReview.Common sends them.
         Log = 0x10,
         Lalog = 0x20,
         Local = 0x40,

@@ -1,12 +1,12 @@
-extern alias CTorbetorUtil033;
+extern alias CTorbetorUtil;
 
 namespace ExpPlayerDllLib
 {
     /// <summary>
-    /// The player library's constants as TestPlayerDll names them: the global CIPRemoteConstants (033), whose
+    /// The player library's constants as TestPlayerDll names them: the global CIPRemoteConstants (CTorbetorUtil), whose
     /// enums TimeCode takes.
     /// </summary>
-    public class CIPRemoteConstants : CTorbetorUtil033::CIPRemoteConstants
+    public class CIPRemoteConstants : CTorbetorUtil::CIPRemoteConstants
     {
     }
 }

@@ -8,7 +8,7 @@ using TORBETOR.Player.WPF;
 
 namespace AttachedBehaviours
 {
-	// The class TCBox.SyleZa, not the namespace SyleZa (011's SyleZa.Properties).
+	// The class TCBox.SyleZa, not the namespace SyleZa (the SyleZa project's SyleZa.Properties).
 	using SyleZa = TCBox.SyleZa;
 
 	/// <summary>

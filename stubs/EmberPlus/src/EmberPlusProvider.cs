@@ -1,5 +1,5 @@
 // STAND-IN for the Ember+ provider library (EmberPlus.Core, EmberLib.Glow), which no registry serves.
-// Written from its caller (021 EmberPlusProcesser), with only the members it uses, and without the Ember+
+// Written from its caller (TruckManagerPluginService's EmberPlusProcesser), with only the members it uses, and without the Ember+
 // wire format (S101 framing, BER Glow tree): consumers connect by TCP to 127.0.0.1:<port> and exchange
 // one UTF-8 line per message: the kind ("Command", "Node", ...) then "identifier=value" fields, separated
 // by TAB. Each line a consumer sends raises EmberDataEvent; Write sends the container to every

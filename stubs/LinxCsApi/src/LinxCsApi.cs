@@ -1,11 +1,11 @@
 // STAND-IN for the vendor LinX API (class LinxCsApi.LinxCsApi), which cannot be had here.
-// Written from its callers (020 Lib.LinXApi, 028 MultiReviewDiagnosticTools), with only the members they use:
+// Written from its callers (Lib.LinXApi, MultiReviewDiagnosticTools), with only the members they use:
 // - timecode calls do the field arithmetic for real: ADD/SUB of a field count, DIFF of two timecodes,
 //   for PAL (25 fps), NTSC (29.97 fps drop-frame) and NTSC_30 (30 fps), carrying the date across midnight;
 // - LINX_DiscoverServer answers from a setting listing the servers on this machine: appSettings key
 //   "LinxServers" (or environment variable LINX_SERVERS), entries "serial,name,mtpcIp,gbeIp,machines"
 //   separated by ';', e.g. "1001,XT1,127.0.0.1,127.0.0.1,2": the first address of a server is its MTPC
-//   address (028 reads it by SNMP), the second its GbE address (028 asks it by FTP for a live stream and
+//   address (MultiReviewDiagnosticTools reads it by SNMP), the second its GbE address (MultiReviewDiagnosticTools asks it by FTP for a live stream and
 //   takes its multicast group from it);
 // - the LINX_SetId* calls fill a LINX_ID; Initialize/Shutdown only keep a flag (no network).
 using System;

@@ -3,7 +3,7 @@ using System;
 namespace Xviewer.Log
 {
     /// <summary>
-    /// The static form of the one logger, 031's Log.CLog.Log: CLog.Log.AddLog(...) as Xviewer writes it, and
+    /// The static form of the one logger, PlayerCommonLibs' Log.CLog.Log: CLog.Log.AddLog(...) as Xviewer writes it, and
     /// with an application kind first as TestPlayerDll writes it. Calls without a kind log as XVIEWER.
     /// </summary>
     public static class CLog

@@ -9,7 +9,7 @@ namespace Xviewer.TimeCode
         TC_TYPE_HANC_LTC = 1,
         TC_TYPE_ANAL_LTC = 2,
         TC_TYPE_UNKNOWN = 3,
-        // Names 011 and 038 use: ATC travels as HANC LTC; the others take the default kind, ANAL_LTC.
+        // Names SyleZa and Xviewer use: ATC travels as HANC LTC; the others take the default kind, ANAL_LTC.
         TC_type_ATC = 1,
         TC_NDF = 2,
         TIMECODE_TYPE_NTSC_NDF = 2,
@@ -31,7 +31,7 @@ namespace Xviewer.TimeCode
         NTSCDROPFRAME = 4,
         VS_525_DF = 4,
         NTSC_Drop = 4,
-        // 011 (SyleZa) tells PAL_Drop from PAL_NonDrop in one switch: the free value 3.
+        // SyleZa tells PAL_Drop from PAL_NonDrop in one switch: the free value 3.
         PAL_Drop = 3
     }
 

@@ -1,2 +1,2 @@
-// The data classes name the timecode Timecode: it is 033's TimeCode (Clone, + fields).
+// The data classes name the timecode Timecode: it is CTorbetorUtil's TimeCode (Clone, + fields).
 global using Timecode = global::TimeCode;

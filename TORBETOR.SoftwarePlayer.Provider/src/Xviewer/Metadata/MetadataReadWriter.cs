@@ -7,7 +7,7 @@ using TORBETOR.IPDirector.Logic;
 
 namespace Xviewer.Metadata
 {
-    // TimeCode here is the global class of 033, not the namespace Xviewer.TimeCode.
+    // TimeCode here is the global class of CTorbetorUtil, not the namespace Xviewer.TimeCode.
     using TimeCode = global::TimeCode;
 
     /// <summary>

@@ -1,5 +1,5 @@
 // STAND-IN for the SNMP library Lextm.SharpSnmpLib, which no registry here serves. Written from
-// its caller (028 SnmpDevice), with only the members it uses: Messenger.Get sends a real SNMP GET
+// its caller (MultiReviewDiagnosticTools' SnmpDevice), with only the members it uses: Messenger.Get sends a real SNMP GET
 // (BER-encoded message over UDP) to the agent and decodes the GetResponse it answers.
 using System;
 using System.Collections.Generic;
