@@ -98,9 +98,8 @@ namespace Lib.Controls.Primitives
 
             if (boolValue)
             {
-                // The animated path dereferences Front, Back and OverlayRect without null checks,
-                // so both sides must be set before flipping with animation enabled.
-                if (IsEnabled3DAnimation)
+                // The animated path needs both sides; with one missing the switch is immediate.
+                if (IsEnabled3DAnimation && Front != null && Back != null)
                 {
                     Flip.Visibility = Visibility.Visible;
                     // Both real elements are made visible first, so the brush or bitmap taken from
@@ -144,7 +143,7 @@ namespace Lib.Controls.Primitives
             }
             else
             {
-                if (IsEnabled3DAnimation)
+                if (IsEnabled3DAnimation && Front != null && Back != null)
                 {
                     Flip.Visibility = Visibility.Visible;
                     Front.Visibility = Visibility.Visible;

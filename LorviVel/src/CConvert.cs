@@ -19,7 +19,7 @@ namespace LorviVel
         /// The base is given in seconds since 1970 and is added to the 29-bit seconds field of the
         /// identifier.
         /// </summary>
-        private readonly int CLLIP_BASE_TIME = 0x3C26BE00; //  1009843200 --> 01/01/2002 : épochile 1970
+        private readonly int CLLIP_BASE_TIME = 0x3C30FC00; //  1009843200 --> 01/01/2002 : épochile 1970
         #endregion
 
         #region constructor
@@ -419,7 +419,7 @@ namespace LorviVel
                     }
 
                     // Takes bits 5 to 33 of the 48-bit value, 29 bits in all, as seconds added to
-                    // the base. The highest sum, 0x1FFFFFFF + 0x3C26BE00, is 1545732095 and fits
+                    // the base. The highest sum, 0x1FFFFFFF + 0x3C30FC00, is 1546714111 and fits
                     // in Int32, so ToInt32 cannot overflow here.
                     l_seconds = System.Convert.ToInt32(unchecked((l_clipIdAsUInt >> CLIP_ID_SHIFT_DATE_TIME) & CLIP_ID_MASK_DATE_TIME) + (UInt64)CLLIP_BASE_TIME);
 

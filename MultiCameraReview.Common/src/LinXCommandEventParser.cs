@@ -167,11 +167,10 @@ namespace MultiCameraReview.Common
                 server.AddClip(clip);
             }
 
-            // An empty list sends no ready notice and starts no refresh, so a server reporting
-            // zero clips is never marked as having its clip list ready.
+            // The ready notice goes out even for an empty list; only the refresh needs clips.
+            server.NotifyClipDbReady();
             if (clipCount > 0)
             {
-                server.NotifyClipDbReady();
                 // The time code refresh runs on a worker task so that the library callback thread
                 // is not held; it may still be running when later events arrive.
                 Task.Factory.StartNew(()=> ServerManager.RefreshTcOut(serverId));

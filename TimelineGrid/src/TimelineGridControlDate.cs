@@ -267,8 +267,7 @@ namespace TimelineGrid
             {
                 if ( i % GridLinesIntervalForRow == 0 )
                 {
-                    // By default the row mapping adds one interval, so row index 0 with interval 2
-                    // looks up point 2.
+                    // By default the row index is the point looked up, as for columns.
                     var info = RowItemSource.GetPointInfo( GetRowPointInfo( i ) );
                     var dateGrid = CreateTimelineRowDateItem( e.AverageColumnWidth, e.AverageRowHeight, info );
                     switch ( GridDatesLayout )
@@ -423,8 +422,8 @@ namespace TimelineGrid
         {
             var columnItem = GetContainerForContainerColumnItemDateOverride();
 
-            if ( ColumnTimelineGridStyle != null )
-                columnItem.Style = ColumnTimelineGridStyle;
+            if ( ContainerColumnItemDateStyle != null )
+                columnItem.Style = ContainerColumnItemDateStyle;
             // Column labels use the interval on both axes, e.g. width 30, height 20 and intervals
             // 4 and 2 give 120 by 40.
             columnItem.Width = controlWidth * GridLinesIntervalForColumn;
@@ -439,8 +438,8 @@ namespace TimelineGrid
         {
             var rowItem = GetContainerForContainerRowItemDateOverride();
 
-            if ( RowTimelineGridStyle != null )
-                rowItem.Style = RowTimelineGridStyle;
+            if ( ContainerRowItemDateStyle != null )
+                rowItem.Style = ContainerRowItemDateStyle;
             rowItem.Width = controlWidth * GridLinesIntervalForColumn;
             rowItem.Height = controlHeight * GridLinesIntervalForRow;
             rowItem.DataContext = dataContext;
@@ -592,7 +591,7 @@ namespace TimelineGrid
         /// <returns>ポイント情報</returns>
         protected virtual double GetRowPointInfo( double rowIndex )
         {
-            return rowIndex + GridLinesIntervalForRow;
+            return rowIndex;
         }
 
         /// <summary>

@@ -117,6 +117,10 @@ namespace Tests.Common
             SessionManager.Instance.SetAttachedServer(Attach(3301, "127.0.0.51"));
             var server = ServerManager.GetServer(3301);
             Assert.AreEqual(1, ServerManager.GetUseablePlyPos(), "the attached server pushes its playlists when it connects");
+            var clipsReady = false;
+            server.OnClipDbReady = () => clipsReady = true;
+            server.RefreshClipDatabase();
+            Assert.IsTrue(clipsReady, "a server with no clips still reports its clip list ready");
 
             var create = new LAL_COMMAND_MANAGEMENT_CLIP_CREATE
             {

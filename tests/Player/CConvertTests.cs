@@ -6,7 +6,7 @@ using NUnit.Framework;
 
 namespace Tests.Player
 {
-    /// <summary>CTorbetorUtil.CConvert (CTorbetorUtil): byte conversions and the creation date of a material id.</summary>
+    /// <summary>CTorbetorUtil.CConvert (CTorbetorUtil): byte conversions and the creation date of a material id, which LorviVel.CConvert reads too.</summary>
     [TestFixture]
     public class CConvertTests
     {
@@ -33,6 +33,8 @@ namespace Tests.Player
             DateTime date;
             Assert.IsTrue(CConvert.Converter.ExtractCreationDateFromMaterialId(Encoding.ASCII.GetBytes(new string(id)), out date));
             Assert.AreEqual(created, date);
+            Assert.IsTrue(LorviVel.CConvert.Converter.ExtractCreationDateFromMaterialId(Encoding.ASCII.GetBytes(new string(id)), out date));
+            Assert.AreEqual(created, date, "LorviVel's copy counts from the same 2002 base");
 
             Assert.IsFalse(CConvert.Converter.ExtractCreationDateFromMaterialId(new byte[4], out date));
         }

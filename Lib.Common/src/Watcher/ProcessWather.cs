@@ -92,6 +92,8 @@ namespace Lib.Common.Watcher
 
         public void ShutDown()
         {
+            if (_process != null)
+                _process.Exited -= process_Exited;
             Kill(_process);
         }
 
@@ -124,7 +126,7 @@ namespace Lib.Common.Watcher
 
         /// <summary>
         /// Each new process from DoStart gets this handler again, so every exit brings a new start,
-        /// including an exit caused by Kill.
+        /// except one caused by ShutDown, which detaches it first.
         /// </summary>
         private void process_Exited(object sender, EventArgs e)
         {

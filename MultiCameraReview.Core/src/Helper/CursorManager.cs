@@ -9,7 +9,8 @@ namespace MultiCameraReview.Core.Helper
     public static class CursorManager
     {
         /// <summary>
-        /// A null element only logs an error, and the action is still dispatched.
+        /// A null element only logs an error, and the action still runs. It runs on the UI thread
+        /// before the cursor is reset, so the wait cursor shows while it works.
         /// </summary>
         public static void PerformTimeConsumingOperation(this FrameworkElement frameworkElement, Action action)
         {
@@ -25,7 +26,7 @@ namespace MultiCameraReview.Core.Helper
             }
             try
             {
-                DispatcherHelper.InvokeAsync(action);
+                DispatcherHelper.InvokeOnUi(action);
             }
             catch (Exception ex)
             {

@@ -64,7 +64,6 @@ namespace LinxCsApi
         public enum LINX_ID_TYPE
         {
             LINX_ID_TYPE_LSM = 0,
-            LINX_ID_LSM = LINX_ID_TYPE_LSM,
             LINX_ID_TYPE_UNIVERSAL_MEDIA,
             LINX_ID_TYPE_VARIABLE,
             LINX_ID_TYPE_MACHINE,

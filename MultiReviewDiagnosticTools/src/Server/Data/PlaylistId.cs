@@ -102,7 +102,7 @@ namespace MultiReviewDiagnosticTools.Server.Data {
     /// </summary>
     public PlaylistId(LinxCsApi.LinxCsApi.LINX_ID _LinXId_X) {
       Clear();
-      if (_LinXId_X.IdType_E == LinxCsApi.LinxCsApi.LINX_ID_TYPE.LINX_ID_LSM) {
+      if (_LinXId_X.IdType_E == LinxCsApi.LinxCsApi.LINX_ID_TYPE.LINX_ID_TYPE_LSM) {
         try {
           if (uint.TryParse(_LinXId_X.ToString().Substring(0, 6), out mNumPlaylist_U32) == false) {
             mNumPlaylist_U32 = 0;

@@ -57,9 +57,10 @@ namespace Xviewer.Converters
                     toString = "Avid DNxHD 10b High";
                     break;
                 case VideoCodecEnum.CodecSDMPEG2Intra:
-                // LongGop shares the Intra label.
-                case VideoCodecEnum.CodecSDMPEG2LongGop:
                     toString = "SD MPEG2 Intra";
+                    break;
+                case VideoCodecEnum.CodecSDMPEG2LongGop:
+                    toString = "SD MPEG2 LongGop";
                     break;
                 case VideoCodecEnum.CodecHDMPEG2Intra:
                     toString = "HD MPEG2 Intra";
